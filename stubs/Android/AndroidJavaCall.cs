@@ -1,0 +1,16 @@
+// Stand-in for Unity's Android Java bridge: one call that was asked of Java (nothing runs).
+namespace UnityEngine
+{
+    public class AndroidJavaCall
+    {
+        public string kind;
+        public string className;
+        public string member;
+        public object[] args;
+
+        public override string ToString()
+        {
+            return kind + " " + className + "." + member + "(" + string.Join(", ", args) + ")";
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for HOTween (Holoville.HOTween): the ease curves a tween can follow.
+namespace Holoville.HOTween
+{
+    public enum EaseType
+    {
+        Linear,
+        EaseInSine,
+        EaseOutSine,
+        EaseInOutSine,
+        EaseOutQuart,
+        EaseOutElastic
+    }
+}

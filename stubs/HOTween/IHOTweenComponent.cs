@@ -1,0 +1,18 @@
+// Stand-in for HOTween (Holoville.HOTween): what tweens and sequences share.
+using System.Collections;
+
+namespace Holoville.HOTween
+{
+    public interface IHOTweenComponent
+    {
+        bool isComplete { get; }
+        bool isPaused { get; }
+        void Play();
+        void Pause();
+        void Restart();
+        void Rewind();
+        void Complete();
+        void Kill();
+        IEnumerator WaitForCompletion();
+    }
+}

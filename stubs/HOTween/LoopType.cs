@@ -1,0 +1,9 @@
+// Stand-in for HOTween (Holoville.HOTween): how a looping tween starts its next loop.
+namespace Holoville.HOTween
+{
+    public enum LoopType
+    {
+        Restart,
+        Yoyo
+    }
+}

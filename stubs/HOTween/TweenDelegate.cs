@@ -1,0 +1,8 @@
+// Stand-in for HOTween (Holoville.HOTween): the callback types of tweens.
+namespace Holoville.HOTween
+{
+    public class TweenDelegate
+    {
+        public delegate void TweenCallback();
+    }
+}

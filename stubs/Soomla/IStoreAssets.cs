@@ -1,0 +1,12 @@
+// Stand-in for Soomla Store (Soomla.Store): what a game declares to sell.
+namespace Soomla.Store
+{
+    public interface IStoreAssets
+    {
+        int GetVersion();
+        VirtualCurrency[] GetCurrencies();
+        VirtualGood[] GetGoods();
+        VirtualCurrencyPack[] GetCurrencyPacks();
+        VirtualCategory[] GetCategories();
+    }
+}

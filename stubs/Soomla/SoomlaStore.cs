@@ -1,0 +1,44 @@
+// Stand-in for Soomla Store (Soomla.Store): the billing service. No market is reached: the refresh
+// lists the declared products and a restore finds nothing bought.
+using System.Collections.Generic;
+
+namespace Soomla.Store
+{
+    public static class SoomlaStore
+    {
+        public static bool IabServiceStarted;
+
+        public static void Initialize(IStoreAssets storeAssets)
+        {
+            StoreInfo.SetStoreAssets(storeAssets);
+        }
+
+        public static void StartIabServiceInBg()
+        {
+            IabServiceStarted = true;
+        }
+
+        public static void StopIabServiceInBg()
+        {
+            IabServiceStarted = false;
+        }
+
+        public static void RefreshMarketItemsDetails()
+        {
+            StoreEvents.OnMarketItemsRefreshStarted();
+            List<MarketItem> marketItems = new List<MarketItem>();
+            foreach (PurchasableVirtualItem item in StoreInfo.PurchasableItems)
+            {
+                PurchaseWithMarket market = item.PurchaseType as PurchaseWithMarket;
+                if (market != null) marketItems.Add(market.MarketItem);
+            }
+            StoreEvents.OnMarketItemsRefreshFinished(marketItems);
+        }
+
+        public static void RestoreTransactions()
+        {
+            StoreEvents.OnRestoreTransactionsStarted();
+            StoreEvents.OnRestoreTransactionsFinished(true);
+        }
+    }
+}

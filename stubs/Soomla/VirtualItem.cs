@@ -1,0 +1,17 @@
+// Stand-in for Soomla Store (Soomla.Store): an item of the store, by id.
+namespace Soomla.Store
+{
+    public class VirtualItem
+    {
+        public string Name;
+        public string Description;
+        public string ItemId;
+
+        public VirtualItem(string name, string description, string itemId)
+        {
+            Name = name;
+            Description = description;
+            ItemId = itemId;
+        }
+    }
+}

@@ -1,0 +1,129 @@
+// Stand-in for the Unity engine: Transform (hierarchy and local/world position, rotation, scale).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        internal Transform parentT;
+
+        internal Vector3 pos = Vector3.zero;
+        internal Quaternion rot = Quaternion.identity;
+        internal Vector3 scale = Vector3.one;
+
+        public Vector3 localPosition { get { return pos; } set { pos = value; } }
+        public Quaternion localRotation { get { return rot; } set { rot = value; } }
+        public Vector3 localScale { get { return scale; } set { scale = value; } }
+
+        internal Transform() { }
+
+        public Transform parent
+        {
+            get { return parentT; }
+            set { SetParent(value, true); }
+        }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == parentT) return;
+            bool was = gameObject.activeInHierarchy;
+            Vector3 wPos = position;
+            Quaternion wRot = rotation;
+            Vector3 wScale = lossyScale;
+            if (parentT != null) parentT.children.Remove(this);
+            else EngineRuntime.roots.Remove(gameObject);
+            parentT = p;
+            if (p != null) p.children.Add(this);
+            else EngineRuntime.roots.Add(gameObject);
+            if (worldPositionStays)
+            {
+                position = wPos;
+                rotation = wRot;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(wScale.x, ps.x), Div(wScale.y, ps.y), Div(wScale.z, ps.z));
+            }
+            EngineRuntime.ActivationChanged(gameObject, was);
+        }
+
+        static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+
+        public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (string part in path.Split('/'))
+            {
+                Transform next = null;
+                if (part == "..") next = t.parentT;
+                else foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
+                if (next == null) return null;
+                t = next;
+            }
+            return t;
+        }
+
+        public Vector3 position
+        {
+            get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
+            set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
+            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+
+        public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 v = localPosition + localRotation * Vector3.Scale(localScale, p);
+            return parentT == null ? v : parentT.TransformPoint(v);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 v = parentT == null ? p : parentT.InverseTransformPoint(p);
+            v = Quaternion.Inverse(localRotation) * (v - localPosition);
+            return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
+        }
+
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+
+        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        }
+
+        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            Quaternion q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = localRotation * q;
+            else rotation = q * rotation;
+        }
+
+        public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+
+        public void Rotate(Vector3 axis, float angle, Space relativeTo)
+        {
+            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: the UI Canvas.
+namespace UnityEngine
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class Canvas : Behaviour
+    {
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
+    }
+}

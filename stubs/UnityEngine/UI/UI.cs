@@ -1,0 +1,45 @@
+// Stand-in for the Unity engine: the UnityEngine.UI components the scripts use, as plain data.
+using System;
+
+namespace UnityEngine.UI
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class Graphic : Behaviour
+    {
+        public Color color = Color.white;
+
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+
+        /// <summary>The width the text needs on one line: half the font size per character.</summary>
+        public float preferredWidth
+        {
+            get
+            {
+                int longest = 0;
+                foreach (string l in (text ?? "").Split('\n')) longest = Math.Max(longest, l.Length);
+                return longest * fontSize * 0.5f;
+            }
+        }
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite;
+    }
+
+    [RequireComponent(typeof(RectTransform))]
+    public class LayoutElement : Behaviour
+    {
+        public float preferredWidth = -1f;
+        public float preferredHeight = -1f;
+
+        // The element only reports its preferred sizes; like the engine's own, it has nothing to calculate.
+        public void CalculateLayoutInputHorizontal() { }
+        public void CalculateLayoutInputVertical() { }
+    }
+}
