@@ -61,13 +61,13 @@ public class Battle : Singleton<Battle>
 
         //创建战场
         board.ResetHeros();
-        board.CreateHeroes(enemies);
+        board.CreateHeroes(enemies, true);
         hud.RefreshTurns(turns);
     }
 
     public void SetLoots(Loot[] loots)
     {
-        board.SetLoots(loots);
+        board.SetLoots(loots, true);
     }
 
     public void Prepare(int round)

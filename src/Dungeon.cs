@@ -188,7 +188,7 @@ public class Dungeon : Singleton<Dungeon>
         Array.ForEach(monsterManager.awards, loot =>
         {
             // Skips empty award slots.
-            if (loot == null || loot.type == Model.ItemType.None) return;
+            if (loot == null || loot.type == LootType.None) return;
             loots.Add(loot);
         });
 

@@ -173,6 +173,7 @@ public class Hero : MonoBehaviour
         crt = heroInfo.crt;
 
         basicAtk = new Model.PropertyFloat();
+        drains = new Model.PropertyFloat();
         tough = new Model.PropertyFloat(1f);
         beHealRate = new Model.PropertyFloat(1f);
 
@@ -217,6 +218,7 @@ public class Hero : MonoBehaviour
             case "atk": return atk;
             // mag shares the atk value.
             case "mag": return atk;
+            case "atkIncrease": return atk;
             case "hpMax":return hpMax;
             case "hp": return hp;
             // Derived values: with hp 30 and hpMax 120, hpRate is 0.25, hpLossR is 0.75 and hpLoss

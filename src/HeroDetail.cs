@@ -198,7 +198,7 @@ public class HeroDetail : UIGridWindowContainer
         }
         // The popup is anchored to the tapped slot.
         string text = gw == gws[0] ? heroInfo.skillInfos[index].GetPopupText() : heroInfo.equipments[index].GetPopupText();
-        popupText.Bind(text, t);
+        popupText.Bind(text, t, true);
         popupText.Show();
     }
 

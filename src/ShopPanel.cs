@@ -257,7 +257,7 @@ public class ShopPanel : UIGridWindowContainer
 						// Runs on confirmation: it spends refreshCost gems, regenerates goodsInfos
 						// in place and redraws the tab, which also restarts the countdown.
 						MasterAudio.PlaySound("se-buy");
-						UserData.Instance.ConsumeDiamond(UserData.Instance.shop.refreshCost, true);
+						if (!UserData.Instance.ConsumeDiamond(UserData.Instance.shop.refreshCost, true)) return;
 						UserData.Instance.shop.RefreshAction(goodsInfos);
 						ShowGoodsTab();
     };

@@ -136,7 +136,7 @@ public class StatusManager
 	public void BePoison(float dmgPerTurn, float turn)
 	{
 		if(dmgPerTurn == 0) return;
-		AddStatus(new Status{type = Status.StatusType.poison, value = dmgPerTurn, turn = turn, isDebuff = true, onTick = delegate() {Debug.Log("poison tick");host.PoisonDamage(dmgPerTurn);}});
+		AddStatus(new Status{type = Status.StatusType.poison, value = dmgPerTurn, turn = turn, isDebuff = true, onTick = delegate() {Debug.Log("poison tick");host.PoisonDamage(dmgPerTurn, false, 0);}});
 	}
 
 	public void Tick()

@@ -6,12 +6,10 @@ namespace Holoville.HOTween
     public interface IHOTweenComponent
     {
         bool isComplete { get; }
-        bool isPaused { get; }
         void Play();
         void Pause();
         void Restart();
         void Rewind();
-        void Complete();
         void Kill();
         IEnumerator WaitForCompletion();
     }

@@ -39,7 +39,7 @@ namespace Holoville.HOTween
             return this;
         }
 
-        public TweenParms Ease(EaseType easeType, float amplitude, float period)
+        internal TweenParms Ease(EaseType easeType, float amplitude, float period)
         {
             ease = easeType;
             this.amplitude = amplitude;

@@ -34,7 +34,7 @@ namespace Holoville.HOTween
         readonly bool isFrom;
         bool valuesRead;
 
-        public object target { get { return tweenTarget; } }
+        internal object target { get { return tweenTarget; } }
 
         internal Tweener(object target, float duration, TweenParms parms, bool isFrom)
         {
@@ -61,23 +61,14 @@ namespace Holoville.HOTween
                     props.Add(pt);
             }
             // A From tween shows its start value at once, even while it waits for its delay.
-            if (isFrom)
-            {
-                ReadValues();
-                Render(0);
-            }
+            if (isFrom) Render(0);
         }
 
-        protected override void Startup()
+        /// <summary>Reads the start values, when the tween first plays (a From tween: at once).</summary>
+        void Startup()
         {
-            ReadValues();
-            if (!inSequence) HOTween.Overwrite(this);
-        }
-
-        void ReadValues()
-        {
-            if (valuesRead) return;
             valuesRead = true;
+            if (!inSequence) HOTween.Overwrite(this);
             foreach (PropTween pt in props)
             {
                 float[] now = Decompose(pt.property != null ? pt.property.GetValue(tweenTarget) : pt.fieldInfo.GetValue(tweenTarget));
@@ -92,6 +83,7 @@ namespace Holoville.HOTween
 
         protected override void Render(float t)
         {
+            if (!valuesRead) Startup();
             foreach (PropTween pt in props)
             {
                 float[] v = new float[pt.start.Length];

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public float aspect = 16f / 9f;
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         /// <summary>The enabled camera tagged MainCamera, else the first camera.</summary>
         public static Camera main
@@ -19,7 +18,5 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3(p.x, p.y, transform.position.z + p.z); }
-
-        public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x, p.y, p.z - transform.position.z); }
     }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     static class Cloner
     {
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original)
         {
             if (ReferenceEquals(original, null) || original.destroyed)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -26,8 +26,6 @@ namespace UnityEngine
             root.name = source.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, c.GetType(), map);
-            if (position.HasValue) root.transform.position = position.Value;
-            if (rotation.HasValue) root.transform.rotation = rotation.Value;
             EngineRuntime.ActivationChanged(root, false);
             return map[original];
         }
@@ -39,7 +37,6 @@ namespace UnityEngine
             Transform t = (Transform)Activator.CreateInstance(st.GetType(), true);
             GameObject go = new GameObject(source.name, t);
             go.tag = source.tag;
-            go.layer = source.layer;
             if (!source.activeSelf) go.SetActive(false);
             if (parent != null)
             {

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
         public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
-        public Collider2D collider2D { get { return go.GetComponent<Collider2D>(); } }
         public Camera camera { get { return go.GetComponent<Camera>(); } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -24,29 +23,15 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public bool CompareTag(string t) { return go.tag == t; }
 
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName) { go.SendMessageUpwards(methodName); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { go.SendMessageUpwards(methodName, value, options); }
     }
 
     public enum SendMessageOptions
     {
         RequireReceiver = 0,
         DontRequireReceiver = 1
-    }
-
-    public enum Space
-    {
-        World = 0,
-        Self = 1
     }
 }

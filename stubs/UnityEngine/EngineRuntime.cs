@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: the host-facing runtime (not Unity API) that runs frames, object
-// lifetimes, engine messages, destroys, prefabs, pointer/key input and OnGUI buttons.
+// Stand-in for the Unity engine: EngineRuntime, the host-facing runtime (not Unity API): frames, lifetimes, messages, prefabs, input.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -104,7 +103,7 @@ namespace UnityEngine
         /// <summary>Sets the pointer (mouse button 0) position and state; edges last one frame.</summary>
         public static void SetPointer(Vector3 screenPos, bool down) { Input.SetPointer(screenPos, down); }
 
-        /// <summary>Presses and releases a key: GetKeyDown and GetKeyUp are true for the next frame.</summary>
+        /// <summary>Presses and releases a key: GetKeyUp is true for the next frame.</summary>
         public static void PressKey(KeyCode key) { Input.PressKey(key); }
 
         /// <summary>Runs every active behaviour's OnGUI once, with the button of this label pressed;

@@ -14,21 +14,8 @@ namespace UnityEngine
         Transform trans;
 
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
-        public GameObject(string name) : this(name, new Type[0]) { }
-
-        public GameObject(string name, params Type[] components)
-        {
-            this.name = name;
-            trans = new Transform();
-            trans.gameObject = this;
-            this.components.Add(trans);
-            EngineRuntime.roots.Add(this);
-            foreach (Type t in components) AddComponent(t);
-        }
+        public GameObject(string name) : this(name, new Transform()) { }
 
         internal GameObject(string name, Transform transform)
         {
@@ -65,9 +52,6 @@ namespace UnityEngine
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -150,17 +134,6 @@ namespace UnityEngine
             foreach (Transform child in go.trans.children.ToArray()) Collect(child.gameObject, type, includeInactive, found);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = trans; t != null; t = t.parent)
-            {
-                if (!t.gameObject.activeInHierarchy) continue;
-                Component c = t.gameObject.GetComponent(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return default(T);
-        }
-
         static T[] Convert<T>(Component[] cs)
         {
             T[] result = new T[cs.Length];
@@ -169,43 +142,11 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Deliver(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (Transform t in AllActive(trans)) any |= Deliver(t.gameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            for (Transform t = trans; t != null; t = t.parent) any |= Deliver(t.gameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        static List<Transform> AllActive(Transform root)
-        {
-            List<Transform> list = new List<Transform>();
-            if (!root.gameObject.active) return list;
-            list.Add(root);
-            foreach (Transform child in root.children.ToArray()) list.AddRange(AllActive(child));
-            return list;
         }
 
         static bool Deliver(GameObject go, string methodName, object value)

@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Input
     {
         static bool held, downEdge, upEdge;
-        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
@@ -15,9 +14,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && upEdge; }
         public static bool GetMouseButton(int button) { return button == 0 && (held || downEdge); }
 
-        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 
         internal static void SetPointer(Vector3 pos, bool down)
         {
@@ -29,14 +26,12 @@ namespace UnityEngine
 
         internal static void PressKey(KeyCode key)
         {
-            keysDown.Add(key);
             keysUp.Add(key);
         }
 
         internal static void EndFrame()
         {
             downEdge = upEdge = false;
-            keysDown.Clear();
             keysUp.Clear();
         }
 

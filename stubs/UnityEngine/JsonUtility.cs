@@ -16,12 +16,9 @@ namespace UnityEngine
             ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor
         };
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
-            if (obj == null) return "";
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+            return obj == null ? "" : JsonConvert.SerializeObject(obj, settings);
         }
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }

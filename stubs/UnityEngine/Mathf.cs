@@ -33,8 +33,5 @@ namespace UnityEngine
 
         /// <summary>An int in [min, max), or min when max &lt;= min.</summary>
         public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
-
-        /// <summary>A float in [min, max], both ends included.</summary>
-        public static float Range(float min, float max) { return min + (max - min) * value; }
     }
 }

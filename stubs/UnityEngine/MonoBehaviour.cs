@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Behaviour and MonoBehaviour (enabled, coroutines, Invoke, print).
+// Stand-in for the Unity engine: Behaviour and MonoBehaviour (enabled, coroutines, print).
 using System;
 using System.Collections;
 using System.Reflection;

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: the base Object (names, null checks, Destroy, Instantiate, finding objects).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,12 +42,6 @@ namespace UnityEngine
             EngineRuntime.ScheduleDestroy(obj, Time.time + delay);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            EngineRuntime.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
@@ -57,52 +50,21 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            return Cloner.Clone(original, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, null);
+            return Cloner.Clone(original);
         }
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            Object[] all = FindObjectsOfType(type);
+            T[] all = FindObjectsOfType<T>();
             return all.Length > 0 ? all[0] : null;
         }
 
+        /// <summary>The components of type T on active objects of the scene, in hierarchy order.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            List<Object> found = new List<Object>();
-            foreach (GameObject root in EngineRuntime.Roots.ToArray())
-            {
-                if (!root.activeSelf) continue;
-                if (type == typeof(GameObject)) { CollectActive(root, found); continue; }
-                found.AddRange(root.GetComponentsInChildren(type, false));
-            }
+            List<T> found = new List<T>();
+            foreach (GameObject root in EngineRuntime.roots.ToArray()) found.AddRange(root.GetComponentsInChildren<T>());
             return found.ToArray();
-        }
-
-        static void CollectActive(GameObject go, List<Object> found)
-        {
-            if (!go.activeSelf) return;
-            found.Add(go);
-            foreach (Transform t in go.transform) CollectActive(t.gameObject, found);
         }
     }
 }

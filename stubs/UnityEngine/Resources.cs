@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-        public static Object Load(string path, Type type)
+        static Object Load(string path, Type type)
         {
             GameObject prefab;
             if (EngineRuntime.prefabs.TryGetValue(path, out prefab)) return AsType(prefab, type);
@@ -32,8 +32,7 @@ namespace UnityEngine
                 foreach (string ext in textExtensions)
                 {
                     if (!File.Exists(file + ext)) continue;
-                    byte[] bytes = File.ReadAllBytes(file + ext);
-                    return new TextAsset(bytes) { name = Path.GetFileName(path) };
+                    return new TextAsset(File.ReadAllText(file + ext)) { name = Path.GetFileName(path) };
                 }
             }
             return Placeholder(path, type);
@@ -45,46 +44,45 @@ namespace UnityEngine
             return typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
         }
 
-        /// <summary>Blank art for a missing GameObject, Transform or Sprite; the same one for each path.</summary>
+        /// <summary>Blank art for a missing GameObject, Transform or Sprite, the same one for each path: an object outside the scene.</summary>
         static Object Placeholder(string path, Type type)
         {
-            string key = path + "|" + (type == typeof(Transform) || type == typeof(Object) ? typeof(GameObject) : type).Name;
-            Object found;
-            if (placeholders.TryGetValue(key, out found)) return AsType(found as GameObject, type) ?? found;
-            string name = Path.GetFileName(path);
-            Object made = null;
-            if (type == typeof(Object) || type == typeof(GameObject) || type == typeof(Transform))
+            bool art = type == typeof(Object) || type == typeof(GameObject) || type == typeof(Transform);
+            if (!art && type != typeof(Sprite)) return null;
+            string key = path + (art ? "|GameObject" : "|Sprite");
+            Object made;
+            if (!placeholders.TryGetValue(key, out made))
             {
-                GameObject go = new GameObject(name);
-                EngineRuntime.RegisterPrefab("\0placeholder/" + path, go);
-                made = go;
+                string name = Path.GetFileName(path);
+                if (art)
+                {
+                    GameObject go = new GameObject(name);
+                    go.isTemplate = true;
+                    EngineRuntime.roots.Remove(go);
+                    made = go;
+                }
+                else made = new Sprite { name = name };
+                Debug.LogWarning("Resources.Load: no asset at '" + path + "', using a blank " + type.Name);
+                placeholders[key] = made;
             }
-            else if (type == typeof(Sprite)) made = new Sprite { name = name };
-            if (made == null) return null;
-            Debug.LogWarning("Resources.Load: no asset at '" + path + "', using a blank " + type.Name);
-            placeholders[key] = made;
             return made is GameObject g ? AsType(g, type) : made;
         }
     }
 
     public class TextAsset : Object
     {
-        readonly byte[] data;
+        readonly string content;
 
-        public TextAsset() : this(new byte[0]) { }
-        internal TextAsset(byte[] data) { this.data = data; }
+        internal TextAsset(string text) { content = text; }
 
-        public string text { get { return new StreamReader(new MemoryStream(data), System.Text.Encoding.UTF8, true).ReadToEnd(); } }
-        public byte[] bytes { get { return data; } }
+        public string text { get { return content; } }
 
-        public override string ToString() { return text; }
+        public override string ToString() { return content; }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
-        public static ScriptableObject CreateInstance(Type type)
+        internal static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";

@@ -23,8 +23,7 @@ namespace Holoville.HOTween.Core
         bool killed;
 
         public bool isComplete { get { return complete; } }
-        public bool isPaused { get { return paused; } }
-        public float fullDuration { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
+        internal float fullDuration { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
 
         internal bool isKilled { get { return killed; } }
 
@@ -34,9 +33,6 @@ namespace Holoville.HOTween.Core
             loopType = type;
             delay = delayLeft = delayTime;
         }
-
-        /// <summary>Reads the start values once, when the tween first plays.</summary>
-        protected virtual void Startup() { }
 
         /// <summary>Sets the targets as they are at time t of one loop.</summary>
         protected abstract void Render(float t);
@@ -61,7 +57,6 @@ namespace Holoville.HOTween.Core
             if (!started)
             {
                 started = true;
-                Startup();
                 if (onStart != null) onStart();
             }
             bool done = pos >= fullDuration;
@@ -112,14 +107,6 @@ namespace Holoville.HOTween.Core
         {
             Rewind();
             Play();
-        }
-
-        /// <summary>Jumps to the end; a tween that loops forever has none.</summary>
-        public void Complete()
-        {
-            if (killed || loops < 0) return;
-            delayLeft = 0;
-            GoTo(fullDuration);
         }
 
         public virtual void Kill()

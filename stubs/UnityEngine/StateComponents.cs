@@ -4,7 +4,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool mute;
-        public float volume = 1f;
     }
 
     public class Animator : Behaviour

@@ -1,0 +1,325 @@
+// Builds the game's scene in code: one root object per scene object with the game's own
+// component, every serialized reference still null filled by one rule, and the few things the
+// rule cannot know set by hand.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scene
+{
+    public static readonly Assembly game = typeof(GameData).Assembly;
+    public static readonly Assembly engine = typeof(GameObject).Assembly;
+
+    // Battle objects live under the dungeon root, which the game switches on when a fight starts.
+    static readonly string[] dungeonTypes = { "Dungeon", "Battle", "Board", "HUD", "BattlePrepareController",
+        "BattleSettings", "SettleController", "LosePanel", "RewardController" };
+    // Scene objects outside both roots.
+    static readonly string[] globalTypes = { "GameData", "AlwaysOnline", "BFMessageBox", "PopupText", "PopupWarning1",
+        "SceneLoadingPanel", "GuideManager", "XiaoMiService" };
+    // Scene objects under the menu root that are not panels.
+    static readonly string[] menuTypes = { "Title", "BottomBar", "ClickToStart", "SummonGuide", "TeamFormatGuide",
+        "EvolveHeroGuide", "LoadingPanel" };
+    // Grid cells and prefabs: never scene roots.
+    static readonly string[] notRoots = { "DungeonItem", "AwardContainer", "GalleryJobController", "UIGridWindowContainer",
+        "ListContainer", "SlideAnimatePanel", "VigorPanel" };
+    // Object fields that the code takes a component from: owner type, field ("*" for all),
+    // component, and "off" for objects that start switched off.
+    static readonly string[][] parts = {
+        new[] { "Home", "cloud", "MeshRenderer" },
+        new[] { "ShopPanel", "marketRoot", "tk2dUIScrollableArea" },
+        new[] { "StatusAnimation", "*", "SpriteRenderer", "off" } };
+    // The cell component of each grid of a list screen, in the order of its gws.
+    static readonly Dictionary<string, string[]> grids = new Dictionary<string, string[]> {
+        { "AwardContainer", new[] { "SlotItem" } }, { "BagPanel", new[] { "SlotItem" } },
+        { "ChoseHero", new[] { "HeroItem" } }, { "HeroPanel", new[] { "HeroItem" } },
+        { "DungeonItem", new[] { "SlotItem" } }, { "DungeonPanel", new[] { "DungeonItem" } },
+        { "SpecialDunPanel", new[] { "SpecialSceneTabItem", "DungeonItem" } },
+        { "GalleryJobController", new[] { "SlotItem" } }, { "GiftPanel", new[] { "GiftItem" } },
+        { "HeroDetail", new[] { "SlotItem", "SlotItem" } }, { "LoginBonusPanel", new[] { "SlotItem" } },
+        { "PowerUp", new[] { "DetailStatusBar", "DetailStatusBar" } }, { "QuestPanel", new[] { "QuestItem" } },
+        { "SceneAwardPanel", new[] { "SceneAwardItem" } }, { "ShopIAP", new[] { "GemGoodsItem" } },
+        { "ShopPanel", new[] { "GoodsItem" } }, { "SweepPanel", new[] { "SlotItem" } },
+        { "TeamFormation", new[] { "TeamFormationItem" } } };
+    // Sizes of the arrays of scene objects that the code indexes.
+    static readonly Dictionary<string, int> sizes = new Dictionary<string, int> {
+        { "GalleryPanel.galleryControllers", 7 }, { "QuestDetail.icos", 3 }, { "QuestDetail.awards", 3 },
+        { "SettingPanel.checks", 4 }, { "DungeonItem.stars", 3 }, { "HeroItem.stars", 6 }, { "SlotItem.stars", 6 },
+        { "StarsEffe.stars", 6 }, { "SkillsEnhance.skillItems", 4 }, { "PowerUp.tms", 7 }, { "PowerUp.slotItems", 6 },
+        { "SecClass.jobItems", 6 }, { "BottomBar.btnBgs", 9 } };
+    static readonly string[] heroParts = { "Hero", "HeroAnimation", "HeroPrepare", "SkillManager", "StatusAnimation" };
+
+    static List<Component> roots = new List<Component>();
+    static bool reload;
+
+    public static Type FindType(string name)
+    {
+        return game.GetType(name) ?? engine.GetTypes().FirstOrDefault(t => t.Name == name);
+    }
+
+    static bool IsRootType(Type t)
+    {
+        if (t.IsAbstract || t.IsGenericType || notRoots.Contains(t.Name) || !typeof(MonoBehaviour).IsAssignableFrom(t))
+            return false;
+        if (dungeonTypes.Contains(t.Name) || globalTypes.Contains(t.Name) || menuTypes.Contains(t.Name))
+            return true;
+        for (Type b = t.BaseType; b != null; b = b.BaseType)
+        {
+            if (b.Name == "Panel" || b.IsGenericType && (b.Name.StartsWith("Singleton")))
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// A new scene on a clean engine: the objects, their fields, then one frame.
+    /// </summary>
+    public static void Build()
+    {
+        EngineRuntime.Reset();
+        Load();
+    }
+
+    // Also a level load, where the objects kept across loads stay and are not made again.
+    static void Load()
+    {
+        EngineRuntime.onLoadLevel = name => reload = true;
+        roots.Clear();
+        RegisterPrefabs();
+
+        GameObject menu = new GameObject("Menu");
+        GameObject dungeon = new GameObject("Dungeon");
+        foreach (Type t in game.GetTypes().Where(IsRootType).OrderBy(t => t.Name).Append(typeof(BattleForceClient)))
+        {
+            Component kept = EngineRuntime.Roots.Select(r => r.GetComponent(t)).FirstOrDefault(c => c != null);
+            if (kept != null)
+            {
+                roots.Add(kept);
+                continue;
+            }
+            GameObject go = new GameObject(t.Name);
+            go.SetActive(false);
+            if (dungeonTypes.Contains(t.Name))
+                go.transform.parent = dungeon.transform;
+            else if (!globalTypes.Contains(t.Name) && (typeof(Panel).IsAssignableFrom(t) || menuTypes.Contains(t.Name)))
+                go.transform.parent = menu.transform;
+            roots.Add(go.AddComponent(t));
+        }
+        Component board = roots.Find(r => r.GetType().Name == "Board");
+        if (board != null && board.transform.childCount == 0)
+            BuildSeats(board);
+        foreach (Component c in roots.ToArray())
+        {
+            SetIfField(c, "menuRoot", menu);
+            SetIfField(c, "dungeonRoot", dungeon);
+            Fill(c, 0);
+        }
+        // Screens and overlays start closed; the game opens them.
+        foreach (Component c in roots)
+            (c.GetType().GetField("content")?.GetValue(c) as GameObject)?.SetActive(false);
+        dungeon.SetActive(false);
+
+        // GameData wakes first: every other object reads the tables.
+        roots.Find(r => r is GameData).gameObject.SetActive(true);
+        GameData.AdjustData(GameData.data);
+        Language.ItemCsvSourceDropFresh();
+        GameData.Instance._researchMgr = new ResearchManager();
+        GameData.researchMgr.Update();
+        // Master Audio's playlists, one object per music name, each playing its own clip.
+        GameObject music = new GameObject("Music");
+        foreach (FieldInfo f in typeof(GameConfig).GetFields().Where(f => f.Name.StartsWith("musicName_")))
+        {
+            string name = (string)f.GetValue(GameData.gameConfig);
+            if (music.transform.Find(name) == null)
+            {
+                GameObject list = new GameObject(name);
+                list.transform.parent = music.transform;
+                list.AddComponent<PlaylistController>().clips.Add(name);
+            }
+        }
+        foreach (Component c in roots)
+            c.gameObject.SetActive(true);
+        Frame();
+    }
+
+    // Twelve seats on the board, each holding one hero object.
+    static void BuildSeats(Component board)
+    {
+        FieldInfo seatsField = board.GetType().GetField("seats");
+        FieldInfo herosField = board.GetType().GetField("heros");
+        Array seats = (Array)seatsField.GetValue(board);
+        Array heros = (Array)herosField.GetValue(board);
+        for (int i = 0; i < seats.Length; i++)
+        {
+            GameObject seat = new GameObject("seat" + i);
+            seat.transform.parent = board.transform;
+            GameObject hero = new GameObject("hero" + i);
+            hero.transform.parent = seat.transform;
+            foreach (string part in heroParts)
+            {
+                Type t = FindType(part);
+                if (t != null)
+                    hero.AddComponent(t);
+            }
+            hero.AddComponent<BoxCollider2D>();
+            seats.SetValue(seat.transform, i);
+            heros.SetValue(hero.GetComponent(herosField.FieldType.GetElementType()), i);
+            foreach (Component c in hero.GetComponents<MonoBehaviour>())
+                Fill(c, 1);
+        }
+    }
+
+    static void RegisterPrefabs()
+    {
+        Prefab("Menu/AwardContainer", "AwardContainer");
+        Prefab("Menu/BuySlotBtn", "BuySlotBtn");
+        Prefab("Menu/cardEmpty", null);
+    }
+
+    static void Prefab(string path, string component)
+    {
+        GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+        EngineRuntime.RegisterPrefab(path, go);
+        Type t = component == null ? null : FindType(component);
+        if (t != null)
+            Fill(go.AddComponent(t), 1);
+    }
+
+    static void SetIfField(Component c, string name, object value)
+    {
+        FieldInfo f = c.GetType().GetField(name);
+        if (f != null && f.FieldType.IsInstanceOfType(value))
+            f.SetValue(c, value);
+    }
+
+    static IEnumerable<FieldInfo> SerializedFields(Type t)
+    {
+        for (; t != null && t.Assembly == game; t = t.BaseType)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
+                    yield return f;
+            }
+        }
+    }
+
+    static bool IsSceneRef(Type t)
+    {
+        return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
+    }
+
+    /// <summary>
+    /// The one rule for serialized fields still null: a scene root of that type if there is one
+    /// (or the object itself or an ancestor carrying it), else a new child named after the field
+    /// carrying that component. Arrays and lists come back empty, as the engine loads them; null
+    /// entries of a sized array are filled like single fields.
+    /// </summary>
+    public static void Fill(Component c, int depth)
+    {
+        List<FieldInfo> fields = SerializedFields(c.GetType()).ToList();
+        Transform parent = c.transform;
+        FieldInfo content = fields.Find(f => f.Name == "content" && f.FieldType == typeof(GameObject));
+        if (content != null)
+        {
+            if (content.GetValue(c) == null)
+                content.SetValue(c, Make(c, "content", typeof(GameObject), depth));
+            parent = ((GameObject)content.GetValue(c)).transform;
+        }
+        UIGridWindowContainer list = c as UIGridWindowContainer;
+        if (list != null && (list.gws == null || list.gws.Length == 0) && grids.ContainsKey(c.GetType().Name))
+            list.gws = grids[c.GetType().Name].Select((cell, i) => Grid(parent, "gw" + i, cell, depth)).ToArray();
+        foreach (FieldInfo f in fields)
+        {
+            Type ft = f.FieldType;
+            object v = f.GetValue(c);
+            if (IsSceneRef(ft))
+            {
+                if (v == null || v is UnityEngine.Object o && o == null)
+                    f.SetValue(c, Make(c, f.Name, ft, depth, parent));
+            }
+            else if (ft.IsArray)
+            {
+                Type et = ft.GetElementType();
+                Array a = (Array)v ?? Array.CreateInstance(et, 0);
+                int size;
+                if (a.Length == 0 && sizes.TryGetValue(c.GetType().Name + "." + f.Name, out size))
+                    a = Array.CreateInstance(et, size);
+                if (IsSceneRef(et))
+                {
+                    for (int i = 0; i < a.Length; i++)
+                        if (a.GetValue(i) == null)
+                            a.SetValue(Make(c, f.Name + i, et, depth, parent), i);
+                }
+                f.SetValue(c, a);
+            }
+            else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                f.SetValue(c, Activator.CreateInstance(ft));
+            }
+        }
+    }
+
+    // A grid whose cell template carries the cell's component and a tk2dUIItem for taps.
+    static UIGridWindow Grid(Transform parent, string name, string cell, int depth)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent;
+        UIGridWindow gw = go.AddComponent<UIGridWindow>();
+        Fill(gw, depth + 1);
+        GameObject template = gw.template.gameObject;
+        template.SetActive(false);
+        template.AddComponent<tk2dUIItem>();
+        Type t = FindType(cell);
+        if (t != null)
+            Fill(template.AddComponent(t), depth + 2);
+        return gw;
+    }
+
+    static object Make(Component owner, string name, Type type, int depth, Transform parent = null)
+    {
+        if (type.Assembly == game)
+        {
+            Component found = roots.Find(r => r.GetType() == type) ?? roots.Find(r => type.IsInstanceOfType(r));
+            for (Transform t = owner.transform; found == null && t != null; t = t.parent)
+                found = t.GetComponent(type);
+            if (found != null)
+                return found;
+        }
+        if (type.IsAbstract || depth > 4 && type != typeof(GameObject) && type != typeof(Transform))
+            return null;
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent ?? owner.transform;
+        string field = name.TrimEnd("0123456789".ToCharArray());
+        foreach (string[] part in parts)
+        {
+            if (owner.GetType().Name == part[0] && (part[1] == field || part[1] == "*"))
+            {
+                go.AddComponent(FindType(part[2]));
+                go.SetActive(part.Length < 4);
+            }
+        }
+        if (type == typeof(GameObject))
+            return go;
+        if (type == typeof(Transform))
+            return go.transform;
+        Component c = go.AddComponent(type);
+        if (type.Assembly == game)
+            Fill(c, depth + 1);
+        return c;
+    }
+
+    /// <summary>
+    /// Runs one frame on the fixed step; a level load asked for during it rebuilds the scene.
+    /// </summary>
+    public static void Frame()
+    {
+        EngineRuntime.Step(1 / 30f);
+        if (reload)
+        {
+            reload = false;
+            Load();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+/*
+ * Direction of a panel's move-in/out effect.
+ */
+public enum InOutType
+{
+    moveIn,
+    moveOut,
+}

@@ -1,0 +1,9 @@
+namespace Model
+{
+    public enum AnimationType
+    {
+        newnode,
+        animation,
+        action,
+    }
+}

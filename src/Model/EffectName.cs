@@ -1,0 +1,28 @@
+namespace Model
+{
+    /// <summary>
+    /// Names are parsed from the skill table's effect text, so they match it exactly.
+    /// </summary>
+    public enum EffectName
+    {
+        Damage,
+        Magic,
+        Heal,
+        Poison,
+        Silent,
+        Drain,
+        Stun,
+        Shield,
+        HealHP,
+        Hot,
+        ATKBuff,
+        AtkIncrease,
+        Enhance,
+        EnhanceR,
+        Reduce,
+        ReduceR,
+        Dispel,
+        Charge,
+        Property,
+    }
+}

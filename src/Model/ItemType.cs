@@ -1,0 +1,12 @@
+namespace Model
+{
+    public enum ItemType
+    {
+        None,
+        money,
+        bookSilver,
+        bookGolden,
+        material,
+        spirit,
+    }
+}

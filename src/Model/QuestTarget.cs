@@ -1,0 +1,17 @@
+namespace Model
+{
+    public enum QuestTarget
+    {
+        SkillUpgrade,
+        EquipmentEnhance,
+        Shop,
+        BuyGold,
+        DungeonAny,
+        DungeonHard,
+        DungeonHell,
+        DungeonGold,
+        DungeonMaterial,
+        DungeonSlame,
+        DungeonRaid,
+    }
+}

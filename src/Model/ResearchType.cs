@@ -1,0 +1,7 @@
+namespace Model
+{
+    public enum ResearchType
+    {
+        prop,
+    }
+}

@@ -1,0 +1,22 @@
+namespace Model
+{
+    public enum TargetChoice
+    {
+        standard,
+        line,
+        front,
+        row,
+        back,
+        all,
+        randomTwo,
+        randomThree,
+        spawn,
+        allies,
+        allyHp,
+        allyHpTopThree,
+        self,
+        weakest,
+        allyBack,
+        cleave,
+    }
+}

@@ -1,0 +1,33 @@
+/*
+ * The sorting layers the game draws in; GameConfig.sortinglayerNameStr gives each its name.
+ */
+public enum SortingLayerEnum
+{
+    Board,
+    BoardEffect,
+    BattleUI,
+    Settle,
+    Home,
+    HeroPanel,
+    HeroPanelBottom,
+    FuncPanel,
+    HeroDetail,
+    TeamManage,
+    Powerup,
+    ChooseHero,
+    ChooseHeroBottom,
+    ChooseHeroDetail,
+    ChooseHeroTitle,
+    MapPanel,
+    DungeonPanel,
+    DungeonItem,
+    DungeonConfirm,
+    BagPanel,
+    BagTitle,
+    BagDetail,
+    Popup,
+    Default,
+    DefaultUp,
+    Guide,
+    GuideUp,
+}

@@ -1,0 +1,210 @@
+using System.Linq;
+using Model;
+using Xunit;
+
+// The rules that battles rest on: targets, damage and heal, statuses, effects, layouts, results.
+[Collection("Engine")]
+public class BattleRuleTests
+{
+    static Hero[] heros;
+
+    // A board where every seat holds a level-1 hero 101 with the given hp, no crits, no defence.
+    static void Board12()
+    {
+        Scene.Build();
+        Commands.Find("Dungeon").SetActive(true);
+        heros = Board.Instance.heros;
+        for (int i = 0; i < 12; i++)
+        {
+            heros[i].seat = i;
+            heros[i].CreateHero(HeroInfo.CreateHero(101, 1, 0, 1));
+            Set(heros[i], 100, 0, 0, 0);
+        }
+    }
+
+    static void Set(Hero h, float hp, float def, float res, float crt)
+    {
+        h.hpMax = new PropertyFloat(hp);
+        h.hp = hp;
+        h.def = new PropertyFloat(def);
+        h.res = new PropertyFloat(res);
+        h.crt = new PropertyFloat(crt);
+    }
+
+    static int[] Seats(Hero[] targets)
+    {
+        return targets == null ? null : targets.Select(t => t == null ? -1 : t.seat).ToArray();
+    }
+
+    static int[] Targets(int seat, TargetChoice choice)
+    {
+        return Seats(Board.Instance.GetTargets(heros[seat], choice));
+    }
+
+    [Fact]
+    public void TargetsFollowTheSeatsAndSkipDeadAndEmptyOnes()
+    {
+        Board12();
+        Assert.Equal(new[] { 7 }, Targets(1, TargetChoice.standard));
+        Assert.Equal(new[] { 7, 10 }, Targets(4, TargetChoice.line));
+        Assert.Equal(new[] { 6, 7, 8 }, Targets(0, TargetChoice.front));
+        Assert.Equal(new[] { 9, 10, 11 }, Targets(0, TargetChoice.back));
+        Assert.Equal(new[] { 3, 4, 5 }, Targets(0, TargetChoice.allyBack));
+        Assert.Equal(new[] { 0, 1, 2 }, Targets(6, TargetChoice.row));
+        Assert.Equal(new[] { 0 }, Targets(0, TargetChoice.self));
+        Assert.Equal(new[] { 1 }, Targets(0, TargetChoice.spawn));
+        Assert.Equal(6, Targets(0, TargetChoice.allies).Length);
+        Assert.Equal(new[] { 0, 1, 2 }, Targets(0, TargetChoice.allyHpTopThree));
+        Assert.Equal(2, Targets(0, TargetChoice.randomTwo).Length);
+        Assert.Equal(3, Targets(0, TargetChoice.randomThree).Distinct().Count());
+
+        heros[7].dead = true;
+        heros[6].isNull = true;
+        Assert.Equal(new[] { 8 }, Targets(1, TargetChoice.standard));
+        Assert.Equal(new[] { 8, 11 }, Targets(1, TargetChoice.cleave));
+        Assert.Equal(new[] { 10 }, Targets(4, TargetChoice.line));
+        Assert.Equal(new[] { 8, 9, 10, 11 }, Targets(0, TargetChoice.all));
+        heros[8].dead = true;
+        Assert.Equal(new[] { 9, 10, 11 }, Targets(0, TargetChoice.row));
+
+        heros[10].hp = 5;
+        Assert.Equal(new[] { 10 }, Targets(0, TargetChoice.weakest));
+        heros[2].hp = 20;
+        Assert.Equal(new[] { 2 }, Targets(0, TargetChoice.allyHp));
+        for (int i = 6; i < 12; i++)
+        {
+            heros[i].dead = true;
+        }
+        Assert.Null(Targets(0, TargetChoice.standard));
+        Assert.Empty(Targets(0, TargetChoice.all));
+        Assert.Equal(new[] { -1 }, Targets(0, TargetChoice.weakest));
+    }
+
+    [Fact]
+    public void DamageTakesCritDefenceShieldsAndTheMinimumOfOne()
+    {
+        Board12();
+        Hero h = heros[0];
+        Set(h, 100, 30, 10, 0);
+        Assert.Equal(20, h.Damage(50, false, 0));
+        Assert.Equal(50, h.Damage(50, true, 0));
+        Assert.Equal(30, h.hp);
+        Assert.Equal(1, h.Damage(5, false, 0));
+        Assert.Equal(70, h.Damage(50, false, 100));
+        Assert.Equal(90, h.MagicDamage(50, false, 100));
+
+        Set(h, 100, 0, 0, 0);
+        h.dead = false;
+        h.status.Shield(30, 2);
+        Assert.Equal(0, h.Damage(20, false, 0));
+        Assert.Equal(100, h.hp);
+        Assert.Equal(15, h.Damage(25, false, 0));
+        Assert.Equal(85, h.hp);
+        Assert.Equal(0, h.status.shield);
+
+        h.Damage(500, false, 0);
+        Assert.Equal(0, h.hp);
+        Assert.True(h.dead);
+    }
+
+    [Fact]
+    public void HealIsScaledCritDoubledAndClampedToMaxHp()
+    {
+        Board12();
+        Hero h = heros[0];
+        h.hp = 10;
+        h.Heal(20, 0);
+        Assert.Equal(30, h.hp);
+        h.beHealRate = new PropertyFloat(0.5f);
+        h.Heal(40, 100);
+        Assert.Equal(70, h.hp);
+        h.Heal(500, 0);
+        Assert.Equal(100, h.hp);
+    }
+
+    [Fact]
+    public void StatusesTickAndEnd()
+    {
+        Board12();
+        Hero h = heros[0];
+        h.status.Stun(1);
+        h.status.Silent(2);
+        Assert.False(h.status.canAction);
+        Assert.False(h.status.canUseSkill);
+        h.Tick();
+        h.End();
+        Assert.True(h.status.canAction);
+        Assert.False(h.status.canUseSkill);
+        h.Tick();
+        h.End();
+        Assert.True(h.status.canUseSkill);
+
+        h.status.BePoison(12, 2);
+        h.Tick();
+        Assert.Equal(88, h.hp);
+        h.End();
+        h.status.AddHot(5, 1);
+        h.Tick();
+        Assert.Equal(88 - 12 + 5, h.hp);
+        h.End();
+        Assert.Empty(h.status.list);
+
+        float atk = h.atk;
+        h.status.AddAtkBuff(10, 1);
+        Assert.Equal(atk + 10, (float)h.atk);
+        h.Tick();
+        h.End();
+        Assert.Equal(atk, (float)h.atk);
+    }
+
+    [Fact]
+    public void EffectsParseFromTheirText()
+    {
+        Effect e = new Effect();
+        e.StringToEffect("Damage#1.5#10#atk");
+        Assert.Equal(EffectName.Damage, e.name);
+        Assert.Equal(new float[] { 1.5f, 10, 0 }, e.values);
+        Assert.Equal("atk", e.strings[2]);
+        Assert.Equal("Damage#1.5#10#atk", e.EffectToString());
+    }
+
+    [Fact]
+    public void LayoutStringsPlaceMonstersInSixSeats()
+    {
+        Assert.Equal("12a", CustomExtension.TeamString("1a"));
+        MonsterCsvUnit[] units = CustomExtension.TeamMonster("3abA#101#202");
+        Assert.Equal(new[] { 101, 202, 101 }, units.Take(3).Select(u => u.id));
+        Assert.True(units[2].isElite);
+        Assert.All(units.Skip(3), u => Assert.Null(u));
+        units = CustomExtension.TeamMonster("12a22bb#7#8");
+        Assert.Null(units[0]);
+        Assert.Equal(7, units[1].id);
+        Assert.Equal(new[] { 8, 8 }, new[] { units[3].id, units[5].id });
+    }
+
+    [Fact]
+    public void WinSideAndStarsCountTheDeadAndTheTurnCap()
+    {
+        Board12();
+        Battle battle = Battle.Instance;
+        battle.turns = 0;
+        Assert.Equal(0, battle.GetWinSide());
+        for (int i = 6; i < 12; i++)
+        {
+            heros[i].dead = true;
+        }
+        Assert.Equal(-1, battle.GetWinSide());
+        battle.turns = battle.turnsCap;
+        Assert.Equal(1, battle.GetWinSide());
+        battle.turns = 0;
+
+        heros[0].dead = true;
+        heros[1].isNull = true;
+        Assert.Equal(1, battle.GetDeadHero());
+        for (int i = 0; i < 6; i++)
+        {
+            heros[i].dead = true;
+        }
+        Assert.Equal(1, battle.GetWinSide());
+    }
+}

@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The map, dungeon choice, sweeps, event dungeons and scene star rewards, through the scene; then
+// the rules under them.
+[Collection("Engine")]
+public class DungeonTests
+{
+    static DungeonTests()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "dungeon-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
+    }
+
+    static string Run(string line)
+    {
+        StringWriter output = new StringWriter();
+        Commands.Run(line, output);
+        return output.ToString();
+    }
+
+    static UserData NewPlayer()
+    {
+        Scene.Build();
+        UserData.Initialize();
+        return UserData.Instance;
+    }
+
+    static int Bag(int itemId)
+    {
+        UserData.ItemData d = UserData.Instance.GetItem(itemId);
+        return d == null ? 0 : d.quantity;
+    }
+
+    [Fact]
+    public void MapOpensSceneDungeonsAndACardStartsOnlyWhenUnlockedWithVigor()
+    {
+        UserData user = NewPlayer();
+        Run("send Home OnDungeonPress");
+        Run("send MapPanel SimulateClickScene 1");
+        string list = Run("show DungeonPanel");
+        Assert.Contains("\"1-1 Forest Edge\"", list);
+        Assert.Contains("\"1-3 Old Tower\"", list);
+        Run("send DungeonPanel RefreshListByDiff 2");
+        Assert.Contains("\"1-1 Forest Edge\"", Run("show DungeonPanel"));
+        Run("send DungeonPanel RefreshListByDiff 1");
+
+        int vigor = user.vigor;
+        Run("send DungeonPanel OnBattlePress 1");
+        Assert.Equal(vigor, user.vigor);
+        Assert.False(Commands.Find("Dungeon").activeInHierarchy);
+
+        user.vigor = 5;
+        Run("send DungeonPanel OnBattlePress 0");
+        Assert.Equal(5, user.vigor);
+        Assert.False(Commands.Find("Dungeon").activeInHierarchy);
+
+        user.vigor = 20;
+        Run("send DungeonPanel OnBattlePress 0");
+        Assert.Equal(14, user.vigor);
+        Assert.True(Commands.Find("Dungeon").activeInHierarchy);
+        Assert.Equal(1, Dungeon.Instance.dungeonInfo.id);
+    }
+
+    [Fact]
+    public void SweepOfAClearedDungeonSpendsVigorAndGrantsLoot()
+    {
+        UserData user = NewPlayer();
+        Run("send MapPanel SimulateClickScene 1");
+        int vigor = user.vigor;
+        Run("send DungeonPanel OnSweepPress 0");
+        Assert.Equal(vigor, user.vigor);
+
+        DungeonInfo.GetDungeonInfo(1).DungeonWin(3);
+        int money = user.money;
+        Console.Error.WriteLine("DBG " + Run("send DungeonPanel OnSweepPress 0"));
+        Assert.Equal(vigor - 6, user.vigor);
+        SweepPanel sweep = Commands.Find("SweepPanel").GetComponent<SweepPanel>();
+        Assert.True(sweep.content.activeSelf);
+        Assert.Equal(money + sweep.coin, user.money);
+        Assert.Contains("\"" + sweep.coin + "\"", Run("show SweepPanel"));
+    }
+
+    [Fact]
+    public void EventDungeonsShowOneTabPerOpenSceneAndCountRunsPerDay()
+    {
+        UserData user = NewPlayer();
+        user.level = 5;
+        Run("send MapPanel SimulateClickScene 101");
+        Run("wait 1");
+        string panel = Run("show SpecialDunPanel");
+        foreach (string name in new[] { "Gold Cave", "Stone Mine", "Crystal Mine", "Slime Lake", "Raid" })
+            Assert.Contains("\"" + name + "\"", panel);
+        Assert.Contains("\"3/3\"", panel);
+
+        SceneInfo gold = SceneInfo.GetInfo(101);
+        gold.farmedTimes = 3;
+        int vigor = user.vigor;
+        Run("send SpecialDunPanel OnBattlePress 0");
+        Assert.Equal(vigor, user.vigor);
+        user.timeManager.GeneralReset();
+        Assert.Equal(0, gold.farmedTimes);
+    }
+
+    [Fact]
+    public void SceneRewardEveryTenStarsCollectsOnce()
+    {
+        UserData user = NewPlayer();
+        SceneInfo scene = SceneInfo.GetInfo(1);
+        SceneAwardInfo first = scene.sceneAwardInfos[0];
+        Assert.Equal(10, first.requestStar);
+        Assert.Equal(20, scene.sceneAwardInfos[1].requestStar);
+        Assert.False(first.Collect());
+
+        for (int id = 1; id <= 4; id++)
+            DungeonInfo.GetDungeonInfo(id).DungeonWin(3);
+        Assert.Equal(12, scene.star);
+        Assert.False(scene.sceneAwardInfos[1].canCollect);
+        int books = Bag(4);
+        Run("send MapPanel SimulateClickScene 1");
+        Run("send DungeonPanel OnSceneAwardPress");
+        Assert.Contains("\"12/10\"", Run("show SceneAwardPanel"));
+        Assert.True(first.Collect());
+        Assert.False(first.Collect());
+        Assert.Equal(books + 1, Bag(4));
+        Assert.True(first.isCollected);
+    }
+
+    [Fact]
+    public void FirstClearUnlocksNextAndBestRecordStays()
+    {
+        NewPlayer();
+        DungeonInfo d1 = DungeonInfo.GetDungeonInfo(1);
+        Assert.False(DungeonInfo.GetDungeonInfo(2).unlocked);
+        d1.DungeonWin(1);
+        Assert.True(DungeonInfo.GetDungeonInfo(2).unlocked);
+        d1.DungeonWin(3);
+        d1.DungeonWin(2);
+        Assert.Equal(3, DungeonInfo.GetDungeonInfo(1).record);
+    }
+
+    [Fact]
+    public void AdjustDataBuildsDropListsAndItemSources()
+    {
+        NewPlayer();
+        Model.DungeonDesc desc = GameData.data.dungeonCsvs[1];
+        Assert.Equal(new[] { 301, 1001 }, desc.dropList);
+        Assert.Equal(1, GameData.data.itemCsvs[1001].sourceDungeon);
+        Assert.Equal(1, GameData.data.itemCsvs[301].sourceDungeon);
+    }
+}

@@ -1,0 +1,269 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// The hero screens (list, detail, team, evolve, power-up, sacrifice, second class, skills,
+// equipment, gallery) run through the scene, and the rules under them.
+[Collection("Engine")]
+public class HeroesTests
+{
+    static HeroesTests()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "heroes-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
+    }
+
+    static string Run(string line)
+    {
+        StringWriter output = new StringWriter();
+        Commands.Run(line, output);
+        return output.ToString();
+    }
+
+    static int Bag(int itemId)
+    {
+        UserData.ItemData d = UserData.Instance.GetItem(itemId);
+        return d == null ? 0 : d.quantity;
+    }
+
+    static void Give(int itemId, int quantity)
+    {
+        UserData.ItemManager.AddItem(ItemInfo.CreateItem(itemId, quantity), false);
+    }
+
+    /// <summary>
+    /// A new player with heroes 101 (3 stars, level 12), 202 (2 stars, level 20) and 103
+    /// (3 stars, level 5); 101 and 202 in the team.
+    /// </summary>
+    static UserData NewPlayer()
+    {
+        Scene.Build();
+        UserData.Initialize();
+        UserData user = UserData.Instance;
+        user.AddHero(HeroInfo.CreateHero(101, 3, 0, 12), false);
+        user.AddHero(HeroInfo.CreateHero(202, 2, 0, 20), false);
+        user.AddHero(HeroInfo.CreateHero(103, 3, 0, 5), false);
+        user.teamSet.SetHero(0, user.heroDatas[0]);
+        user.teamSet.SetHero(1, user.heroDatas[1]);
+        return user;
+    }
+
+    static HeroInfo Hero(int heroId)
+    {
+        return UserData.Instance.heroInfos.First(h => h.Id == heroId);
+    }
+
+    [Fact]
+    public void SortOrdersFollowStarLevelAndJob()
+    {
+        UserData user = NewPlayer();
+        Assert.Equal(new[] { 101, 103, 202 }, user.GetHeroList(SideMenu.SortType.star).Select(h => h.Id));
+        Assert.Equal(new[] { 202, 101, 103 }, user.GetHeroList(SideMenu.SortType.level).Select(h => h.Id));
+        Assert.Equal(new[] { 202, 101, 103 }, user.SortedHeroInfos.Select(h => h.Id));
+        Assert.Equal(new[] { 101, 103, 202 }, user.GetHeroList(SideMenu.SortType.job).Select(h => h.Id));
+    }
+
+    [Fact]
+    public void TeamHeroesAreEquipedAndSeatedByTheNextDungeon()
+    {
+        UserData user = NewPlayer();
+        Assert.True(Hero(101).isEquiped);
+        Assert.False(Hero(103).isEquiped);
+        user.teamSet.SetHero(0, Hero(103).data);
+        Assert.Equal(103, user.teamSet.heroDatas[0].heroData.GetInfo(true).Id);
+        Assert.False(Hero(101).isEquiped);
+        user.teamSet.SetHero(2, Hero(103).data);
+        Assert.True(user.teamSet.heroDatas[0].isNull);
+    }
+
+    [Fact]
+    public void StatsComeFromTheRowsAndTheEquipment()
+    {
+        NewPlayer();
+        HeroInfo hero = HeroInfo.CreateHero(101, 1, 0, 3);
+        // 320 + 30 × 2 levels, the amulet adds 2 × 5.
+        Assert.Equal(390, hero.hp, 3);
+        Assert.Equal(5, hero.crt, 3);
+        Assert.Equal(0.95f, hero.acc, 3);
+        Assert.StartsWith("380", hero.GetDetailPropertyText("hp"));
+        Assert.Contains("+10", hero.GetDetailPropertyText("hp"));
+        hero.isElite = true;
+        Assert.Equal(780, hero.hp, 3);
+    }
+
+    [Fact]
+    public void SkillTextCostAndLevelUp()
+    {
+        UserData user = NewPlayer();
+        SkillInfo skill = SkillInfo.GetSkillInfo(11, 3);
+        Assert.Equal("Deals 150% attack + 25 damage.", skill.description);
+        Assert.Equal(300, skill.cost);
+
+        HeroInfo hero = Hero(103);
+        int money = user.money;
+        hero.SkillLevelUp(0);
+        Assert.Equal(1, hero.skillInfos[0].level);
+        user.level = 5;
+        hero.SkillLevelUp(0);
+        Assert.Equal(2, hero.skillInfos[0].level);
+        Assert.Equal(money - 100, user.money);
+        user.money = 10;
+        hero.SkillLevelUp(0);
+        Assert.Equal(2, hero.data.skillLevels[0]);
+        Assert.Equal(10, user.money);
+    }
+
+    [Fact]
+    public void EquipmentStatsAndMaterialsByStar()
+    {
+        NewPlayer();
+        EquipmentInfo sword = EquipmentInfo.GetInfo(1, 1, 0, 2);
+        Assert.Equal(10, sword.properties.Single(p => p.name == "atk").value, 3);
+        Assert.Equal(1001, sword.upgradeMaterialItems[0].id);
+        Assert.Equal(1, sword.upgradeMaterialItems[0].quantity);
+        EquipmentInfo next = EquipmentInfo.GetInfo(1, 2, 3, 2);
+        // 2 × (10 + 1 × 2) + 1 × 3 × 1.5
+        Assert.Equal(28.5f, next.properties.Single(p => p.name == "atk").value, 3);
+        Assert.Equal(2, next.upgradeMaterialItems[0].quantity);
+        Assert.Equal(4, next.maxPower);
+    }
+
+    [Fact]
+    public void EquipmentPowerSpendsMaterialsAndPowersUpTheHero()
+    {
+        UserData user = NewPlayer();
+        HeroInfo hero = Hero(103);
+        EquipmentInfo sword = hero.equipments[0];
+        float atk = hero.atk;
+        Assert.False(sword.canUpgrade);
+        Give(1001, 10);
+        sword.Refresh();
+        int changes = 0;
+        hero.onEquipmentChanged += () => changes++;
+        sword.AddPower(hero);
+        Assert.Equal(1, sword.power);
+        Assert.Equal(9, Bag(1001));
+        Assert.Equal(atk + 1, hero.atk, 3);
+        Assert.Equal(1, changes);
+
+        Assert.False(hero.CanPowerUp);
+        Assert.False(hero.PowerUp());
+        foreach (EquipmentInfo e in hero.equipments)
+            while (!e.canPowerUp)
+                e.AddPower(hero);
+        Assert.True(hero.CanPowerUp);
+        Assert.True(hero.PowerUp());
+        Assert.Equal(1, hero.power);
+        Assert.All(hero.equipments, e => Assert.Equal(2, e.star));
+        Assert.Equal(0, hero.equipments[0].power);
+    }
+
+    [Fact]
+    public void ItemQuantitiesAreCappedAt999()
+    {
+        NewPlayer();
+        Give(1001, 1200);
+        ItemInfo need = ItemInfo.CreateItem(1001, 5);
+        Assert.Equal(999, need.bagQuantity);
+        Assert.True(need.canConsume);
+        Assert.True(need.Consume(false));
+        Assert.Equal(1195, Bag(1001));
+        Assert.False(ItemInfo.CreateItem(1002, 1).canConsume);
+    }
+
+    [Fact]
+    public void EvolveNeedsPiecesAndStopsAtTheTopStar()
+    {
+        UserData user = NewPlayer();
+        HeroInfo hero = Hero(103);
+        EvolveInfo evolve = hero.GetEvolveInfo();
+        Assert.Equal(103, evolve.heroPiece.id);
+        Assert.Equal(30, evolve.heroPiece.quantity);
+        Assert.Equal("Toughness", evolve.newSkill.name);
+        Assert.Contains("~", evolve.evolveDetail);
+        Give(103, 29);
+        Assert.False(evolve.Evolve());
+        Assert.Equal("Not enough spirits", evolve.evolveFailStr);
+        Assert.Equal(3, hero.star);
+        Assert.Equal(29, Bag(103));
+
+        Give(103, 1);
+        Assert.True(hero.GetEvolveInfo().Evolve());
+        Assert.Equal(4, hero.star);
+        Assert.Equal(0, Bag(103));
+        Assert.Equal(30, hero.level);
+        Assert.False(hero.skillInfos[1].isLock);
+        Assert.True(user.ownedHerosMap.Contains(103, 4));
+
+        hero.data.star = 6;
+        Assert.True(hero.isMaxStar);
+        EvolveInfo top = hero.GetEvolveInfo();
+        Assert.False(top.Evolve());
+        Assert.Equal("evolvemax", top.evolveFailStr);
+        Assert.Equal(6, hero.star);
+    }
+
+    [Fact]
+    public void SacrificeRefusesTeamHeroesAndGrantsSpirits()
+    {
+        UserData user = NewPlayer();
+        SacrificeInfo inTeam = Hero(101).sacrificeInfo;
+        Assert.False(inTeam.Sacrifice());
+        Assert.Equal(3, user.heroDatas.Count);
+
+        SacrificeInfo info = Hero(103).sacrificeInfo;
+        Assert.Equal("X30", info.numberString);
+        Assert.True(info.Sacrifice());
+        Assert.Equal(2, user.heroDatas.Count);
+        Assert.Equal(30, Bag(103));
+    }
+
+    [Fact]
+    public void SecondClassSpendsAMaterialHeroAndSetsTheClass()
+    {
+        UserData user = NewPlayer();
+        user.AddHero(HeroInfo.CreateHero(202, 1, 0, 1), false);
+        HeroInfo hero = Hero(103);
+        SecJobInfo sj = hero.secJobInfo;
+        Assert.Equal(5, sj.jobs.Count);
+        sj.selectIndex = 0;
+        Assert.Equal("Knight", sj.selectedJob.showName);
+        Assert.Equal(0, sj.selectedJob.level);
+        List<HeroInfo> materials = sj.selectedJob.materials;
+        Assert.Single(materials);
+        Assert.False(sj.Upgrade(new HeroInfo[0]));
+        Assert.True(sj.Upgrade(materials.ToArray()));
+        Assert.Equal(3, user.heroDatas.Count);
+        Assert.Equal(1, sj.selectedJob.level);
+        sj.SetSecJob();
+        Assert.Equal(2, hero.data.secJob);
+        Assert.Equal(13, hero.skillInfos[2].id);
+    }
+
+    [Fact]
+    public void BuyingSlotsSpendsGems()
+    {
+        UserData user = NewPlayer();
+        int stock = user.cardStock;
+        user.diamond = 9;
+        Assert.False(user.BuyCardStack());
+        Assert.Equal(stock, user.cardStock);
+        user.diamond = 10;
+        Assert.True(user.BuyCardStack());
+        Assert.Equal(stock + 6, user.cardStock);
+        Assert.Equal(0, user.diamond);
+    }
+
+    [Fact]
+    public void GalleryCountsEveryHeroAndStar()
+    {
+        UserData user = NewPlayer();
+        List<HeroInfo> warriors = user.GetHeroInfosByJobId(1);
+        Assert.Equal(new[] { 101, 101, 101, 101, 103, 103, 103, 103 }, warriors.Select(h => h.Id));
+        Assert.True(user.ownedHerosMap.Contains(101, 3));
+        Assert.False(user.ownedHerosMap.Contains(101, 4));
+    }
+}
