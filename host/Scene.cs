@@ -12,7 +12,7 @@ public static class Scene
     public static readonly Assembly game = typeof(GameData).Assembly;
     public static readonly Assembly engine = typeof(GameObject).Assembly;
 
-    // Battle objects live under the dungeon root, which the game switches on when a fight starts.
+    // Battle objects live under the dungeon root, which the game swaps with the menu root for a fight.
     static readonly string[] dungeonTypes = { "Dungeon", "Battle", "Board", "HUD", "BattlePrepareController",
         "BattleSettings", "SettleController", "LosePanel", "RewardController" };
     // Scene objects outside both roots.
@@ -78,6 +78,12 @@ public static class Scene
     public static void Build()
     {
         EngineRuntime.Reset();
+        // The save's change events drop the handlers of the objects just destroyed.
+        foreach (FieldInfo f in typeof(UserData).GetFields(BindingFlags.Static | BindingFlags.Public))
+        {
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+                f.SetValue(null, null);
+        }
         Load();
     }
 
@@ -107,7 +113,7 @@ public static class Scene
             roots.Add(go.AddComponent(t));
         }
         Component board = roots.Find(r => r.GetType().Name == "Board");
-        if (board != null && board.transform.childCount == 0)
+        if (board != null)
             BuildSeats(board);
         foreach (Component c in roots.ToArray())
         {
@@ -118,6 +124,7 @@ public static class Scene
         // Screens and overlays start closed; the game opens them.
         foreach (Component c in roots)
             (c.GetType().GetField("content")?.GetValue(c) as GameObject)?.SetActive(false);
+
         dungeon.SetActive(false);
 
         // GameData wakes first: every other object reads the tables.

@@ -13,6 +13,7 @@ public class DungeonPanel : UIGridWindowContainer
     public MapPanel mapPanel;
     public SceneAwardPanel sceneAwardPanel;
     public SweepPanel sweepPanel;
+    public MonsterManager monsterManager;
     public BFMessageBox messageBox;
     public TextMesh txt_star;
     public float itemHeight = 1.2f;
@@ -88,7 +89,6 @@ public class DungeonPanel : UIGridWindowContainer
         DungeonInfo info = dungeonInfos[index];
         if (info.record == 0 || !CanEnter(info, info.sweepVigor * info.sweepScroll))
             return;
-        MonsterManager monsterManager = Dungeon.Instance.monsterManager;
         List<Loot> loots = new List<Loot>();
         int coin = 0;
         for (int i = 0; i < info.sweepScroll; i++)

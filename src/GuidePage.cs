@@ -3,14 +3,26 @@
  */
 using UnityEngine;
 
-public class GuidePage : Panel
+public class GuidePage : MonoBehaviour
 {
     public TextMesh hintTxt;
+
+    public bool IsOpen
+    {
+        get
+        {
+            return !string.IsNullOrEmpty(hintTxt.text);
+        }
+    }
 
     public void ShowHint(string hint)
     {
         hintTxt.text = hint;
-        Show();
+    }
+
+    public void Hide()
+    {
+        hintTxt.text = string.Empty;
     }
 
     void Update()

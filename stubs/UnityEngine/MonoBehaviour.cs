@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Behaviour and MonoBehaviour (enabled, coroutines, print).
-using System;
 using System.Collections;
 using System.Reflection;
 
@@ -26,7 +25,6 @@ namespace UnityEngine
                 }
             }
         }
-
     }
 
     public class MonoBehaviour : Behaviour
@@ -53,7 +51,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             Coroutine c = new Coroutine(this, routine, methodName);
@@ -66,17 +64,6 @@ namespace UnityEngine
         {
             foreach (Coroutine c in EngineRuntime.coroutines.ToArray())
                 if (c.owner == this && c.methodName == methodName) c.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in EngineRuntime.coroutines.ToArray())
-                if (c.owner == this && c.routine == routine) c.Stop();
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this) routine.Stop();
         }
 
         public void StopAllCoroutines()

@@ -16,8 +16,6 @@ namespace UnityEngine
             set { shared = value; }
         }
 
-        public Material material { get { return sharedMaterial; } set { shared = value; } }
-
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 

@@ -50,17 +50,17 @@ public class DungeonTests
         int vigor = user.vigor;
         Run("send DungeonPanel OnBattlePress 1");
         Assert.Equal(vigor, user.vigor);
-        Assert.False(Commands.Find("Dungeon").activeInHierarchy);
+        Assert.True(Commands.Find("Menu").activeSelf);
 
         user.vigor = 5;
         Run("send DungeonPanel OnBattlePress 0");
         Assert.Equal(5, user.vigor);
-        Assert.False(Commands.Find("Dungeon").activeInHierarchy);
+        Assert.True(Commands.Find("Menu").activeSelf);
 
         user.vigor = 20;
         Run("send DungeonPanel OnBattlePress 0");
         Assert.Equal(14, user.vigor);
-        Assert.True(Commands.Find("Dungeon").activeInHierarchy);
+        Assert.False(Commands.Find("Menu").activeSelf);
         Assert.Equal(1, Dungeon.Instance.dungeonInfo.id);
     }
 
@@ -75,7 +75,7 @@ public class DungeonTests
 
         DungeonInfo.GetDungeonInfo(1).DungeonWin(3);
         int money = user.money;
-        Console.Error.WriteLine("DBG " + Run("send DungeonPanel OnSweepPress 0"));
+        Run("send DungeonPanel OnSweepPress 0");
         Assert.Equal(vigor - 6, user.vigor);
         SweepPanel sweep = Commands.Find("SweepPanel").GetComponent<SweepPanel>();
         Assert.True(sweep.content.activeSelf);

@@ -56,6 +56,186 @@ public class HeroesTests
         return UserData.Instance.heroInfos.First(h => h.Id == heroId);
     }
 
+    /// <summary>
+    /// Home, the hero list, and the detail of the hero at that place in the list (star order:
+    /// 101, 103, 202).
+    /// </summary>
+    static string OpenDetail(int place)
+    {
+        Run("send Menu/Home OnHeroPress");
+        Run("tap Menu/HeroPanel/content/gw0/grid/template" + place);
+        return Run("show Menu/HeroDetail");
+    }
+
+    static string Box()
+    {
+        return Run("show BFMessageBox");
+    }
+
+    [Fact]
+    public void HeroListDetailSlotsAndBack()
+    {
+        UserData user = NewPlayer();
+        Run("send Menu/Home OnHeroPress");
+        string list = Run("show Menu/HeroPanel/content/gw0");
+        Assert.True(list.IndexOf("\"Alan\"") < list.IndexOf("\"Bran\"") && list.IndexOf("\"Bran\"") < list.IndexOf("\"Cedric\""));
+        Assert.Equal(user.cardStock - 3, list.Split("cardEmpty(Clone)").Length - 1);
+
+        string detail = OpenDetail(1);
+        Assert.Contains("tm_name \"Bran\"", detail);
+        Assert.Contains("tm_job \"Warrior\"", detail);
+        Assert.Contains("tm_hp \"464", detail);
+
+        int stock = user.cardStock;
+        user.diamond = 15;
+        Run("send Menu/HeroPanel AddCardStock");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.Equal(stock + 6, user.cardStock);
+        Assert.Equal(5, user.diamond);
+        Assert.Contains("hero slots +6", Box());
+        Run("send BFMessageBox OnBtn0Press");
+        Run("send Menu/HeroPanel AddCardStock");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.Equal(stock + 6, user.cardStock);
+        Assert.Contains("Not Enough Gem", Box());
+
+        Run("send Menu/HeroPanel Back");
+        Assert.False(Commands.Find("Menu/HeroDetail").GetComponent<HeroDetail>().IsOpen);
+        Run("send Menu/HeroPanel Back");
+        Assert.True(Commands.Find("Menu/Home").GetComponent<Home>().IsOpen);
+    }
+
+    [Fact]
+    public void ChosenHeroJoinsTheTeam()
+    {
+        UserData user = NewPlayer();
+        Run("send Menu/Home OnTeamPress");
+        Run("send Menu/ChoseHero ShowForTeamMange");
+        string list = Run("show Menu/ChoseHero/content/gw0");
+        Assert.Contains("inUse", list.Substring(0, list.IndexOf("\"Bran\"")));
+        Run("tap Menu/ChoseHero/content/gw0/grid/template1");
+        Run("send Menu/ChoseHero AddConfirm");
+        Assert.Equal(103, user.teamSet.heroDatas[0].heroData.heroId);
+        Assert.True(Hero(103).isEquiped);
+        Assert.False(Hero(101).isEquiped);
+    }
+
+    [Fact]
+    public void EvolveSpendsSpiritPieces()
+    {
+        UserData user = NewPlayer();
+        user.level = 12;
+        Give(103, 20);
+        OpenDetail(1);
+        Run("send Menu/HeroPanel/content/subPanelController EvolveOpen");
+        Assert.Contains("Evolve to 4 star", Run("show Menu/Evolve"));
+        Run("send Menu/Evolve EvolveConfirm");
+        Assert.Contains("Not enough spirits", Box());
+        Assert.Equal(3, Hero(103).star);
+        Give(103, 10);
+        Run("send Menu/Evolve EvolveConfirm");
+        Assert.Equal(4, Hero(103).star);
+        Assert.Equal(0, Bag(103));
+    }
+
+    [Fact]
+    public void PowerUpNeedsFullEquipment()
+    {
+        UserData user = NewPlayer();
+        OpenDetail(1);
+        Run("send Menu/HeroPanel/content/subPanelController PowerUpOpen");
+        Assert.Contains("\"0/2\"", Run("show Menu/PowerUp"));
+        Run("send Menu/PowerUp confirm");
+        Assert.Contains("Equipments are not at full power", Box());
+        Assert.Equal(0, Hero(103).power);
+        Give(1001, 6);
+        foreach (EquipmentInfo e in Hero(103).equipments)
+        {
+            e.Refresh();
+            while (!e.canPowerUp)
+                e.AddPower(Hero(103));
+        }
+        Run("send Menu/PowerUp confirm");
+        Assert.Equal(1, Hero(103).power);
+    }
+
+    [Fact]
+    public void SacrificeRemovesTheHeroForItsSpirits()
+    {
+        UserData user = NewPlayer();
+        OpenDetail(1);
+        Run("send Menu/HeroPanel/content/subPanelController SacrificeOpen");
+        Run("send Menu/SacrificePanel Confirm");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.DoesNotContain(user.heroDatas, d => d.heroId == 103);
+        Assert.Equal(30, Bag(103));
+    }
+
+    [Fact]
+    public void SecondClassSpendsTheChosenMaterial()
+    {
+        UserData user = NewPlayer();
+        user.level = 12;
+        OpenDetail(1);
+        Run("send Menu/HeroPanel/content/subPanelController SecClassOpen");
+        string panel = Run("show Menu/SecClass");
+        Assert.Contains("\"Needs a Knight hero\"", panel);
+        Assert.Contains("\"Unlock\"", panel);
+        Run("send Menu/SecClass AddMaterial");
+        Assert.Contains("Not enough material", Box());
+        Run("send BFMessageBox OnBtn0Press");
+
+        user.AddHero(HeroInfo.CreateHero(202, 1, 0, 1), false);
+        Run("send Menu/SecClass AddMaterial");
+        Run("tap Menu/ChoseHero/content/gw0/grid/template0");
+        Run("send Menu/SecClass UpgradeClass");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.Equal(3, user.heroDatas.Count);
+        Assert.Equal(1, Hero(103).data.secJobLevels[2]);
+    }
+
+    [Fact]
+    public void SkillLevelRisesForGold()
+    {
+        UserData user = NewPlayer();
+        user.level = 12;
+        OpenDetail(1);
+        Run("send Menu/HeroPanel/content/subPanelController SkillOpen");
+        Assert.Contains("\"100\"", Run("show Menu/SkillsEnhance/content/skillItems0"));
+        int money = user.money;
+        Run("send Menu/SkillsEnhance/content/skillItems0 LevelUp");
+        Assert.Equal(2, Hero(103).skillInfos[0].level);
+        Assert.Equal(money - 100, user.money);
+        Assert.Contains("\"LV.2\"", Run("show Menu/SkillsEnhance/content/skillItems0"));
+        user.money = 0;
+        Run("send Menu/SkillsEnhance/content/skillItems0 LevelUp");
+        Assert.Equal(2, Hero(103).skillInfos[0].level);
+    }
+
+    [Fact]
+    public void EquipmentPowerSpendsMaterials()
+    {
+        NewPlayer();
+        Give(1001, 3);
+        OpenDetail(1);
+        float atk = Hero(103).atk;
+        Run("send Menu/HeroPanel/content/subPanelController ItemsEnhanceOpen");
+        Run("send Menu/ItemsEnhance AddPower");
+        Assert.Equal(1, Hero(103).equipments[0].power);
+        Assert.Equal(2, Bag(1001));
+        Assert.Equal(atk + 1, Hero(103).atk, 3);
+    }
+
+    [Fact]
+    public void GalleryShowsOwnedHeroesAndLocksTheRest()
+    {
+        NewPlayer();
+        Run("send Menu/GalleryPanel Show");
+        Assert.Contains("(3/35)", Run("show Menu/GalleryPanel/content/collectProgress"));
+        Run("tap Menu/GalleryPanel/content/galleryControllers1/content/gw0/grid/template1");
+        Assert.Contains("You don't own this hero", Box());
+    }
+
     [Fact]
     public void SortOrdersFollowStarLevelAndJob()
     {

@@ -31,6 +31,10 @@ public class ShopTests
     /// </summary>
     static UserData NewPlayer(DateTime serverTime)
     {
+        // Panels of an earlier scene that were destroyed while open are still hooked to these.
+        UserData.onQuestCollected = null;
+        UserData.onGiftChanged = null;
+        UserData.onSummonBookChanged = null;
         Scene.Build();
         UserData.Initialize();
         UserData.Instance.timeManager.Update(serverTime);
@@ -225,5 +229,232 @@ public class ShopTests
         GameData.researchMgr.Update();
         Assert.NotEmpty(GameData.researchMgr.GetProperties(Model.Job.Warrior));
         Assert.Empty(GameData.researchMgr.GetProperties(Model.Job.Knight));
+    }
+    static string Cell(string panel, int i)
+    {
+        return "Menu/" + panel + "/content/gw0/grid/template" + i;
+    }
+
+    static T Root<T>() where T : UnityEngine.Component
+    {
+        return Commands.Find(typeof(T).Name).GetComponent<T>();
+    }
+
+    [Fact]
+    public void BagListsItemsAndSummonsTheHeroFromEnoughSpirits()
+    {
+        UserData user = NewPlayer(noon);
+        UserData.ItemManager.AddItem(ItemInfo.CreateItem(1001, 3), false);
+        UserData.ItemManager.AddItem(ItemInfo.CreateItem(101, 29), false);
+        Run("send Menu/Home OnBagPress");
+        Assert.Contains("\"X3\"", Run("show " + Cell("BagPanel", 0)));
+        Run("send Menu/BagPanel OnSpiritPress");
+        Run("tap " + Cell("BagPanel", 0));
+        Assert.Contains("\"Spirit of Alan\"", Run("show Menu/PieceDetail"));
+        Run("send Menu/PieceDetail OnHeroSummonPress");
+        Assert.Contains("\"Not enough spirits\"", Run("show BFMessageBox"));
+        Assert.DoesNotContain(user.heroInfos, h => h.Id == 101);
+
+        UserData.ItemManager.AddItem(ItemInfo.CreateItem(101, 1), false);
+        Run("send Menu/PieceDetail OnHeroSummonPress");
+        Assert.Contains(user.heroInfos, h => h.Id == 101);
+        Assert.Equal(0, user.GetItem(101).quantity);
+    }
+
+    [Fact]
+    public void MarketBuysWarnsAndRerolls()
+    {
+        UserData user = NewPlayer(noon);
+        Run("send Menu/Home OnShopPress");
+        GoodsInfo goods = user.shop.GetGoodsList()[0];
+        Assert.Contains("\"" + goods.price + "\"", Run("show " + Cell("ShopPanel", 0)));
+        int money = user.money, gems = user.diamond;
+        Run("send " + Cell("ShopPanel", 0) + " OnPress");
+        Run("send Menu/PieceDetail Buy");
+        Assert.Equal(goods.payByDiamond ? money : money - goods.price, user.money);
+        Assert.Equal(goods.payByDiamond ? gems - goods.price : gems, user.diamond);
+        Assert.Contains("soldOut", Run("show " + Cell("ShopPanel", 0)));
+
+        user.money = 0;
+        user.diamond = 0;
+        Run("send " + Cell("ShopPanel", 1) + " OnPress");
+        Run("send Menu/PieceDetail Buy");
+        Assert.Contains("\"Not Enough", Run("show BFMessageBox"));
+        Assert.Equal(0, user.money + user.diamond);
+
+        List<int> before = user.shop.goodsDatas.Select(g => g.id).ToList();
+        Run("send Menu/ShopPanel OnGoodsRefreshPress");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.Equal(before, user.shop.goodsDatas.Select(g => g.id).ToList());
+        user.diamond = 100;
+        Run("send Menu/ShopPanel OnGoodsRefreshPress");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.Equal(100 - user.shop.refreshCost, user.diamond);
+        Assert.DoesNotContain("soldOut", Run("show Menu/ShopPanel"));
+    }
+
+    [Fact]
+    public void SpecialOffersTradeGemsForGoldOrVigor()
+    {
+        UserData user = NewPlayer(noon);
+        Run("send Menu/Home OnShopPress");
+        Run("send Menu/ShopPanel OnSpecialPress");
+        Run("add Menu/ShopPanel/content/specialRoot/offer0 BoxCollider2D");
+        Run("add Menu/ShopPanel/content/specialRoot/offer3 BoxCollider2D");
+        Commands.Find("Menu/ShopPanel/content/specialRoot/offer0").AddComponent<tk2dUIItem>();
+        Commands.Find("Menu/ShopPanel/content/specialRoot/offer3").AddComponent<tk2dUIItem>();
+        user.diamond = UserData.Shop.SPECIALITEM_COST_GEM[0];
+        int money = user.money;
+        Run("send Menu/ShopPanel BuySpecialItem Menu/ShopPanel/content/specialRoot/offer0");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.Equal(money + UserData.Shop.SPECIALITEM_GAIN[0], user.money);
+        Assert.Equal(0, user.diamond);
+        Assert.True(Quest(Model.QuestTarget.Shop).canCollect);
+        Assert.True(Quest(Model.QuestTarget.BuyGold).canCollect);
+
+        int vigor = user.vigor;
+        Run("send Menu/ShopPanel BuySpecialItem Menu/ShopPanel/content/specialRoot/offer3");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.Contains("\"Not Enough Gem\"", Run("show BFMessageBox"));
+        user.diamond = UserData.Shop.SPECIALITEM_COST_GEM[3];
+        Run("send Menu/ShopPanel BuySpecialItem Menu/ShopPanel/content/specialRoot/offer3");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.Equal(vigor + UserData.Shop.SPECIALITEM_GAIN[3], user.vigor);
+    }
+
+    [Fact]
+    public void GemStoreListsProductsAndAPurchaseEndsCancelled()
+    {
+        UserData user = NewPlayer(noon);
+        Soomla.Store.SoomlaStore.Initialize(new Soomla.Store.Example.LanroroStoreAssets());
+        Run("send Menu/Home OnShopPress");
+        Run("send Menu/ShopPanel OnGemShopPress");
+        Assert.Contains("\"100 Gems\"", Run("show " + Cell("ShopIAP", 0)));
+        Assert.Contains("[iap-30days-boost]", Run("show " + Cell("ShopIAP", 5)));
+        int gems = user.diamond;
+        Run("send " + Cell("ShopIAP", 5) + " OnPress");
+        Run("send BFMessageBox OnBtn0Press");
+        Assert.False(user.awardManager.isHappyBoostActived);
+        Assert.Equal(gems, user.diamond);
+        Run("send Menu/ShopPanel OnRestorePress");
+        Assert.False(user.awardManager.isHappyBoostActived);
+
+        Soomla.Store.StoreStandIn.MarkBought(Soomla.Store.Example.LanroroStoreAssets.HappyBoost_ITEM_ID);
+        Assert.True(user.awardManager.isHappyBoostActived);
+        Assert.Contains("\"30 Days Happy Boost Active\"", Run("show BFMessageBox"));
+    }
+
+    [Fact]
+    public void SummonBooksRollShowTheLootAndWarn()
+    {
+        UserData user = NewPlayer(noon);
+        SummonPanel panel = Root<SummonPanel>();
+        foreach (Model.SummonBookType type in new[] { Model.SummonBookType.silverBook, Model.SummonBookType.goldenBook })
+        {
+            Run("add Menu/SummonPanel/content/" + type + " SummonItem");
+            SummonItem item = Commands.Find("Menu/SummonPanel/content/" + type).GetComponent<SummonItem>();
+            item.sType = type;
+            panel.summonItems.Add(item);
+        }
+        Run("send Menu/Home OnSummonPress");
+        Assert.Contains("\"Free\"", Run("show Menu/SummonPanel/content/goldenBook"));
+        Run("send Menu/SummonPanel/content/goldenBook OnPress");
+        Run("wait 1");
+        Run("send Menu/SummonPanel TapScreen");
+        Assert.Contains("\"goldenBook\"", Run("show BFMessageBox"));
+        Assert.Single(user.heroInfos);
+        Assert.Contains("remainTxt \"2", Run("show Menu/SummonPanel/content/goldenBook"));
+        Run("send BFMessageBox OnBtnCenterPress");
+
+        user.money = 0;
+        Run("send Menu/SummonPanel/content/silverBook OnPress");
+        Assert.Contains("\"Not Enough Coin\"", Run("show BFMessageBox"));
+        Assert.Single(user.heroInfos);
+    }
+
+    [Fact]
+    public void QuestPanelListsProgressAndCollectsOnce()
+    {
+        UserData user = NewPlayer(noon);
+        UserData.QuestManager.events[Model.QuestTarget.SkillUpgrade]();
+        Run("send Menu/Home OnQuestPress");
+        int row = UserData.QuestManager.dailyMissionInfos.IndexOf(Quest(Model.QuestTarget.SkillUpgrade));
+        Assert.Contains("(1/1)", Run("show " + Cell("QuestPanel", row)));
+        int money = user.money;
+        Run("send " + Cell("QuestPanel", row) + " OnPress");
+        Run("send Menu/QuestDetail Confirm");
+        Assert.Equal(money + Quest(Model.QuestTarget.SkillUpgrade).awardCoin, user.money);
+        Run("send " + Cell("QuestPanel", row) + " OnPress");
+        Run("send Menu/QuestDetail Confirm");
+        Assert.Equal(money + Quest(Model.QuestTarget.SkillUpgrade).awardCoin, user.money);
+        Assert.False(user.awardManager.IsMissionCanCollect);
+    }
+
+    [Fact]
+    public void GiftBoxListsGiftsAndCollectingGrantsAndRemoves()
+    {
+        UserData user = NewPlayer(noon);
+        user.awardManager.AddGift("happyBoostGift", ItemInfo.CreateDiamond(50));
+        Run("send Menu/Home OnGiftPress");
+        string cell = Run("show " + Cell("GiftPanel", 0));
+        Assert.Contains("\"Happy Boost daily gems\"", cell);
+        Assert.Contains("\"7 days remain\"", cell);
+        Assert.False(user.awardManager.IsUnreadGift);
+        int gems = user.diamond;
+        Run("send " + Cell("GiftPanel", 0) + " OnPress");
+        Assert.Equal(gems + 50, user.diamond);
+        Assert.Empty(user.awardManager.giftInfos);
+    }
+
+    [Fact]
+    public void LoginBonusPanelClaimsTodayOnce()
+    {
+        UserData user = NewPlayer(noon);
+        // The calendar cell's marks.
+        Run("add Menu/LoginBonusPanel/content/gw0/template/gained SpriteRenderer");
+        Run("add Menu/LoginBonusPanel/content/gw0/template/today SpriteRenderer");
+        Run("send Menu/Home OnLoginBonusPress");
+        Assert.Contains("today", Run("show " + Cell("LoginBonusPanel", 0)));
+        int money = user.money;
+        Run("tap " + Cell("LoginBonusPanel", 0));
+        Run("tap " + Cell("LoginBonusPanel", 0));
+        Assert.Equal(money + 10000, user.money);
+        Assert.Contains("gained", Run("show " + Cell("LoginBonusPanel", 0)));
+        Assert.DoesNotContain("today", Run("show " + Cell("LoginBonusPanel", 1)));
+    }
+
+    [Fact]
+    public void SettingsSwitchAudioAndRenameThePlayer()
+    {
+        UserData user = NewPlayer(noon);
+        Run("send Menu/Home OnSettingPress");
+        Run("send Menu/SettingPanel MOff");
+        Run("send Menu/SettingPanel SOff");
+        Assert.False(user.isMusicOn);
+        Assert.False(user.isSoundOn);
+        Assert.StartsWith("music: \n", Run("show").Replace("\r", ""));
+        Run("type Menu/SettingPanel/content/uiInput Merlin");
+        Run("send Menu/SettingPanel ChangeName");
+        Assert.Contains("\"Merlin\"", Run("show Menu/Home/content/tm_name"));
+        Run("send Menu/SettingPanel MOn");
+        Assert.True(user.isMusicOn);
+    }
+
+    [Fact]
+    public void ChineseSystemLanguageShowsTheChineseStrings()
+    {
+        Environment.SetEnvironmentVariable("GAME_LANGUAGE", "Chinese");
+        try
+        {
+            NewPlayer(noon);
+            Run("send Menu/Home OnShopPress");
+            Assert.Contains("\"商店\"", Run("show Menu/ShopPanel/content/titleName"));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
+            Scene.Build();
+        }
+        Assert.Equal("Market", Language.GetString("Market"));
     }
 }
