@@ -164,10 +164,11 @@ public static class Commands
     static void Add(string path, string component)
     {
         int cut = path.LastIndexOf('/');
-        GameObject go = new GameObject(path.Substring(cut + 1));
+        Transform parent = cut > 0 ? Find(path.Substring(0, cut)).transform : null;
+        Transform old = parent != null ? parent.Find(path.Substring(cut + 1)) : null;
+        GameObject go = old != null ? old.gameObject : new GameObject(path.Substring(cut + 1));
         go.SetActive(false);
-        if (cut > 0)
-            go.transform.parent = Find(path.Substring(0, cut)).transform;
+        go.transform.parent = parent;
         Type t = Scene.FindType(component);
         if (t == null)
             throw new ArgumentException("no component " + component);

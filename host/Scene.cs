@@ -42,12 +42,17 @@ public static class Scene
         { "SceneAwardPanel", new[] { "SceneAwardItem" } }, { "ShopIAP", new[] { "GemGoodsItem" } },
         { "ShopPanel", new[] { "GoodsItem" } }, { "SweepPanel", new[] { "SlotItem" } },
         { "TeamFormation", new[] { "TeamFormationItem" } } };
+    // Children of a grid's cell template that its OnItemUpdate finds by name.
+    static readonly Dictionary<string, string[]> cellChildren = new Dictionary<string, string[]> {
+        { "LoginBonusPanel", new[] { "gained", "today" } } };
     // Sizes of the arrays of scene objects that the code indexes.
     static readonly Dictionary<string, int> sizes = new Dictionary<string, int> {
         { "GalleryPanel.galleryControllers", 7 }, { "QuestDetail.icos", 3 }, { "QuestDetail.awards", 3 },
         { "SettingPanel.checks", 4 }, { "DungeonItem.stars", 3 }, { "HeroItem.stars", 6 }, { "SlotItem.stars", 6 },
         { "StarsEffe.stars", 6 }, { "SkillsEnhance.skillItems", 4 }, { "PowerUp.tms", 7 }, { "PowerUp.slotItems", 6 },
-        { "SecClass.jobItems", 6 }, { "BottomBar.btnBgs", 9 } };
+        { "SecClass.jobItems", 6 }, { "BottomBar.btnBgs", 9 }, { "SettleController.starObjs", 3 },
+        { "SettleController.rewardBoxes", 6 }, { "SettleController.heroUpgradeItems", 6 }, { "MapPanel.sceneNames", 8 },
+        { "MapPanel.sceneLocks", 8 } };
     static readonly string[] heroParts = { "Hero", "HeroAnimation", "HeroPrepare", "SkillManager", "StatusAnimation" };
 
     static List<Component> roots = new List<Component>();
@@ -93,6 +98,16 @@ public static class Scene
         EngineRuntime.onLoadLevel = name => reload = true;
         roots.Clear();
         RegisterPrefabs();
+        // The scene's store object handed the game's store assets to Soomla.
+        Soomla.Store.SoomlaStore.Initialize(new Soomla.Store.Example.LanroroStoreAssets());
+
+        // The main camera, ten units in front of the board: pointer positions are world positions.
+        GameObject cam = new GameObject("Main Camera");
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0, 0, -10);
+        cam.AddComponent<Camera>();
+        cam.AddComponent<tk2dCamera>();
+        cam.AddComponent<AutoNativeResolutionLandscape>();
 
         GameObject menu = new GameObject("Menu");
         GameObject dungeon = new GameObject("Dungeon");
@@ -120,6 +135,14 @@ public static class Scene
             SetIfField(c, "menuRoot", menu);
             SetIfField(c, "dungeonRoot", dungeon);
             Fill(c, 0);
+        }
+        // The start button is pressed through its collider; the prepares are the seated heroes'.
+        BattlePrepareController prepare = (BattlePrepareController)roots.Find(r => r is BattlePrepareController);
+        if (prepare != null)
+        {
+            prepare.btnStart.name = "btn-start";
+            prepare.btnStart.gameObject.AddComponent<BoxCollider2D>();
+            prepare.heroPrepares = prepare.board.heros.Select(h => h.GetComponent<HeroPrepare>()).ToArray();
         }
         // Screens and overlays start closed; the game opens them.
         foreach (Component c in roots)
@@ -150,9 +173,11 @@ public static class Scene
         Frame();
     }
 
-    // Twelve seats on the board, each holding one hero object.
+    // Twelve seats on the board in two 3x2 grids, the front rows facing each other, each seat a
+    // 2x2 collider holding one hero object.
     static void BuildSeats(Component board)
     {
+        board.gameObject.AddComponent<SortingLayerManager>();
         FieldInfo seatsField = board.GetType().GetField("seats");
         FieldInfo herosField = board.GetType().GetField("heros");
         Array seats = (Array)seatsField.GetValue(board);
@@ -161,6 +186,8 @@ public static class Scene
         {
             GameObject seat = new GameObject("seat" + i);
             seat.transform.parent = board.transform;
+            seat.transform.localPosition = new Vector3((i < 6 ? -1 : 1) * (2 + 2 * (i % 6 / 3)), 2 - 2 * (i % 3), 0);
+            seat.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
             GameObject hero = new GameObject("hero" + i);
             hero.transform.parent = seat.transform;
             foreach (string part in heroParts)
@@ -169,7 +196,6 @@ public static class Scene
                 if (t != null)
                     hero.AddComponent(t);
             }
-            hero.AddComponent<BoxCollider2D>();
             seats.SetValue(seat.transform, i);
             heros.SetValue(hero.GetComponent(herosField.FieldType.GetElementType()), i);
             foreach (Component c in hero.GetComponents<MonoBehaviour>())
@@ -236,7 +262,13 @@ public static class Scene
         }
         UIGridWindowContainer list = c as UIGridWindowContainer;
         if (list != null && (list.gws == null || list.gws.Length == 0) && grids.ContainsKey(c.GetType().Name))
+        {
             list.gws = grids[c.GetType().Name].Select((cell, i) => Grid(parent, "gw" + i, cell, depth)).ToArray();
+            string[] names;
+            if (cellChildren.TryGetValue(c.GetType().Name, out names))
+                foreach (string name in names)
+                    new GameObject(name).transform.parent = list.gws[0].template;
+        }
         foreach (FieldInfo f in fields)
         {
             Type ft = f.FieldType;

@@ -11,13 +11,11 @@ public class JobInfo
 	public int jobId;
 	public Model.SecjobDesc desc;
 	HeroInfo hero;
-	int index;
 
-	public JobInfo(HeroInfo hero, Model.SecjobDesc desc, int index)
+	public JobInfo(HeroInfo hero, Model.SecjobDesc desc)
 	{
 		this.hero = hero;
 		this.desc = desc;
-		this.index = index;
 		jobId = (int)desc.secJob;
 	}
 
@@ -77,7 +75,7 @@ public class JobInfo
 	{
 		get
 		{
-			var info = SkillInfo.GetSkillInfo(desc.skill, level == 0 ? 1 : level, index, level == 0);
+			var info = SkillInfo.GetSkillInfo(desc.skill, level == 0 ? 1 : level, hero.hDesc.skillId.Length, level == 0);
 			info.isSecJobSkill = true;
 			return info;
 		}

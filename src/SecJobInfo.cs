@@ -18,7 +18,7 @@ public class SecJobInfo
 		{
 			if(kv.Value.mainJob == hero.hDesc.job)
 			{
-				jobs.Add(new JobInfo(hero, kv.Value, jobs.Count));
+				jobs.Add(new JobInfo(hero, kv.Value));
 			}
 		}
 	}

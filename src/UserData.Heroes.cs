@@ -133,7 +133,7 @@ public partial class UserData
 
 	public List<HeroInfo> GetTeamHeroList()
 	{
-		return heroInfos.FindAll(h => h.isHero);
+		return SortedHeroInfos.FindAll(h => h.isHero);
 	}
 
 	/// <summary>

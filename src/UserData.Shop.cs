@@ -27,16 +27,8 @@ public partial class UserData
 		{
 			if(soldOut)
 				return false;
-			if(payByDiamond)
-			{
-				if(!Instance.ConsumeDiamond(price, false))
-					return false;
-			}
-			else
-			{
-				if(!Instance.PayMoney(price, false))
-					return false;
-			}
+			if(!(payByDiamond ? Instance.ConsumeDiamond(price, false) : Instance.PayMoney(price, false)))
+				return false;
 			soldOut = true;
 			ItemManager.AddItem(ItemInfo.CreateItem(id, quantity), false);
 			QuestManager.events[Model.QuestTarget.Shop]();
@@ -180,30 +172,30 @@ public partial class UserData
 			return null;
 		}
 
+		ItemData GetBook(Model.SummonBookType type)
+		{
+			return Instance.GetItem(type == Model.SummonBookType.silverBook ? SILVERBOOK_ID : GOLDENBOOK_ID);
+		}
+
 		public int GetBookCount(Model.SummonBookType type)
 		{
-			ItemData bag = Instance.GetItem(type == Model.SummonBookType.silverBook ? SILVERBOOK_ID : GOLDENBOOK_ID);
-			return bag == null ? 0 : bag.quantity;
+			return GetBook(type) == null ? 0 : GetBook(type).quantity;
 		}
 
 		public bool Collect(Model.SummonBookType type, out List<Loot> loots)
 		{
 			loots = null;
 			Model.SummonDesc desc = GetDesc(type);
+			bool silver = type == Model.SummonBookType.silverBook;
 			if(IsFree(type))
 			{
 				goldenBookFreeTime = Instance.timeManager.GetNextTimeByTimeSpan(TimeSpan.FromHours(GOLDENBOOK_WAIT_HOURS));
 			}
 			else if(GetBookCount(type) > 0)
 			{
-				Instance.GetItem(type == Model.SummonBookType.silverBook ? SILVERBOOK_ID : GOLDENBOOK_ID).quantity--;
+				GetBook(type).quantity--;
 			}
-			else if(type == Model.SummonBookType.silverBook)
-			{
-				if(!Instance.PayMoney(desc.costGem, false))
-					return false;
-			}
-			else if(!Instance.ConsumeDiamond(desc.costGem, false))
+			else if(!(silver ? Instance.PayMoney(desc.costGem, false) : Instance.ConsumeDiamond(desc.costGem, false)))
 			{
 				return false;
 			}

@@ -34,6 +34,8 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             Record("GetStatic", fieldName, new object[0]);
+            // A Java object field comes back as an object of its own, named after the field.
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);
             return default(T);
         }
 

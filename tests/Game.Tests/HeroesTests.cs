@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // The hero screens (list, detail, team, evolve, power-up, sacrifice, second class, skills,
@@ -41,6 +42,10 @@ public class HeroesTests
     static UserData NewPlayer()
     {
         Scene.Build();
+        // The detail's close button is a tk2d button in the scene (HeroDetail.Show wires it).
+        GameObject close = Commands.Find("Menu/HeroDetail").GetComponent<HeroDetail>().close;
+        if (close.GetComponent<tk2dUIItem>() == null)
+            close.AddComponent<tk2dUIItem>();
         UserData.Initialize();
         UserData user = UserData.Instance;
         user.AddHero(HeroInfo.CreateHero(101, 3, 0, 12), false);

@@ -1,0 +1,228 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Model;
+using Xunit;
+
+// The small scripts that no screen holds, each put on a new object with `add` and driven by commands.
+[Collection("Engine")]
+public class SmallScriptTests
+{
+    static string Run(string line)
+    {
+        StringWriter output = new StringWriter();
+        Commands.Run(line, output);
+        return output.ToString();
+    }
+
+    // `add` under a switched-off holder, so that the fields a scene would set are set before Awake.
+    static T Add<T>(string name, Action<T> setup = null) where T : Component
+    {
+        GameObject holder = new GameObject("holder-" + name);
+        holder.SetActive(false);
+        Run("add holder-" + name + "/" + name + " " + typeof(T).Name);
+        T c = Commands.Find(name).GetComponent<T>();
+        if (setup != null)
+            setup(c);
+        holder.SetActive(true);
+        Run("wait 0");
+        return c;
+    }
+
+    static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual);
+    }
+
+    [Fact]
+    public void SpinButtonsSetTheSpinThatUpdateApplies()
+    {
+        Scene.Build();
+        Transform t = Add<tk2dDemoButtonController>("Spinner").transform;
+        Run("send Spinner SpinLeft");
+        Run("wait 1");
+        float left = t.eulerAngles.y;
+        Assert.InRange(left, 3.9f, 4.3f);
+        Run("send Spinner StopSpinning");
+        Run("wait 1");
+        Assert.Equal(left, t.eulerAngles.y);
+        Run("send Spinner SpinRight");
+        Run("wait 2");
+        Assert.InRange(t.eulerAngles.y, 355.6f, 356.2f);
+    }
+
+    [Fact]
+    public void ReloadBuildsTheSceneAgainFromTheSave()
+    {
+        Scene.Build();
+        Add<tk2dDemoReloadController>("Reloader");
+        GameObject home = Commands.Find("Menu/Home");
+        UserData.Instance.ChangeName("Reloaded");
+        Run("send Reloader Reload");
+        Assert.True(home == null);
+        Assert.Contains("\"Reloaded\"", Run("show Menu/Home"));
+    }
+
+    [Fact]
+    public void ResourcesLoadTestLoadsTheSameSpriteEverySecond()
+    {
+        Scene.Build();
+        ResourcesLoadTest test = Add<ResourcesLoadTest>("Loader", c => c.target = "icons/sword");
+        Run("wait 2.5");
+        Assert.Equal(3, test.sprites.Count);
+        Assert.Single(test.sprites.Select(s => s.GetInstanceID()).Distinct());
+        Assert.Equal("sword", test.sprites[0].name);
+    }
+
+    [Fact]
+    public void SeTesterReplaysItsAttackEveryPeriod()
+    {
+        Scene.Build();
+        Commands.Find("Dungeon").SetActive(true);
+        Hero[] heros = Board.Instance.heros;
+        for (int i = 0; i < 12; i++)
+        {
+            heros[i].seat = i;
+            heros[i].CreateHero(HeroInfo.CreateHero(101, 1, 0, 1));
+            heros[i].hpMax = new PropertyFloat(100);
+            heros[i].hp = 100;
+            heros[i].def = new PropertyFloat(0);
+            heros[i].crt = new PropertyFloat(0);
+        }
+        Add<SeTester>("Tester", c =>
+        {
+            c.source = heros[0];
+            c.targetChoice = TargetChoice.standard;
+            c.lootTimeDuration = 3;
+            c.attackPacket = new AttackPacket { isSkill = false, se = "hit", attack = new Attack { noMissing = true } };
+            c.attackPacket.attack.targetHandlers.Add(new Attack.DamageHandler { damage = 10 });
+        });
+        Run("wait 2.5");
+        Assert.Equal(90f, heros[6].hp);
+        Run("wait 3");
+        Assert.Equal(80f, heros[6].hp);
+        Assert.Equal(100f, heros[7].hp);
+    }
+
+    [Fact]
+    public void DropDownItemClickSelectsItsRow()
+    {
+        Scene.Build();
+        tk2dUIDropDownItem_modified selected = null;
+        Add<tk2dUIDropDownItem_modified>("Row", c =>
+        {
+            c.uiItem = c.gameObject.AddComponent<tk2dUIItem>();
+            c.Index = 2;
+            c.OnItemSelected += row => selected = row;
+        });
+        Run("tap Row");
+        Assert.Equal(2, selected.Index);
+        selected = null;
+        Commands.Find("Row").SetActive(false);
+        Commands.Find("Row").GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.Null(selected);
+    }
+
+    [Fact]
+    public void NativeResolutionFollowsTheScreenAspect()
+    {
+        Scene.Build();
+        foreach (float aspect in new[] { 4f / 3f, 16f / 9f, 1.2f })
+        {
+            tk2dCamera cam = Add<AutoNativeResolutionLandscape>("Cam" + aspect, c =>
+            {
+                c.gameObject.AddComponent<Camera>().aspect = aspect;
+                c.gameObject.AddComponent<tk2dCamera>();
+            }).cam;
+            Assert.Equal(aspect == 1.2f ? new[] { 960, 768 } : aspect < 1.5f ? new[] { 1024, 768 } : new[] { 1136, 640 },
+                new[] { cam.nativeResolutionWidth, cam.nativeResolutionHeight });
+            Assert.Equal(cam.nativeResolutionHeight / 200f, cam.GetComponent<Camera>().orthographicSize);
+        }
+    }
+
+    [Fact]
+    public void TweenScriptsMoveAndScaleTheirObjects()
+    {
+        Scene.Build();
+        Transform shot = Add<ChargeShoot>("Shot", c =>
+        {
+            c.chargeTime = 0.5f;
+            c.shootTime = 0.25f;
+            c.transform.localScale = new Vector3(-1, 1, 1);
+        }).transform;
+        Transform front = Add<FrontScale>("Front", c => c.transform.position = new Vector3(2, 1, 0)).transform;
+        Run("wait 0.4");
+        Near(Vector3.zero, shot.localPosition);
+        Run("wait 1");
+        Near(new Vector3(-12, 0, 0), shot.localPosition);
+        Near(new Vector3(-3, 3, 1), front.localScale);
+        Near(new Vector3(-1.5f, 1, 0), front.position);
+    }
+
+    [Fact]
+    public void TextEffectTakesItsTextByMessage()
+    {
+        Scene.Build();
+        TextEffect effect = Add<TextEffect>("Effect");
+        effect.SendMessage("UpdateText", "Critical!", SendMessageOptions.RequireReceiver);
+        Assert.Contains("\"Critical!\"", Run("show Effect"));
+    }
+
+    [Fact]
+    public void WarningToastCutsTheTextBeforeStar()
+    {
+        Scene.Build();
+        PopupWarning1 toast = PopupWarning1.Instance;
+        toast.targetPos = new Vector3(0, 2, 0);
+        toast.text = "Need 3 star";
+        Run("send PopupWarning1 Show");
+        string shown = Run("show PopupWarning1");
+        Assert.Contains("tm \"Need 3 \"", shown);
+        Assert.Contains("star", shown.Replace("tm \"Need 3 \"", ""));
+        Run("wait 2");
+        Near(toast.targetPos, toast.content.localPosition);
+        Near(Vector3.one, toast.content.localScale);
+
+        toast.text = "Team full";
+        Run("send PopupWarning1 Show");
+        Assert.DoesNotContain("star", Run("show PopupWarning1"));
+        Near(Vector3.zero, toast.content.localPosition);
+    }
+
+    [Fact]
+    public void TooltipWrapsAtTheCanvasEdge()
+    {
+        Scene.Build();
+        PopupText popup = PopupText.instance;
+        LayoutElement wrap = popup.tm.gameObject.AddComponent<LayoutElement>();
+        GameObject target = new GameObject("skill");
+        target.transform.position = new Vector3(100, 0, 0);
+        popup.Bind("Deals heavy damage", target.transform, true);
+        Run("send PopupText Show");
+        Assert.False(wrap.enabled);
+        Assert.Equal(new Vector2(0, 1), popup.bg.GetComponent<RectTransform>().pivot);
+        Assert.Contains("\"Deals heavy damage\"", Run("show PopupText"));
+
+        target.transform.position = new Vector3(450, 0, 0);
+        Run("send PopupText Show");
+        Assert.True(wrap.enabled);
+        Assert.Equal(300, wrap.preferredWidth);
+        Near(target.transform.position, popup.bg.transform.localPosition);
+    }
+
+    [Fact]
+    public void XiaoMiServiceStartsTheSdkOnAwake()
+    {
+        Scene.Build();
+        AndroidJavaObject.calls.Clear();
+        Add<XiaoMiService>("Xiaomi");
+        string[] calls = AndroidJavaObject.calls.Select(c => c.ToString()).ToArray();
+        Assert.Contains("Call com.xiaomi.gamecenter.sdk.entry.MiAppInfo.setAppId(YOUR_XIAOMI_APP_ID)", calls);
+        Assert.Contains("Call com.xiaomi.gamecenter.sdk.entry.MiAppInfo.setAppKey(YOUR_XIAOMI_APP_KEY)", calls);
+        AndroidJavaCall init = AndroidJavaObject.calls.Last();
+        Assert.Equal("CallStatic com.xiaomi.gamecenter.sdk.MiCommplatform.Init", init.kind + " " + init.className + "." + init.member);
+        Assert.NotNull(init.args[0]);
+    }
+}
