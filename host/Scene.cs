@@ -28,7 +28,14 @@ public static class Scene
     // component, and "off" for objects that start switched off.
     static readonly string[][] parts = {
         new[] { "Home", "cloud", "MeshRenderer" },
-        new[] { "ShopPanel", "marketRoot", "tk2dUIScrollableArea" },
+        new[] { "ShopPanel", "marketRoot", "tk2dUIScrollableArea" }, new[] { "HeroDetail", "close", "tk2dUIItem" },
+        new[] { "TeamManage", "heroItems", "tk2dUIItem" },
+        new[] { "SecClass", "jobItems", "tk2dUIItem" }, new[] { "Evolve", "heroName", "TextMesh" },
+        new[] { "SacrificePanel", "effeText", "TextMesh" }, new[] { "PopupText", "tm", "LayoutElement" },
+        new[] { "SecClass", "secondaryClassIco", "SpriteRenderer" }, new[] { "SecClass", "effeMaterial", "HeroItem" },
+        new[] { "SecClass", "effeTxt", "TextMesh" }, new[] { "SummonPanel", "silverPlane", "MeshRenderer" },
+        new[] { "SummonPanel", "goldenPlane", "MeshRenderer" }, new[] { "ItemsEnhance", "equipItems", "tk2dUIItem" },
+        new[] { "PowerUp", "powerTxt", "TextMesh" },
         new[] { "StatusAnimation", "*", "SpriteRenderer", "off" } };
     // The cell component of each grid of a list screen, in the order of its gws.
     static readonly Dictionary<string, string[]> grids = new Dictionary<string, string[]> {
@@ -49,10 +56,11 @@ public static class Scene
     static readonly Dictionary<string, int> sizes = new Dictionary<string, int> {
         { "GalleryPanel.galleryControllers", 7 }, { "QuestDetail.icos", 3 }, { "QuestDetail.awards", 3 },
         { "SettingPanel.checks", 4 }, { "DungeonItem.stars", 3 }, { "HeroItem.stars", 6 }, { "SlotItem.stars", 6 },
-        { "StarsEffe.stars", 6 }, { "SkillsEnhance.skillItems", 4 }, { "PowerUp.tms", 7 }, { "PowerUp.slotItems", 6 },
-        { "SecClass.jobItems", 6 }, { "BottomBar.btnBgs", 9 }, { "SettleController.starObjs", 3 },
+        { "StarsEffe.stars", 6 }, { "SkillsEnhance.skillItems", 4 }, { "PowerUp.tms", 8 }, { "PowerUp.slotItems", 6 },
+        { "SecClass.jobItems", 5 }, { "BottomBar.btnBgs", 9 }, { "SettleController.starObjs", 3 },
         { "SettleController.rewardBoxes", 6 }, { "SettleController.heroUpgradeItems", 6 }, { "MapPanel.sceneNames", 8 },
-        { "MapPanel.sceneLocks", 8 } };
+        { "MapPanel.sceneLocks", 8 }, { "TeamManage.heroItems", 6 },
+        { "ItemsEnhance.equipItems", 3 }, { "ItemsEnhance.tm_progress", 3 }, { "ItemsEnhance.materialItems", 1 } };
     static readonly string[] heroParts = { "Hero", "HeroAnimation", "HeroPrepare", "SkillManager", "StatusAnimation" };
 
     static List<Component> roots = new List<Component>();
@@ -143,6 +151,27 @@ public static class Scene
             prepare.btnStart.name = "btn-start";
             prepare.btnStart.gameObject.AddComponent<BoxCollider2D>();
             prepare.heroPrepares = prepare.board.heros.Select(h => h.GetComponent<HeroPrepare>()).ToArray();
+        }
+        // The summon screen's two books, one of each kind; the market's special offers, told apart by name.
+        SummonPanel summon = (SummonPanel)roots.Find(r => r is SummonPanel);
+        if (summon != null && summon.summonItems.Count == 0)
+        {
+            foreach (Model.SummonBookType type in Enum.GetValues(typeof(Model.SummonBookType)))
+            {
+                SummonItem book = (SummonItem)Make(summon, type.ToString(), typeof(SummonItem), 0, summon.content.transform);
+                book.sType = type;
+                summon.summonItems.Add(book);
+            }
+        }
+        ShopPanel shop = (ShopPanel)roots.Find(r => r is ShopPanel);
+        int offers = shop != null && shop.specialRoot.transform.childCount == 0 ? UserData.Shop.SPECIALITEM_COST_GEM.Length : 0;
+        for (int i = 0; i < offers; i++)
+        {
+            GameObject offer = new GameObject("offer" + i);
+            offer.transform.parent = shop.specialRoot.transform;
+            tk2dUIItem button = offer.AddComponent<tk2dUIItem>();
+            button.sendMessageTarget = shop.gameObject;
+            button.SendMessageOnClickMethodName = "BuySpecialItem";
         }
         // Screens and overlays start closed; the game opens them.
         foreach (Component c in roots)
@@ -309,10 +338,16 @@ public static class Scene
         Fill(gw, depth + 1);
         GameObject template = gw.template.gameObject;
         template.SetActive(false);
-        template.AddComponent<tk2dUIItem>();
+        tk2dUIItem item = template.AddComponent<tk2dUIItem>();
         Type t = FindType(cell);
         if (t != null)
             Fill(template.AddComponent(t), depth + 2);
+        // A cell that acts on its own press gets it from its button.
+        if (t != null && t.GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+        {
+            item.sendMessageTarget = template;
+            item.SendMessageOnClickMethodName = "OnPress";
+        }
         return gw;
     }
 
@@ -335,7 +370,9 @@ public static class Scene
         {
             if (owner.GetType().Name == part[0] && (part[1] == field || part[1] == "*"))
             {
-                go.AddComponent(FindType(part[2]));
+                Component added = go.AddComponent(FindType(part[2]));
+                if (added.GetType().Assembly == game)
+                    Fill(added, depth + 1);
                 go.SetActive(part.Length < 4);
             }
         }

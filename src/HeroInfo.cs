@@ -204,7 +204,7 @@ public partial class HeroInfo
 	}
 
 	/// <summary>
-	/// Equipment, usable skills and the second class.
+	/// Equipment, usable skills, the second class and the player's research for the hero's job.
 	/// </summary>
 	public List<Model.Property> bonusProperties
 	{
@@ -224,6 +224,7 @@ public partial class HeroInfo
 			{
 				list.AddRangePlusClone(sj.properties, sj.value[data.secJobLevels[data.secJob] - 1]);
 			}
+			list.AddRangeClone(GameData.researchMgr.GetProperties(hDesc.job));
 			list.Unique();
 			return list;
 		}

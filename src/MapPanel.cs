@@ -28,7 +28,7 @@ public class MapPanel : Panel
     public void SimulateClickScene(int sceneId)
     {
         SceneInfo sceneInfo = SceneInfo.GetInfo(sceneId);
-        if (sceneInfo == null || !sceneInfo.isOpen && !sceneInfo.isSpecial)
+        if (sceneInfo == null || !sceneInfo.isOpen)
             return;
         Hide();
         if (sceneInfo.isSpecial)

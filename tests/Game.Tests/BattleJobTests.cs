@@ -91,7 +91,7 @@ public class BattleJobTests
         string prepare = Run("show BattlePrepareController");
         Assert.Contains("roundTxt \"1/3\"", prepare);
         Assert.Contains("dunNameTxt \"1-1 Forest Edge\"", prepare);
-        Assert.Contains("btnStart", prepare);
+        Assert.Contains("btn-start", prepare);
         Assert.Contains("battleTile_L [tile-forest]", Run("show Dungeon/HUD"));
 
         Run("send BattlePrepareController OnClickStartButton");
@@ -101,6 +101,24 @@ public class BattleJobTests
         Assert.Contains("roundTxt \"2/3\"", Run("show BattlePrepareController"));
         Assert.All(Board.Instance.heros.Skip(6).Take(3), h => Assert.False(h.IsDeadOrNull()));
         Assert.True(Singleton<HUD>.Instance.currCoins > 0);
+    }
+
+    [Fact]
+    public void DraggingAHeroOntoAnotherSeatSwapsThemAndStartFights()
+    {
+        StartTutorial();
+        Hero front = Board.Instance.heros[0], back = Board.Instance.heros[3];
+        Run("press -2 2");
+        Run("drag -3 2");
+        Run("drag -4 2");
+        Run("release -4 2");
+        Assert.Same(back, Board.Instance.heros[0]);
+        Assert.Same(front, Board.Instance.heros[3]);
+        Assert.Same(Board.Instance.seats[3], front.transform.parent);
+        Assert.Equal(3, front.seat);
+        Run("press 0 0");
+        Run("release 0 0");
+        Assert.True(Battle.Instance.isBattle);
     }
 
     [Fact]

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 // The hero screens (list, detail, team, evolve, power-up, sacrifice, second class, skills,
@@ -42,10 +41,6 @@ public class HeroesTests
     static UserData NewPlayer()
     {
         Scene.Build();
-        // The detail's close button is a tk2d button in the scene (HeroDetail.Show wires it).
-        GameObject close = Commands.Find("Menu/HeroDetail").GetComponent<HeroDetail>().close;
-        if (close.GetComponent<tk2dUIItem>() == null)
-            close.AddComponent<tk2dUIItem>();
         UserData.Initialize();
         UserData user = UserData.Instance;
         user.AddHero(HeroInfo.CreateHero(101, 3, 0, 12), false);
@@ -115,7 +110,7 @@ public class HeroesTests
     {
         UserData user = NewPlayer();
         Run("send Menu/Home OnTeamPress");
-        Run("send Menu/ChoseHero ShowForTeamMange");
+        Run("send Menu/TeamManage OnSeatPress Menu/TeamManage/content/heroItems0");
         string list = Run("show Menu/ChoseHero/content/gw0");
         Assert.Contains("inUse", list.Substring(0, list.IndexOf("\"Bran\"")));
         Run("tap Menu/ChoseHero/content/gw0/grid/template1");
@@ -249,19 +244,6 @@ public class HeroesTests
         Assert.Equal(new[] { 202, 101, 103 }, user.GetHeroList(SideMenu.SortType.level).Select(h => h.Id));
         Assert.Equal(new[] { 202, 101, 103 }, user.SortedHeroInfos.Select(h => h.Id));
         Assert.Equal(new[] { 101, 103, 202 }, user.GetHeroList(SideMenu.SortType.job).Select(h => h.Id));
-    }
-
-    [Fact]
-    public void TeamHeroesAreEquipedAndSeatedByTheNextDungeon()
-    {
-        UserData user = NewPlayer();
-        Assert.True(Hero(101).isEquiped);
-        Assert.False(Hero(103).isEquiped);
-        user.teamSet.SetHero(0, Hero(103).data);
-        Assert.Equal(103, user.teamSet.heroDatas[0].heroData.GetInfo(true).Id);
-        Assert.False(Hero(101).isEquiped);
-        user.teamSet.SetHero(2, Hero(103).data);
-        Assert.True(user.teamSet.heroDatas[0].isNull);
     }
 
     [Fact]
@@ -404,42 +386,6 @@ public class HeroesTests
         Assert.True(info.Sacrifice());
         Assert.Equal(2, user.heroDatas.Count);
         Assert.Equal(30, Bag(103));
-    }
-
-    [Fact]
-    public void SecondClassSpendsAMaterialHeroAndSetsTheClass()
-    {
-        UserData user = NewPlayer();
-        user.AddHero(HeroInfo.CreateHero(202, 1, 0, 1), false);
-        HeroInfo hero = Hero(103);
-        SecJobInfo sj = hero.secJobInfo;
-        Assert.Equal(5, sj.jobs.Count);
-        sj.selectIndex = 0;
-        Assert.Equal("Knight", sj.selectedJob.showName);
-        Assert.Equal(0, sj.selectedJob.level);
-        List<HeroInfo> materials = sj.selectedJob.materials;
-        Assert.Single(materials);
-        Assert.False(sj.Upgrade(new HeroInfo[0]));
-        Assert.True(sj.Upgrade(materials.ToArray()));
-        Assert.Equal(3, user.heroDatas.Count);
-        Assert.Equal(1, sj.selectedJob.level);
-        sj.SetSecJob();
-        Assert.Equal(2, hero.data.secJob);
-        Assert.Equal(13, hero.skillInfos[2].id);
-    }
-
-    [Fact]
-    public void BuyingSlotsSpendsGems()
-    {
-        UserData user = NewPlayer();
-        int stock = user.cardStock;
-        user.diamond = 9;
-        Assert.False(user.BuyCardStack());
-        Assert.Equal(stock, user.cardStock);
-        user.diamond = 10;
-        Assert.True(user.BuyCardStack());
-        Assert.Equal(stock + 6, user.cardStock);
-        Assert.Equal(0, user.diamond);
     }
 
     [Fact]

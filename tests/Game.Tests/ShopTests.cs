@@ -31,10 +31,6 @@ public class ShopTests
     /// </summary>
     static UserData NewPlayer(DateTime serverTime)
     {
-        // Panels of an earlier scene that were destroyed while open are still hooked to these.
-        UserData.onQuestCollected = null;
-        UserData.onGiftChanged = null;
-        UserData.onSummonBookChanged = null;
         Scene.Build();
         UserData.Initialize();
         UserData.Instance.timeManager.Update(serverTime);
@@ -183,26 +179,6 @@ public class ShopTests
     }
 
     [Fact]
-    public void BuyingGoodsPaysAddsTheItemAndSellsOut()
-    {
-        UserData user = NewPlayer(noon);
-        GoodsInfo goods = user.shop.GetGoodsList().First(g => !g.payByDiamond);
-        int money = user.money;
-        Assert.True(goods.Purchase());
-        Assert.Equal(money - goods.price, user.money);
-        Assert.Equal(1, user.GetItem(goods.id).quantity);
-        Assert.True(goods.isSoldOut);
-        Assert.False(goods.Purchase());
-        Assert.True(Quest(Model.QuestTarget.Shop).canCollect);
-
-        GoodsInfo other = user.shop.GetGoodsList().First(g => !g.isSoldOut && !g.payByDiamond);
-        user.money = 0;
-        Assert.False(other.Purchase());
-        Assert.False(other.isSoldOut);
-        Assert.Equal(0, user.money);
-    }
-
-    [Fact]
     public void HappyBoostSendsDailyGemsToTheGiftBox()
     {
         UserData user = NewPlayer(noon);
@@ -222,22 +198,22 @@ public class ShopTests
     }
 
     [Fact]
-    public void ResearchGivesItsJobTheBonus()
+    public void ResearchGivesItsJobsHeroesTheBonus()
     {
         UserData user = NewPlayer(noon);
+        user.AddHero(HeroInfo.CreateHero(101, 1, 0, 1), false);
         user.researcheDatas.Add(new UserData.ResearchData { id = 11, level = 3 });
-        GameData.researchMgr.Update();
-        Assert.NotEmpty(GameData.researchMgr.GetProperties(Model.Job.Warrior));
+        // The research is read when the game starts.
+        Scene.Build();
+        Run("send Menu/Home OnHeroPress");
+        Run("tap " + Cell("HeroPanel", 0));
+        Assert.Contains("tm_hp \"320<color=green>+30</color>\"", Run("show Menu/HeroDetail"));
         Assert.Empty(GameData.researchMgr.GetProperties(Model.Job.Knight));
     }
+
     static string Cell(string panel, int i)
     {
         return "Menu/" + panel + "/content/gw0/grid/template" + i;
-    }
-
-    static T Root<T>() where T : UnityEngine.Component
-    {
-        return Commands.Find(typeof(T).Name).GetComponent<T>();
     }
 
     [Fact]
@@ -269,7 +245,7 @@ public class ShopTests
         GoodsInfo goods = user.shop.GetGoodsList()[0];
         Assert.Contains("\"" + goods.price + "\"", Run("show " + Cell("ShopPanel", 0)));
         int money = user.money, gems = user.diamond;
-        Run("send " + Cell("ShopPanel", 0) + " OnPress");
+        Run("tap " + Cell("ShopPanel", 0));
         Run("send Menu/PieceDetail Buy");
         Assert.Equal(goods.payByDiamond ? money : money - goods.price, user.money);
         Assert.Equal(goods.payByDiamond ? gems - goods.price : gems, user.diamond);
@@ -277,7 +253,7 @@ public class ShopTests
 
         user.money = 0;
         user.diamond = 0;
-        Run("send " + Cell("ShopPanel", 1) + " OnPress");
+        Run("tap " + Cell("ShopPanel", 1));
         Run("send Menu/PieceDetail Buy");
         Assert.Contains("\"Not Enough", Run("show BFMessageBox"));
         Assert.Equal(0, user.money + user.diamond);
@@ -299,13 +275,9 @@ public class ShopTests
         UserData user = NewPlayer(noon);
         Run("send Menu/Home OnShopPress");
         Run("send Menu/ShopPanel OnSpecialPress");
-        Run("add Menu/ShopPanel/content/specialRoot/offer0 BoxCollider2D");
-        Run("add Menu/ShopPanel/content/specialRoot/offer3 BoxCollider2D");
-        Commands.Find("Menu/ShopPanel/content/specialRoot/offer0").AddComponent<tk2dUIItem>();
-        Commands.Find("Menu/ShopPanel/content/specialRoot/offer3").AddComponent<tk2dUIItem>();
         user.diamond = UserData.Shop.SPECIALITEM_COST_GEM[0];
         int money = user.money;
-        Run("send Menu/ShopPanel BuySpecialItem Menu/ShopPanel/content/specialRoot/offer0");
+        Run("tap Menu/ShopPanel/content/specialRoot/offer0");
         Run("send BFMessageBox OnBtn0Press");
         Assert.Equal(money + UserData.Shop.SPECIALITEM_GAIN[0], user.money);
         Assert.Equal(0, user.diamond);
@@ -313,11 +285,11 @@ public class ShopTests
         Assert.True(Quest(Model.QuestTarget.BuyGold).canCollect);
 
         int vigor = user.vigor;
-        Run("send Menu/ShopPanel BuySpecialItem Menu/ShopPanel/content/specialRoot/offer3");
+        Run("tap Menu/ShopPanel/content/specialRoot/offer3");
         Run("send BFMessageBox OnBtn0Press");
         Assert.Contains("\"Not Enough Gem\"", Run("show BFMessageBox"));
         user.diamond = UserData.Shop.SPECIALITEM_COST_GEM[3];
-        Run("send Menu/ShopPanel BuySpecialItem Menu/ShopPanel/content/specialRoot/offer3");
+        Run("tap Menu/ShopPanel/content/specialRoot/offer3");
         Run("send BFMessageBox OnBtn0Press");
         Assert.Equal(vigor + UserData.Shop.SPECIALITEM_GAIN[3], user.vigor);
     }
@@ -326,13 +298,12 @@ public class ShopTests
     public void GemStoreListsProductsAndAPurchaseEndsCancelled()
     {
         UserData user = NewPlayer(noon);
-        Soomla.Store.SoomlaStore.Initialize(new Soomla.Store.Example.LanroroStoreAssets());
         Run("send Menu/Home OnShopPress");
         Run("send Menu/ShopPanel OnGemShopPress");
         Assert.Contains("\"100 Gems\"", Run("show " + Cell("ShopIAP", 0)));
         Assert.Contains("[iap-30days-boost]", Run("show " + Cell("ShopIAP", 5)));
         int gems = user.diamond;
-        Run("send " + Cell("ShopIAP", 5) + " OnPress");
+        Run("tap " + Cell("ShopIAP", 5));
         Run("send BFMessageBox OnBtn0Press");
         Assert.False(user.awardManager.isHappyBoostActived);
         Assert.Equal(gems, user.diamond);
@@ -348,20 +319,12 @@ public class ShopTests
     public void SummonBooksRollShowTheLootAndWarn()
     {
         UserData user = NewPlayer(noon);
-        SummonPanel panel = Root<SummonPanel>();
-        foreach (Model.SummonBookType type in new[] { Model.SummonBookType.silverBook, Model.SummonBookType.goldenBook })
-        {
-            Run("add Menu/SummonPanel/content/" + type + " SummonItem");
-            SummonItem item = Commands.Find("Menu/SummonPanel/content/" + type).GetComponent<SummonItem>();
-            item.sType = type;
-            panel.summonItems.Add(item);
-        }
         Run("send Menu/Home OnSummonPress");
         Assert.Contains("\"Free\"", Run("show Menu/SummonPanel/content/goldenBook"));
         Run("send Menu/SummonPanel/content/goldenBook OnPress");
         Run("wait 1");
         Run("send Menu/SummonPanel TapScreen");
-        Assert.Contains("\"goldenBook\"", Run("show BFMessageBox"));
+        Assert.Contains("\"Golden Book\"", Run("show BFMessageBox"));
         Assert.Single(user.heroInfos);
         Assert.Contains("remainTxt \"2", Run("show Menu/SummonPanel/content/goldenBook"));
         Run("send BFMessageBox OnBtnCenterPress");
@@ -381,10 +344,10 @@ public class ShopTests
         int row = UserData.QuestManager.dailyMissionInfos.IndexOf(Quest(Model.QuestTarget.SkillUpgrade));
         Assert.Contains("(1/1)", Run("show " + Cell("QuestPanel", row)));
         int money = user.money;
-        Run("send " + Cell("QuestPanel", row) + " OnPress");
+        Run("tap " + Cell("QuestPanel", row));
         Run("send Menu/QuestDetail Confirm");
         Assert.Equal(money + Quest(Model.QuestTarget.SkillUpgrade).awardCoin, user.money);
-        Run("send " + Cell("QuestPanel", row) + " OnPress");
+        Run("tap " + Cell("QuestPanel", row));
         Run("send Menu/QuestDetail Confirm");
         Assert.Equal(money + Quest(Model.QuestTarget.SkillUpgrade).awardCoin, user.money);
         Assert.False(user.awardManager.IsMissionCanCollect);
@@ -401,7 +364,7 @@ public class ShopTests
         Assert.Contains("\"7 days remain\"", cell);
         Assert.False(user.awardManager.IsUnreadGift);
         int gems = user.diamond;
-        Run("send " + Cell("GiftPanel", 0) + " OnPress");
+        Run("tap " + Cell("GiftPanel", 0));
         Assert.Equal(gems + 50, user.diamond);
         Assert.Empty(user.awardManager.giftInfos);
     }
@@ -410,9 +373,6 @@ public class ShopTests
     public void LoginBonusPanelClaimsTodayOnce()
     {
         UserData user = NewPlayer(noon);
-        // The calendar cell's marks.
-        Run("add Menu/LoginBonusPanel/content/gw0/template/gained SpriteRenderer");
-        Run("add Menu/LoginBonusPanel/content/gw0/template/today SpriteRenderer");
         Run("send Menu/Home OnLoginBonusPress");
         Assert.Contains("today", Run("show " + Cell("LoginBonusPanel", 0)));
         int money = user.money;

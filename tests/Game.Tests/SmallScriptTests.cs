@@ -196,7 +196,7 @@ public class SmallScriptTests
     {
         Scene.Build();
         PopupText popup = PopupText.instance;
-        LayoutElement wrap = popup.tm.gameObject.AddComponent<LayoutElement>();
+        LayoutElement wrap = popup.tm.GetComponent<LayoutElement>();
         GameObject target = new GameObject("skill");
         target.transform.position = new Vector3(100, 0, 0);
         popup.Bind("Deals heavy damage", target.transform, true);
