@@ -201,6 +201,7 @@ public partial class UserData
 			}
 
 			loots = new List<Loot>{Loot.GenerateLootByHero(Roll(desc))};
+			QuestManager.events[Model.QuestTarget.Summon]();
 			Save();
 			if(onSummonBookChanged != null)
 				onSummonBookChanged();

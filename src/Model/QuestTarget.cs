@@ -13,5 +13,6 @@ namespace Model
         DungeonMaterial,
         DungeonSlame,
         DungeonRaid,
+        Summon,
     }
 }

@@ -326,6 +326,7 @@ public class ShopTests
         Run("send Menu/SummonPanel TapScreen");
         Assert.Contains("\"Golden Book\"", Run("show BFMessageBox"));
         Assert.Single(user.heroInfos);
+        Assert.True(Quest(Model.QuestTarget.Summon).canCollect);
         Assert.Contains("remainTxt \"2", Run("show Menu/SummonPanel/content/goldenBook"));
         Run("send BFMessageBox OnBtnCenterPress");
 
