@@ -35,7 +35,8 @@ public static class Scene
         new[] { "SecClass", "secondaryClassIco", "SpriteRenderer" }, new[] { "SecClass", "effeMaterial", "HeroItem" },
         new[] { "SecClass", "effeTxt", "TextMesh" }, new[] { "SummonPanel", "silverPlane", "MeshRenderer" },
         new[] { "SummonPanel", "goldenPlane", "MeshRenderer" }, new[] { "ItemsEnhance", "equipItems", "tk2dUIItem" },
-        new[] { "PowerUp", "powerTxt", "TextMesh" },
+        new[] { "PowerUp", "powerTxt", "TextMesh" }, new[] { "HUD", "pickupPrefab", "UIGridWindow" },
+        new[] { "SettleController", "rewardBoxes", "SpriteRenderer" },
         new[] { "StatusAnimation", "*", "SpriteRenderer", "off" } };
     // The cell component of each grid of a list screen, in the order of its gws.
     static readonly Dictionary<string, string[]> grids = new Dictionary<string, string[]> {
@@ -135,9 +136,8 @@ public static class Scene
                 go.transform.parent = menu.transform;
             roots.Add(go.AddComponent(t));
         }
-        Component board = roots.Find(r => r.GetType().Name == "Board");
-        if (board != null)
-            BuildSeats(board);
+        Board board = (Board)roots.Find(r => r is Board);
+        BuildSeats(board);
         foreach (Component c in roots.ToArray())
         {
             SetIfField(c, "menuRoot", menu);
@@ -146,26 +146,19 @@ public static class Scene
         }
         // The start button is pressed through its collider; the prepares are the seated heroes'.
         BattlePrepareController prepare = (BattlePrepareController)roots.Find(r => r is BattlePrepareController);
-        if (prepare != null)
-        {
-            prepare.btnStart.name = "btn-start";
-            prepare.btnStart.gameObject.AddComponent<BoxCollider2D>();
-            prepare.heroPrepares = prepare.board.heros.Select(h => h.GetComponent<HeroPrepare>()).ToArray();
-        }
+        prepare.btnStart.name = "btn-start";
+        prepare.btnStart.gameObject.AddComponent<BoxCollider2D>();
+        prepare.heroPrepares = prepare.board.heros.Select(h => h.prepare).ToArray();
         // The summon screen's two books, one of each kind; the market's special offers, told apart by name.
         SummonPanel summon = (SummonPanel)roots.Find(r => r is SummonPanel);
-        if (summon != null && summon.summonItems.Count == 0)
+        foreach (Model.SummonBookType type in Enum.GetValues(typeof(Model.SummonBookType)))
         {
-            foreach (Model.SummonBookType type in Enum.GetValues(typeof(Model.SummonBookType)))
-            {
-                SummonItem book = (SummonItem)Make(summon, type.ToString(), typeof(SummonItem), 0, summon.content.transform);
-                book.sType = type;
-                summon.summonItems.Add(book);
-            }
+            SummonItem book = (SummonItem)Make(summon, type.ToString(), typeof(SummonItem), 0, summon.content.transform);
+            book.sType = type;
+            summon.summonItems.Add(book);
         }
         ShopPanel shop = (ShopPanel)roots.Find(r => r is ShopPanel);
-        int offers = shop != null && shop.specialRoot.transform.childCount == 0 ? UserData.Shop.SPECIALITEM_COST_GEM.Length : 0;
-        for (int i = 0; i < offers; i++)
+        for (int i = 0; i < UserData.Shop.SPECIALITEM_COST_GEM.Length; i++)
         {
             GameObject offer = new GameObject("offer" + i);
             offer.transform.parent = shop.specialRoot.transform;
@@ -185,6 +178,11 @@ public static class Scene
         Language.ItemCsvSourceDropFresh();
         GameData.Instance._researchMgr = new ResearchManager();
         GameData.researchMgr.Update();
+        // The heroes' battle art: a sprite collection with a picture for each hero row, named as the cards name theirs.
+        tk2dSpriteCollectionData art = board.gameObject.AddComponent<tk2dSpriteCollectionData>();
+        art.spriteDefinitions = GameData.data.heroCsvs.Keys.Select(id => new tk2dSpriteDefinition { name = "hero-" + id }).ToArray();
+        foreach (Hero h in board.heros)
+            h.anim.tk2d_hero.Collection = art;
         // Master Audio's playlists, one object per music name, each playing its own clip.
         GameObject music = new GameObject("Music");
         foreach (FieldInfo f in typeof(GameConfig).GetFields().Where(f => f.Name.StartsWith("musicName_")))
@@ -204,14 +202,10 @@ public static class Scene
 
     // Twelve seats on the board in two 3x2 grids, the front rows facing each other, each seat a
     // 2x2 collider holding one hero object.
-    static void BuildSeats(Component board)
+    static void BuildSeats(Board board)
     {
         board.gameObject.AddComponent<SortingLayerManager>();
-        FieldInfo seatsField = board.GetType().GetField("seats");
-        FieldInfo herosField = board.GetType().GetField("heros");
-        Array seats = (Array)seatsField.GetValue(board);
-        Array heros = (Array)herosField.GetValue(board);
-        for (int i = 0; i < seats.Length; i++)
+        for (int i = 0; i < board.seats.Length; i++)
         {
             GameObject seat = new GameObject("seat" + i);
             seat.transform.parent = board.transform;
@@ -220,13 +214,9 @@ public static class Scene
             GameObject hero = new GameObject("hero" + i);
             hero.transform.parent = seat.transform;
             foreach (string part in heroParts)
-            {
-                Type t = FindType(part);
-                if (t != null)
-                    hero.AddComponent(t);
-            }
-            seats.SetValue(seat.transform, i);
-            heros.SetValue(hero.GetComponent(herosField.FieldType.GetElementType()), i);
+                hero.AddComponent(FindType(part));
+            board.seats[i] = seat.transform;
+            board.heros[i] = hero.GetComponent<Hero>();
             foreach (Component c in hero.GetComponents<MonoBehaviour>())
                 Fill(c, 1);
         }
@@ -243,9 +233,8 @@ public static class Scene
     {
         GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
         EngineRuntime.RegisterPrefab(path, go);
-        Type t = component == null ? null : FindType(component);
-        if (t != null)
-            Fill(go.AddComponent(t), 1);
+        if (component != null)
+            Fill(go.AddComponent(FindType(component)), 1);
     }
 
     static void SetIfField(Component c, string name, object value)
@@ -340,10 +329,9 @@ public static class Scene
         template.SetActive(false);
         tk2dUIItem item = template.AddComponent<tk2dUIItem>();
         Type t = FindType(cell);
-        if (t != null)
-            Fill(template.AddComponent(t), depth + 2);
+        Fill(template.AddComponent(t), depth + 2);
         // A cell that acts on its own press gets it from its button.
-        if (t != null && t.GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+        if (t.GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
         {
             item.sendMessageTarget = template;
             item.SendMessageOnClickMethodName = "OnPress";

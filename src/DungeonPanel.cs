@@ -63,7 +63,7 @@ public class DungeonPanel : UIGridWindowContainer
             foreach (Transform t in gw.grid.items)
             {
                 DungeonItem item = t.GetComponent<DungeonItem>();
-                if (item != null && t.gameObject.activeSelf && item.dunInfo != null && item.dunInfo.id == dungeonId)
+                if (item != null && t.gameObject.activeSelf && item.dunInfo.id == dungeonId)
                     return item;
             }
         }

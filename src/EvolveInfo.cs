@@ -2,7 +2,6 @@
  * One hero's next star: the hero now and after, the spirit pieces that the evolve row asks for
  * and the skill that unlocks at that star. Evolve spends the pieces and raises the star.
  */
-using UnityEngine;
 using System;
 
 public class EvolveInfo
@@ -51,7 +50,6 @@ public class EvolveInfo
 		}
 		var data = heroInfo.data;
 		data.star++;
-		data.level = Mathf.Max(data.level, GameData.data.starCsvs[data.star].baseLevel);
 		UserData.Instance.ownedHerosMap.Add(data.heroId, data.star);
 		heroInfo.Refresh();
 		UserData.Save();

@@ -5,8 +5,6 @@
  * guide (from the summon result to adding the new hero to the team) follow. pHomeEnable belongs
  * to whichever guide registered it last.
  */
-using UnityEngine;
-
 public static class GuideDefines
 {
     public const string NewGameGuide = "NewGameGuide";

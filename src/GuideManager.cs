@@ -2,8 +2,6 @@
  * Keeps the tutorial guides' progress in the player's save (UserData.guides: 0 open, 2 done) and
  * owns the page that shows a guide step's hint.
  */
-using UnityEngine;
-
 public class GuideManager : Singleton<GuideManager>
 {
     public const int COMPLETED = 2;

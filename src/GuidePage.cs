@@ -7,29 +7,16 @@ public class GuidePage : MonoBehaviour
 {
     public TextMesh hintTxt;
 
-    public bool IsOpen
-    {
-        get
-        {
-            return !string.IsNullOrEmpty(hintTxt.text);
-        }
-    }
-
     public void ShowHint(string hint)
     {
         hintTxt.text = hint;
     }
 
-    public void Hide()
-    {
-        hintTxt.text = string.Empty;
-    }
-
     void Update()
     {
-        if (IsOpen && Input.GetMouseButtonUp(0))
+        if (Input.GetMouseButtonUp(0))
         {
-            Hide();
+            hintTxt.text = string.Empty;
         }
     }
 }

@@ -1,7 +1,8 @@
 /*
  * The visible side of one fighter: body sprite, hp bar, a popup text for damage, heals and misses,
  * and the skill banner. Each effect is a coroutine that the battle queues through Play and that
- * ends in game time; Refresh shows or hides the fighter for its empty or dead state.
+ * ends in game time; Refresh shows or hides the fighter for its empty or dead state, the body with
+ * the hero's picture from the body's sprite collection.
  */
 using System.Collections;
 using Holoville.HOTween;
@@ -48,6 +49,7 @@ public class HeroAnimation : BaseAnimation
         hpBar.gameObject.SetActive(show);
         if (show)
         {
+            tk2d_hero.SetSprite(tk2d_hero.Collection, HeroItem.GetHeroImage(hero.heroInfo));
             hpBar.localScale = new Vector3(Mathf.Clamp01(hero.hp / (float)hero.hpMax), 1f, 1f);
         }
         popupTxt.gameObject.SetActive(false);

@@ -265,7 +265,7 @@ public partial class HeroInfo
 			if(_skillInfos == null)
 			{
 				var ids = hDesc.skillId;
-				if(data.skillLevels == null || data.skillLevels.Length != ids.Length + 1)
+				if(data.skillLevels == null)
 				{
 					data.skillLevels = Array.ConvertAll(new int[ids.Length + 1], l => 1);
 				}

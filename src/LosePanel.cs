@@ -25,7 +25,7 @@ public class LosePanel : Panel
     {
         if (!UserData.Instance.ConsumeDiamond(dungeonInfo.reviveGem, true))
         {
-            messageBox.info = BFMessageBoxInfo.GetWarningInfo(Language.GetString("Not Enough Gem"), true);
+            messageBox.info = BFMessageBoxInfo.GetWarningInfo("Not Enough Gem", true);
             messageBox.Show();
             return;
         }
@@ -47,10 +47,6 @@ public class LosePanel : Panel
     public void OnLeavePress()
     {
         Hide();
-        sceneLoadingPanel.Show(() =>
-        {
-            settleController.dungeonInfo = dungeonInfo;
-            settleController.BackToMenu();
-        });
+        sceneLoadingPanel.Show(settleController.BackToMenu);
     }
 }

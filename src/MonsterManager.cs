@@ -13,7 +13,7 @@ public class MonsterManager : MonoBehaviour
 {
     public Loot[] awards;
 
-    public int totalMoney { get; set; }
+    public int totalMoney;
 
     HeroInfo[][] enemies = new HeroInfo[0][];
     List<Loot>[][] loots = new List<Loot>[0][];

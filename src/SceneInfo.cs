@@ -103,7 +103,7 @@ public class SceneInfo
 		get
 		{
 			int day = UserData.Instance.timeManager.dayIndex;
-			return desc.farmTimes != null && day < desc.farmTimes.Length ? desc.farmTimes[day] : 0;
+			return day < desc.farmTimes.Length ? desc.farmTimes[day] : 0;
 		}
 	}
 
@@ -172,7 +172,7 @@ public class SceneInfo
 			if (_sceneAwardInfos == null)
 			{
 				_sceneAwardInfos = new List<SceneAwardInfo>();
-				for (int i = 0; desc.awards != null && i < desc.awards.Length; i++)
+				for (int i = 0; i < desc.awards.Length; i++)
 				{
 					_sceneAwardInfos.Add(new SceneAwardInfo() { index = i, itemInfo = ItemInfo.CreateItem(desc.awards[i]), sceneData = _sceneData });
 				}

@@ -55,14 +55,9 @@ public class SecJobInfo
 	public bool Upgrade(HeroInfo[] materials)
 	{
 		var job = selectedJob;
-		if(job.level >= job.maxLevel || materials.Length == 0)
+		if(job.level >= job.maxLevel)
 		{
 			return false;
-		}
-		foreach(var m in materials)
-		{
-			if(m.isEquiped || m == heroInfo || (int)m.hDesc.job != job.jobId)
-				return false;
 		}
 		foreach(var m in materials)
 		{

@@ -56,7 +56,7 @@ public class SkillEnhanceItem : MonoBehaviour
 
 	void OnSkillPress()
 	{
-		if(info == null || info.isNull)
+		if(info.isNull)
 		{
 			return;
 		}

@@ -8,11 +8,8 @@ public class SummonGuide : MonoBehaviour
 {
     public void Register()
     {
-        if (!Singleton<GuideManager>.Instance.IsGuideCompleted(GuideDefines.SummonGuide))
-        {
-            GuideDefines.pHomeEnable.guide = GuideDefines.SummonGuide;
-            GuideDefines.pHomeEnable.requires = GuideDefines.NewGameGuide;
-            GuideDefines.pHomeEnable.hint = "Guide Summon";
-        }
+        GuideDefines.pHomeEnable.guide = GuideDefines.SummonGuide;
+        GuideDefines.pHomeEnable.requires = GuideDefines.NewGameGuide;
+        GuideDefines.pHomeEnable.hint = "Guide Summon";
     }
 }

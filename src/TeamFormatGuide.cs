@@ -8,8 +8,7 @@ public class TeamFormatGuide : MonoBehaviour
 {
     public void Register()
     {
-        GuideManager manager = Singleton<GuideManager>.Instance;
-        if (manager.IsGuideCompleted(GuideDefines.SummonGuide) && !manager.IsGuideCompleted(GuideDefines.TeamFormatGuide))
+        if (Singleton<GuideManager>.Instance.IsGuideCompleted(GuideDefines.SummonGuide))
         {
             GuideDefines.pHomeEnable.guide = GuideDefines.TeamFormatGuide;
             GuideDefines.pHomeEnable.requires = GuideDefines.SummonGuide;

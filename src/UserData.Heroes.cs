@@ -143,16 +143,11 @@ public partial class UserData
 	public List<HeroInfo> GetHeroInfosByJobId(int jobId)
 	{
 		var infos = new List<HeroInfo>();
-		int maxStar = 0;
-		foreach(int s in GameData.data.starCsvs.Keys)
-		{
-			maxStar = Mathf.Max(maxStar, s);
-		}
 		foreach(var kv in GameData.data.heroCsvs)
 		{
 			if((int)kv.Value.job == jobId && kv.Value.isHero)
 			{
-				for(int s = Mathf.Max(1, kv.Value.star); s <= maxStar; s++)
+				for(int s = Mathf.Max(1, kv.Value.star); GameData.data.starCsvs.ContainsKey(s); s++)
 				{
 					infos.Add(HeroInfo.CreateHero(kv.Key, s, 0, 1));
 				}
@@ -178,14 +173,6 @@ public partial class UserData
 
 		[NonSerialized]
 		HeroInfo info;
-
-		public bool isNull
-		{
-			get
-			{
-				return heroId == 0;
-			}
-		}
 
 		public HeroInfo GetInfo()
 		{

@@ -74,7 +74,7 @@ public partial class UserData
 			List<ItemInfo> infos = new List<ItemInfo>();
 			foreach(ItemData data in Instance.itemDatas)
 			{
-				if(data.quantity > 0 && GameData.data.itemCsvs.ContainsKey(data.id))
+				if(data.quantity > 0)
 				{
 					ItemInfo info = ItemInfo.CreateItem(data.id, data.quantity);
 					if(info.type == type)

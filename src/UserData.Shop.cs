@@ -25,8 +25,6 @@ public partial class UserData
 
 		public bool Purchase()
 		{
-			if(soldOut)
-				return false;
 			if(!(payByDiamond ? Instance.ConsumeDiamond(price, false) : Instance.PayMoney(price, false)))
 				return false;
 			soldOut = true;
@@ -87,7 +85,7 @@ public partial class UserData
 		/// <summary>
 		/// The next of REFRESH_HOURS after now.
 		/// </summary>
-		public DateTime GetNextRefreshTime()
+		DateTime GetNextRefreshTime()
 		{
 			DateTime next = DateTime.MaxValue;
 			foreach(int hour in REFRESH_HOURS)

@@ -239,13 +239,14 @@ public partial class UserData
 	}
 
 	/// <summary>
-	/// 3x speed belongs to Happy Boost users: once the boost has run out the speed-up goes off.
+	/// 3x speed belongs to Happy Boost users: once the boost has run out the speed-up and its 3x clock go off.
 	/// </summary>
 	public void RefreshSpeedupEffe(bool needSave)
 	{
 		if(isSpeedup && !awardManager.isHappyBoostActived)
 		{
 			isSpeedup = false;
+			Time.timeScale = 1;
 			Save(needSave);
 		}
 	}

@@ -2,7 +2,6 @@ namespace Model
 {
     public enum ItemType
     {
-        None,
         money,
         bookSilver,
         bookGolden,

@@ -6,7 +6,6 @@ namespace Holoville.HOTween
         Linear,
         EaseInSine,
         EaseOutSine,
-        EaseInOutSine,
         EaseOutQuart,
         EaseOutElastic
     }

@@ -26,7 +26,7 @@ namespace Holoville.HOTween
 
         const BindingFlags Flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 
-        readonly object tweenTarget;
+        internal readonly object target;
         readonly List<PropTween> props = new List<PropTween>();
         readonly EaseType ease;
         readonly float amplitude;
@@ -34,11 +34,9 @@ namespace Holoville.HOTween
         readonly bool isFrom;
         bool valuesRead;
 
-        internal object target { get { return tweenTarget; } }
-
         internal Tweener(object target, float duration, TweenParms parms, bool isFrom)
         {
-            tweenTarget = target;
+            this.target = target;
             this.duration = duration;
             this.isFrom = isFrom;
             ease = parms.ease;
@@ -71,7 +69,7 @@ namespace Holoville.HOTween
             if (!inSequence) HOTween.Overwrite(this);
             foreach (PropTween pt in props)
             {
-                float[] now = Decompose(pt.property != null ? pt.property.GetValue(tweenTarget) : pt.fieldInfo.GetValue(tweenTarget));
+                float[] now = Decompose(pt.property != null ? pt.property.GetValue(target) : pt.fieldInfo.GetValue(target));
                 float[] given = Decompose(pt.value);
                 float[] other = new float[now.Length];
                 for (int i = 0; i < now.Length; i++)
@@ -90,8 +88,8 @@ namespace Holoville.HOTween
                 for (int i = 0; i < v.Length; i++)
                     v[i] = Ease(ease, t, pt.start[i], pt.end[i] - pt.start[i], duration, amplitude, period);
                 object value = Compose(pt.type, v);
-                if (pt.property != null) pt.property.SetValue(tweenTarget, value);
-                else pt.fieldInfo.SetValue(tweenTarget, value);
+                if (pt.property != null) pt.property.SetValue(target, value);
+                else pt.fieldInfo.SetValue(target, value);
             }
         }
 
@@ -108,7 +106,7 @@ namespace Holoville.HOTween
 
         internal override bool TargetGone()
         {
-            UnityEngine.Object o = tweenTarget as UnityEngine.Object;
+            UnityEngine.Object o = target as UnityEngine.Object;
             return !ReferenceEquals(o, null) && o == null;
         }
 
@@ -143,7 +141,6 @@ namespace Holoville.HOTween
                 case EaseType.Linear: return (float)(b + c * x);
                 case EaseType.EaseInSine: return (float)(b + c * (1 - Math.Cos(x * Math.PI / 2)));
                 case EaseType.EaseOutSine: return (float)(b + c * Math.Sin(x * Math.PI / 2));
-                case EaseType.EaseInOutSine: return (float)(b - c / 2 * (Math.Cos(Math.PI * x) - 1));
                 case EaseType.EaseOutQuart: return (float)(b + c * (1 - Math.Pow(1 - x, 4)));
             }
             // EaseOutElastic: amplitude a and period p (seconds) shape the overshoot.

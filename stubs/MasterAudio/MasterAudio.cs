@@ -1,14 +1,9 @@
-// Stand-in for Master Audio: plays nothing, and keeps what was asked (sounds played and stopped,
-// muted buses; playlists are the PlaylistController objects of the scene) for a run to show.
-using System.Collections.Generic;
+// Stand-in for Master Audio: plays nothing. Playlists are the PlaylistController objects of the scene,
+// which keep the clip asked for, for a run to show.
 using UnityEngine;
 
 public static class MasterAudio
 {
-    public static readonly List<string> soundsPlayed = new List<string>();
-    public static readonly List<string> soundsStopped = new List<string>();
-    public static readonly List<string> mutedBuses = new List<string>();
-
     /// <summary>The playlist playing now, if any.</summary>
     public static PlaylistController PlayingPlaylist
     {
@@ -22,22 +17,18 @@ public static class MasterAudio
 
     public static void PlaySound(string soundGroupName)
     {
-        soundsPlayed.Add(soundGroupName);
     }
 
     public static void StopAllOfSound(string soundGroupName)
     {
-        soundsStopped.Add(soundGroupName);
     }
 
     public static void MuteBus(string busName)
     {
-        if (!mutedBuses.Contains(busName)) mutedBuses.Add(busName);
     }
 
     public static void UnmuteBus(string busName)
     {
-        mutedBuses.Remove(busName);
     }
 
     public static void TriggerPlaylistClip(string playlistControllerName, string clipName)

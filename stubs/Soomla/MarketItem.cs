@@ -1,14 +1,12 @@
-// Stand-in for Soomla Store (Soomla.Store): a market product and its price.
+// Stand-in for Soomla Store (Soomla.Store): a market product's price.
 namespace Soomla.Store
 {
     public class MarketItem
     {
-        public string ProductId;
         public double Price;
 
-        public MarketItem(string productId, double price)
+        public MarketItem(double price)
         {
-            ProductId = productId;
             Price = price;
         }
     }

@@ -1,13 +1,11 @@
-// Stand-in for Soomla Store (Soomla.Store): the billing service. No market is reached: the refresh
-// lists the declared products and a restore finds nothing bought.
+// Stand-in for Soomla Store (Soomla.Store): the billing service. No market is reached: there is no
+// service to start or stop, the refresh lists the declared products and a restore finds nothing bought.
 using System.Collections.Generic;
 
 namespace Soomla.Store
 {
     public static class SoomlaStore
     {
-        public static bool IabServiceStarted;
-
         public static void Initialize(IStoreAssets storeAssets)
         {
             StoreInfo.SetStoreAssets(storeAssets);
@@ -15,12 +13,10 @@ namespace Soomla.Store
 
         public static void StartIabServiceInBg()
         {
-            IabServiceStarted = true;
         }
 
         public static void StopIabServiceInBg()
         {
-            IabServiceStarted = false;
         }
 
         public static void RefreshMarketItemsDetails()

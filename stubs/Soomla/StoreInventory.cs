@@ -1,5 +1,4 @@
-// Stand-in for Soomla Store (Soomla.Store): buying and balances. Every market purchase ends as
-// cancelled; balances come from StoreStandIn's ledger.
+// Stand-in for Soomla Store (Soomla.Store): buying. Every market purchase ends as cancelled.
 namespace Soomla.Store
 {
     public static class StoreInventory
@@ -9,12 +8,6 @@ namespace Soomla.Store
             PurchasableVirtualItem item = (PurchasableVirtualItem)StoreInfo.GetItemByItemId(itemId);
             StoreEvents.OnMarketPurchaseStarted(item);
             StoreEvents.OnMarketPurchaseCancelled(item);
-        }
-
-        public static int GetItemBalance(string itemId)
-        {
-            int balance;
-            return StoreStandIn.balances.TryGetValue(itemId, out balance) ? balance : 0;
         }
     }
 }

@@ -1,12 +1,12 @@
-// Stand-in for Soomla Store (Soomla.Store): the ledger of bought items. Nothing but a test's own
-// call to MarkBought puts anything in it.
+// Stand-in for Soomla Store (Soomla.Store): the market's side of a purchase. Nothing but a test's own
+// call to MarkBought completes one.
 using System.Collections.Generic;
 
 namespace Soomla.Store
 {
     public static class StoreStandIn
     {
-        internal static readonly Dictionary<string, int> balances = new Dictionary<string, int>();
+        static readonly Dictionary<string, int> balances = new Dictionary<string, int>();
 
         /// <summary>For tests only: completes a market purchase of the item as the market would,
         /// raising the purchase events and giving a pack's currency.</summary>
@@ -14,21 +14,15 @@ namespace Soomla.Store
         {
             PurchasableVirtualItem item = (PurchasableVirtualItem)StoreInfo.GetItemByItemId(itemId);
             StoreEvents.OnMarketPurchase(item, "", new Dictionary<string, string>());
-            Give(itemId, 1);
             VirtualCurrencyPack pack = item as VirtualCurrencyPack;
             if (pack != null)
             {
-                int balance = Give(pack.CurrencyItemId, pack.CurrencyAmount);
+                int balance;
+                balances.TryGetValue(pack.CurrencyItemId, out balance);
+                balances[pack.CurrencyItemId] = balance += pack.CurrencyAmount;
                 StoreEvents.OnCurrencyBalanceChanged((VirtualCurrency)StoreInfo.GetItemByItemId(pack.CurrencyItemId), balance, pack.CurrencyAmount);
             }
             StoreEvents.OnItemPurchased(item, "");
-        }
-
-        static int Give(string itemId, int amount)
-        {
-            int balance = StoreInventory.GetItemBalance(itemId) + amount;
-            balances[itemId] = balance;
-            return balance;
         }
     }
 }

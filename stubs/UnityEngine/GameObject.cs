@@ -27,7 +27,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return trans; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
@@ -58,10 +57,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type need in new[] { req.m_Type0, req.m_Type1 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
-            }
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             if (typeof(Transform).IsAssignableFrom(type)) return type.IsInstanceOfType(trans) ? trans : ReplaceTransform(type);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
@@ -105,11 +101,9 @@ namespace UnityEngine
             return components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            Component[] all = GetComponentsInChildren(typeof(T), includeInactive);
+            Component[] all = GetComponentsInChildren(typeof(T), false);
             return all.Length > 0 ? (T)(object)all[0] : default(T);
         }
 

@@ -21,12 +21,9 @@ namespace UnityEngine
             return obj == null ? "" : JsonConvert.SerializeObject(obj, settings);
         }
 
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrEmpty(json)) return null;
-            return JsonConvert.DeserializeObject(json, type, settings);
+            return string.IsNullOrEmpty(json) ? default(T) : JsonConvert.DeserializeObject<T>(json, settings);
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)

@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material shared;
-        public bool enabled = true;
         public string sortingLayerName = "Default";
         public int sortingOrder;
 
@@ -50,7 +49,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color = Color.white;
         public Vector2 mainTextureOffset;
 
         public Material() { name = "Default-Material"; }

@@ -76,8 +76,6 @@ namespace UnityEngine
         internal TextAsset(string text) { content = text; }
 
         public string text { get { return content; } }
-
-        public override string ToString() { return content; }
     }
 
     public class ScriptableObject : Object

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: components kept as plain state (audio source, animator, particle system, rect transform).
+// Stand-in for the Unity engine: components kept as plain state (audio source, rect transform), or with
+// nothing to draw (animator, particle system).
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -8,23 +9,17 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public bool playing = true;
-
-        public void StopPlayback() { playing = false; }
+        public void StopPlayback() { }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class RectTransform : Transform
     {
-        internal RectTransform() { }
-
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
     }
 }

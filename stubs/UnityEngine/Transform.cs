@@ -20,39 +20,33 @@ namespace UnityEngine
 
         internal Transform() { }
 
+        /// <summary>Setting it keeps the world position, rotation and scale.</summary>
         public Transform parent
         {
             get { return parentT; }
-            set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
-            if (p == parentT) return;
-            bool was = gameObject.activeInHierarchy;
-            Vector3 wPos = position;
-            Quaternion wRot = rotation;
-            Vector3 wScale = lossyScale;
-            if (parentT != null) parentT.children.Remove(this);
-            else EngineRuntime.roots.Remove(gameObject);
-            parentT = p;
-            if (p != null) p.children.Add(this);
-            else EngineRuntime.roots.Add(gameObject);
-            if (worldPositionStays)
+            set
             {
+                if (value == parentT) return;
+                bool was = gameObject.activeInHierarchy;
+                Vector3 wPos = position;
+                Quaternion wRot = rotation;
+                Vector3 wScale = lossyScale;
+                if (parentT != null) parentT.children.Remove(this);
+                else EngineRuntime.roots.Remove(gameObject);
+                parentT = value;
+                if (value != null) value.children.Add(this);
+                else EngineRuntime.roots.Add(gameObject);
                 position = wPos;
                 rotation = wRot;
-                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                Vector3 ps = value == null ? Vector3.one : value.lossyScale;
                 localScale = new Vector3(Div(wScale.x, ps.x), Div(wScale.y, ps.y), Div(wScale.z, ps.z));
+                EngineRuntime.ActivationChanged(gameObject, was);
             }
-            EngineRuntime.ActivationChanged(gameObject, was);
         }
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Transform Find(string path)

@@ -1,8 +1,7 @@
-// Stand-in for 2D Toolkit: a text mesh, as plain data (its text and colour).
+// Stand-in for 2D Toolkit: a text mesh, as plain data (its text).
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
 {
     public string text = "";
-    public Color color = Color.white;
 }

@@ -1,43 +1,13 @@
-using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Helpers;
 
 // Issue 4's jobs, run from a fresh save through the scene as the host builds it.
 [Collection("Engine")]
 public class BattleJobTests
 {
     static readonly int[] tutorialTeam = { 505, 202, 101, 501, 103, 301 };
-
-    static string Run(string line)
-    {
-        StringWriter output = new StringWriter();
-        Commands.Run(line, output);
-        return output.ToString();
-    }
-
-    static void Fresh()
-    {
-        File.Delete(Path.Combine(Application.persistentDataPath, "userdata.json"));
-        Relaunch();
-    }
-
-    static void Relaunch()
-    {
-        typeof(UserData).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        Scene.Build();
-    }
-
-    static void WaitUntil(Func<bool> done, float seconds)
-    {
-        for (int i = 0; i < seconds * 30 && !done(); i++)
-        {
-            Scene.Frame();
-        }
-        Assert.True(done());
-    }
 
     static bool Preparing
     {
@@ -47,7 +17,7 @@ public class BattleJobTests
     // Title tap, name and the tutorial behind the fade, until the first round waits for start.
     static void StartTutorial()
     {
-        Fresh();
+        NewPlayer();
         Run("send ClickToStart OnPointerClick");
         Run("type SetNamePanel/content/txtInput Morgana");
         Run("send SetNamePanel GuideSetNameConfirm");
@@ -57,7 +27,7 @@ public class BattleJobTests
     [Fact]
     public void TitleTapNamesThePlayerAndStartsTheTutorial()
     {
-        Fresh();
+        NewPlayer();
         Run("send ClickToStart OnPointerClick");
         SetNamePanel namePanel = Commands.Find("SetNamePanel").GetComponent<SetNamePanel>();
         Assert.True(namePanel.IsOpen);
@@ -85,7 +55,7 @@ public class BattleJobTests
     }
 
     [Fact]
-    public void ARoundShowsItsBannerAndFightsUntilASideIsWiped()
+    public void ARoundShowsItsBannerTakesSeatSwapsAndFightsUntilASideIsWiped()
     {
         StartTutorial();
         string prepare = Run("show BattlePrepareController");
@@ -94,19 +64,6 @@ public class BattleJobTests
         Assert.Contains("btn-start", prepare);
         Assert.Contains("battleTile_L [tile-forest]", Run("show Dungeon/HUD"));
 
-        Run("send BattlePrepareController OnClickStartButton");
-        Assert.True(Battle.Instance.isBattle);
-        WaitUntil(() => Preparing, 120);
-        Assert.Equal(1, Dungeon.Instance.round);
-        Assert.Contains("roundTxt \"2/3\"", Run("show BattlePrepareController"));
-        Assert.All(Board.Instance.heros.Skip(6).Take(3), h => Assert.False(h.IsDeadOrNull()));
-        Assert.True(Singleton<HUD>.Instance.currCoins > 0);
-    }
-
-    [Fact]
-    public void DraggingAHeroOntoAnotherSeatSwapsThemAndStartFights()
-    {
-        StartTutorial();
         Hero front = Board.Instance.heros[0], back = Board.Instance.heros[3];
         Run("press -2 2");
         Run("drag -3 2");
@@ -119,6 +76,11 @@ public class BattleJobTests
         Run("press 0 0");
         Run("release 0 0");
         Assert.True(Battle.Instance.isBattle);
+        WaitUntil(() => Preparing, 120);
+        Assert.Equal(1, Dungeon.Instance.round);
+        Assert.Contains("roundTxt \"2/3\"", Run("show BattlePrepareController"));
+        Assert.All(Board.Instance.heros.Skip(6).Take(3), h => Assert.False(h.IsDeadOrNull()));
+        Assert.True(Singleton<HUD>.Instance.currCoins > 0);
     }
 
     [Fact]
@@ -196,7 +158,7 @@ public class BattleJobTests
     [Fact]
     public void BackKeyAsksToQuitAndQuittingOnTheNamePanelKeepsTheFirstLaunch()
     {
-        Fresh();
+        NewPlayer();
         Run("key Escape");
         Assert.Contains("Are you sure to exit?", Run("show BFMessageBox"));
         Run("send ClickToStart OnPointerClick");

@@ -1,35 +1,13 @@
 using System.Linq;
 using Model;
 using Xunit;
+using static Helpers;
 
 // The rules that battles rest on: targets, damage and heal, statuses, effects, layouts, results.
 [Collection("Engine")]
 public class BattleRuleTests
 {
     static Hero[] heros;
-
-    // A board where every seat holds a level-1 hero 101 with the given hp, no crits, no defence.
-    static void Board12()
-    {
-        Scene.Build();
-        Commands.Find("Dungeon").SetActive(true);
-        heros = Board.Instance.heros;
-        for (int i = 0; i < 12; i++)
-        {
-            heros[i].seat = i;
-            heros[i].CreateHero(HeroInfo.CreateHero(101, 1, 0, 1));
-            Set(heros[i], 100, 0, 0, 0);
-        }
-    }
-
-    static void Set(Hero h, float hp, float def, float res, float crt)
-    {
-        h.hpMax = new PropertyFloat(hp);
-        h.hp = hp;
-        h.def = new PropertyFloat(def);
-        h.res = new PropertyFloat(res);
-        h.crt = new PropertyFloat(crt);
-    }
 
     static int[] Seats(Hero[] targets)
     {
@@ -44,7 +22,7 @@ public class BattleRuleTests
     [Fact]
     public void TargetsFollowTheSeatsAndSkipDeadAndEmptyOnes()
     {
-        Board12();
+        heros = Board12();
         Assert.Equal(new[] { 7 }, Targets(1, TargetChoice.standard));
         Assert.Equal(new[] { 7, 10 }, Targets(4, TargetChoice.line));
         Assert.Equal(new[] { 6, 7, 8 }, Targets(0, TargetChoice.front));
@@ -83,7 +61,7 @@ public class BattleRuleTests
     [Fact]
     public void DamageTakesCritDefenceShieldsAndTheMinimumOfOne()
     {
-        Board12();
+        heros = Board12();
         Hero h = heros[0];
         Set(h, 100, 30, 10, 0);
         Assert.Equal(20, h.Damage(50, false, 0));
@@ -110,7 +88,7 @@ public class BattleRuleTests
     [Fact]
     public void HealIsScaledCritDoubledAndClampedToMaxHp()
     {
-        Board12();
+        heros = Board12();
         Hero h = heros[0];
         h.hp = 10;
         h.Heal(20, 0);
@@ -125,7 +103,7 @@ public class BattleRuleTests
     [Fact]
     public void StatusesTickAndEnd()
     {
-        Board12();
+        heros = Board12();
         Hero h = heros[0];
         h.status.Stun(1);
         h.status.Silent(2);
@@ -185,7 +163,7 @@ public class BattleRuleTests
     [Fact]
     public void WinSideAndStarsCountTheDeadAndTheTurnCap()
     {
-        Board12();
+        heros = Board12();
         Battle battle = Battle.Instance;
         battle.turns = 0;
         Assert.Equal(0, battle.GetWinSide());

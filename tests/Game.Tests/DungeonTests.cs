@@ -1,37 +1,68 @@
-using System;
-using System.IO;
 using Xunit;
+using static Helpers;
 
-// The map, dungeon choice, sweeps, event dungeons and scene star rewards, through the scene; then
-// the rules under them.
+// Home, the map, dungeon choice, sweeps, event dungeons, scene star rewards and vigor over time,
+// through the scene; then the rules under them.
 [Collection("Engine")]
 public class DungeonTests
 {
-    static DungeonTests()
+    static Panel Screen(string name)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "dungeon-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
+        return (Panel)Commands.Find(name).GetComponent(Scene.FindType(name));
     }
 
-    static string Run(string line)
+    [Fact]
+    public void HomeButtonsOpenTheirScreensAndBackReturnsHome()
     {
-        StringWriter output = new StringWriter();
-        Commands.Run(line, output);
-        return output.ToString();
+        NewPlayer();
+        string[][] buttons = {
+            new[] { "OnSettingPress", "SettingPanel", "Hide" }, new[] { "OnGiftPress", "GiftPanel", "Close" },
+            new[] { "OnQuestPress", "QuestPanel", "Back" }, new[] { "OnHeroPress", "HeroPanel", "Back" },
+            new[] { "OnTeamPress", "TeamManage", "Back" }, new[] { "OnBagPress", "BagPanel", "Back" },
+            new[] { "OnShopPress", "ShopPanel", "Back" }, new[] { "OnDungeonPress", "MapPanel", "Back" },
+            new[] { "OnSummonPress", "SummonPanel", "Back" }, new[] { "OnLoginBonusPress", "LoginBonusPanel", "Close" } };
+        Run("set sync-fail on");
+        Run("send Home OnQuestPress");
+        Run("wait 0.5");
+        Assert.Contains("Please run the game in good network", Run("show BFMessageBox"));
+        Assert.DoesNotContain("template0", Run("show QuestPanel"));
+        Run("set sync-fail off");
+        Run("send BFMessageBox OnBtnCenterPress");
+        Run("wait 0.5");
+        Assert.False(Screen("BFMessageBox").IsOpen);
+        Assert.Contains("template0", Run("show QuestPanel"));
+        Run("send QuestPanel Back");
+
+        foreach (string[] b in buttons)
+        {
+            Assert.Equal("", Run("send Home " + b[0]));
+            Assert.True(Screen(b[1]).IsOpen, b[1]);
+            Assert.Equal("", Run("send " + b[1] + " " + b[2]));
+            Run("wait 1");
+            Assert.False(Screen(b[1]).IsOpen, b[1]);
+            Assert.True(Screen("Home").IsOpen, b[1]);
+        }
     }
 
-    static UserData NewPlayer()
+    [Fact]
+    public void VigorOnHomeRegeneratesWithTheSyncedTimeUpToTheCap()
     {
-        Scene.Build();
-        UserData.Initialize();
-        return UserData.Instance;
-    }
-
-    static int Bag(int itemId)
-    {
-        UserData.ItemData d = UserData.Instance.GetItem(itemId);
-        return d == null ? 0 : d.quantity;
+        UserData user = NewPlayer();
+        user.level = 5;
+        user.vigor = user.vigorMax - 3;
+        user.timeManager.lastVigorSyncTime = user.timeManager.simSyncTimeNow;
+        // The server's time moves with the game's; the event dungeons sync it.
+        foreach (int vigor in new[] { user.vigorMax - 1, user.vigorMax })
+        {
+            Run("wait 720");
+            Run("send Home OnDungeonPress");
+            Run("send MapPanel SimulateClickScene 101");
+            Run("wait 1");
+            Run("send SpecialDunPanel Back");
+            Run("send MapPanel Back");
+            Assert.Contains("tm_vigor \"" + vigor + "/" + user.vigorMax + "\"", Run("show Home"));
+        }
+        Assert.Equal(user.vigorMax, user.vigor);
     }
 
     [Fact]

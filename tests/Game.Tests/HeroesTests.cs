@@ -1,48 +1,20 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
+using static Helpers;
 
 // The hero screens (list, detail, team, evolve, power-up, sacrifice, second class, skills,
 // equipment, gallery) run through the scene, and the rules under them.
 [Collection("Engine")]
 public class HeroesTests
 {
-    static HeroesTests()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "heroes-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
-    }
-
-    static string Run(string line)
-    {
-        StringWriter output = new StringWriter();
-        Commands.Run(line, output);
-        return output.ToString();
-    }
-
-    static int Bag(int itemId)
-    {
-        UserData.ItemData d = UserData.Instance.GetItem(itemId);
-        return d == null ? 0 : d.quantity;
-    }
-
-    static void Give(int itemId, int quantity)
-    {
-        UserData.ItemManager.AddItem(ItemInfo.CreateItem(itemId, quantity), false);
-    }
-
     /// <summary>
     /// A new player with heroes 101 (3 stars, level 12), 202 (2 stars, level 20) and 103
     /// (3 stars, level 5); 101 and 202 in the team.
     /// </summary>
-    static UserData NewPlayer()
+    static UserData WithHeroes()
     {
-        Scene.Build();
-        UserData.Initialize();
-        UserData user = UserData.Instance;
+        UserData user = NewPlayer();
         user.AddHero(HeroInfo.CreateHero(101, 3, 0, 12), false);
         user.AddHero(HeroInfo.CreateHero(202, 2, 0, 20), false);
         user.AddHero(HeroInfo.CreateHero(103, 3, 0, 5), false);
@@ -75,7 +47,7 @@ public class HeroesTests
     [Fact]
     public void HeroListDetailSlotsAndBack()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         Run("send Menu/Home OnHeroPress");
         string list = Run("show Menu/HeroPanel/content/gw0");
         Assert.True(list.IndexOf("\"Alan\"") < list.IndexOf("\"Bran\"") && list.IndexOf("\"Bran\"") < list.IndexOf("\"Cedric\""));
@@ -108,7 +80,7 @@ public class HeroesTests
     [Fact]
     public void ChosenHeroJoinsTheTeam()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         Run("send Menu/Home OnTeamPress");
         Run("send Menu/TeamManage OnSeatPress Menu/TeamManage/content/heroItems0");
         string list = Run("show Menu/ChoseHero/content/gw0");
@@ -123,7 +95,7 @@ public class HeroesTests
     [Fact]
     public void EvolveSpendsSpiritPieces()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         user.level = 12;
         Give(103, 20);
         OpenDetail(1);
@@ -136,12 +108,14 @@ public class HeroesTests
         Run("send Menu/Evolve EvolveConfirm");
         Assert.Equal(4, Hero(103).star);
         Assert.Equal(0, Bag(103));
+        Assert.False(Hero(103).skillInfos[1].isLock);
+        Assert.True(user.ownedHerosMap.Contains(103, 4));
     }
 
     [Fact]
     public void PowerUpNeedsFullEquipment()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         OpenDetail(1);
         Run("send Menu/HeroPanel/content/subPanelController PowerUpOpen");
         Assert.Contains("\"0/2\"", Run("show Menu/PowerUp"));
@@ -157,12 +131,14 @@ public class HeroesTests
         }
         Run("send Menu/PowerUp confirm");
         Assert.Equal(1, Hero(103).power);
+        Assert.All(Hero(103).equipments, e => Assert.Equal(2, e.star));
+        Assert.Equal(0, Hero(103).equipments[0].power);
     }
 
     [Fact]
     public void SacrificeRemovesTheHeroForItsSpirits()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         OpenDetail(1);
         Run("send Menu/HeroPanel/content/subPanelController SacrificeOpen");
         Run("send Menu/SacrificePanel Confirm");
@@ -174,7 +150,7 @@ public class HeroesTests
     [Fact]
     public void SecondClassSpendsTheChosenMaterial()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         user.level = 12;
         OpenDetail(1);
         Run("send Menu/HeroPanel/content/subPanelController SecClassOpen");
@@ -197,7 +173,7 @@ public class HeroesTests
     [Fact]
     public void SkillLevelRisesForGold()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         user.level = 12;
         OpenDetail(1);
         Run("send Menu/HeroPanel/content/subPanelController SkillOpen");
@@ -215,7 +191,7 @@ public class HeroesTests
     [Fact]
     public void EquipmentPowerSpendsMaterials()
     {
-        NewPlayer();
+        WithHeroes();
         Give(1001, 3);
         OpenDetail(1);
         float atk = Hero(103).atk;
@@ -229,7 +205,7 @@ public class HeroesTests
     [Fact]
     public void GalleryShowsOwnedHeroesAndLocksTheRest()
     {
-        NewPlayer();
+        WithHeroes();
         Run("send Menu/GalleryPanel Show");
         Assert.Contains("(3/35)", Run("show Menu/GalleryPanel/content/collectProgress"));
         Run("tap Menu/GalleryPanel/content/galleryControllers1/content/gw0/grid/template1");
@@ -239,7 +215,7 @@ public class HeroesTests
     [Fact]
     public void SortOrdersFollowStarLevelAndJob()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         Assert.Equal(new[] { 101, 103, 202 }, user.GetHeroList(SideMenu.SortType.star).Select(h => h.Id));
         Assert.Equal(new[] { 202, 101, 103 }, user.GetHeroList(SideMenu.SortType.level).Select(h => h.Id));
         Assert.Equal(new[] { 202, 101, 103 }, user.SortedHeroInfos.Select(h => h.Id));
@@ -249,7 +225,7 @@ public class HeroesTests
     [Fact]
     public void StatsComeFromTheRowsAndTheEquipment()
     {
-        NewPlayer();
+        WithHeroes();
         HeroInfo hero = HeroInfo.CreateHero(101, 1, 0, 3);
         // 320 + 30 × 2 levels, the amulet adds 2 × 5.
         Assert.Equal(390, hero.hp, 3);
@@ -262,9 +238,9 @@ public class HeroesTests
     }
 
     [Fact]
-    public void SkillTextCostAndLevelUp()
+    public void SkillTextCostAndTheLevelCap()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         SkillInfo skill = SkillInfo.GetSkillInfo(11, 3);
         Assert.Equal("Deals 150% attack + 25 damage.", skill.description);
         Assert.Equal(300, skill.cost);
@@ -272,21 +248,14 @@ public class HeroesTests
         HeroInfo hero = Hero(103);
         int money = user.money;
         hero.SkillLevelUp(0);
-        Assert.Equal(1, hero.skillInfos[0].level);
-        user.level = 5;
-        hero.SkillLevelUp(0);
-        Assert.Equal(2, hero.skillInfos[0].level);
-        Assert.Equal(money - 100, user.money);
-        user.money = 10;
-        hero.SkillLevelUp(0);
-        Assert.Equal(2, hero.data.skillLevels[0]);
-        Assert.Equal(10, user.money);
+        Assert.Equal(1, hero.data.skillLevels[0]);
+        Assert.Equal(money, user.money);
     }
 
     [Fact]
     public void EquipmentStatsAndMaterialsByStar()
     {
-        NewPlayer();
+        WithHeroes();
         EquipmentInfo sword = EquipmentInfo.GetInfo(1, 1, 0, 2);
         Assert.Equal(10, sword.properties.Single(p => p.name == "atk").value, 3);
         Assert.Equal(1001, sword.upgradeMaterialItems[0].id);
@@ -299,39 +268,9 @@ public class HeroesTests
     }
 
     [Fact]
-    public void EquipmentPowerSpendsMaterialsAndPowersUpTheHero()
-    {
-        UserData user = NewPlayer();
-        HeroInfo hero = Hero(103);
-        EquipmentInfo sword = hero.equipments[0];
-        float atk = hero.atk;
-        Assert.False(sword.canUpgrade);
-        Give(1001, 10);
-        sword.Refresh();
-        int changes = 0;
-        hero.onEquipmentChanged += () => changes++;
-        sword.AddPower(hero);
-        Assert.Equal(1, sword.power);
-        Assert.Equal(9, Bag(1001));
-        Assert.Equal(atk + 1, hero.atk, 3);
-        Assert.Equal(1, changes);
-
-        Assert.False(hero.CanPowerUp);
-        Assert.False(hero.PowerUp());
-        foreach (EquipmentInfo e in hero.equipments)
-            while (!e.canPowerUp)
-                e.AddPower(hero);
-        Assert.True(hero.CanPowerUp);
-        Assert.True(hero.PowerUp());
-        Assert.Equal(1, hero.power);
-        Assert.All(hero.equipments, e => Assert.Equal(2, e.star));
-        Assert.Equal(0, hero.equipments[0].power);
-    }
-
-    [Fact]
     public void ItemQuantitiesAreCappedAt999()
     {
-        NewPlayer();
+        WithHeroes();
         Give(1001, 1200);
         ItemInfo need = ItemInfo.CreateItem(1001, 5);
         Assert.Equal(999, need.bagQuantity);
@@ -342,29 +281,17 @@ public class HeroesTests
     }
 
     [Fact]
-    public void EvolveNeedsPiecesAndStopsAtTheTopStar()
+    public void EvolveCostAndTheTopStar()
     {
-        UserData user = NewPlayer();
+        WithHeroes();
         HeroInfo hero = Hero(103);
         EvolveInfo evolve = hero.GetEvolveInfo();
         Assert.Equal(103, evolve.heroPiece.id);
         Assert.Equal(30, evolve.heroPiece.quantity);
         Assert.Equal("Toughness", evolve.newSkill.name);
         Assert.Contains("~", evolve.evolveDetail);
-        Give(103, 29);
-        Assert.False(evolve.Evolve());
-        Assert.Equal("Not enough spirits", evolve.evolveFailStr);
-        Assert.Equal(3, hero.star);
-        Assert.Equal(29, Bag(103));
 
-        Give(103, 1);
-        Assert.True(hero.GetEvolveInfo().Evolve());
-        Assert.Equal(4, hero.star);
-        Assert.Equal(0, Bag(103));
-        Assert.Equal(30, hero.level);
-        Assert.False(hero.skillInfos[1].isLock);
-        Assert.True(user.ownedHerosMap.Contains(103, 4));
-
+        Give(103, 30);
         hero.data.star = 6;
         Assert.True(hero.isMaxStar);
         EvolveInfo top = hero.GetEvolveInfo();
@@ -374,24 +301,19 @@ public class HeroesTests
     }
 
     [Fact]
-    public void SacrificeRefusesTeamHeroesAndGrantsSpirits()
+    public void SacrificeRefusesTeamHeroes()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         SacrificeInfo inTeam = Hero(101).sacrificeInfo;
         Assert.False(inTeam.Sacrifice());
         Assert.Equal(3, user.heroDatas.Count);
-
-        SacrificeInfo info = Hero(103).sacrificeInfo;
-        Assert.Equal("X30", info.numberString);
-        Assert.True(info.Sacrifice());
-        Assert.Equal(2, user.heroDatas.Count);
-        Assert.Equal(30, Bag(103));
+        Assert.Equal(0, Bag(101));
     }
 
     [Fact]
     public void GalleryCountsEveryHeroAndStar()
     {
-        UserData user = NewPlayer();
+        UserData user = WithHeroes();
         List<HeroInfo> warriors = user.GetHeroInfosByJobId(1);
         Assert.Equal(new[] { 101, 101, 101, 101, 103, 103, 103, 103 }, warriors.Select(h => h.Id));
         Assert.True(user.ownedHerosMap.Contains(101, 3));

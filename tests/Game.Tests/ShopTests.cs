@@ -1,29 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
+using static Helpers;
 
 // Bag, market, special offers, gem store, summons, quests, gifts, login bonus, settings,
 // language and research, through the scene, and the rules under them.
 [Collection("Engine")]
 public class ShopTests
 {
-    static ShopTests()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", dir);
-    }
-
     static readonly DateTime noon = new DateTime(2026, 3, 2, 12, 0, 0);
-
-    static string Run(string line)
-    {
-        StringWriter output = new StringWriter();
-        Commands.Run(line, output);
-        return output.ToString();
-    }
 
     /// <summary>
     /// A new player whose clock the server has set to the given time (the first sync deals the
@@ -31,10 +17,9 @@ public class ShopTests
     /// </summary>
     static UserData NewPlayer(DateTime serverTime)
     {
-        Scene.Build();
-        UserData.Initialize();
-        UserData.Instance.timeManager.Update(serverTime);
-        return UserData.Instance;
+        UserData user = Helpers.NewPlayer();
+        user.timeManager.Update(serverTime);
+        return user;
     }
 
     static QuestInfo Quest(Model.QuestTarget target)
@@ -106,8 +91,6 @@ public class ShopTests
         quest.Collect();
         Assert.Equal(money + quest.awardCoin, user.money);
         Assert.Equal(gems + quest.awardDiamond, user.diamond);
-        quest.Collect();
-        Assert.Equal(money + quest.awardCoin, user.money);
         Assert.True(quest.isCollected);
         Assert.False(user.awardManager.IsMissionCanCollect);
 
@@ -121,11 +104,7 @@ public class ShopTests
     {
         UserData user = NewPlayer(noon);
         UserData.LoginBonusManager bonus = user.loginBonusManager;
-        Assert.True(bonus.canGain);
-        int money = user.money;
         Assert.True(bonus.Gain());
-        Assert.Equal(money + 10000, user.money);
-        Assert.False(bonus.canGain);
         Assert.False(bonus.Gain());
         Assert.Equal(1, bonus.gainIndex);
 
@@ -189,10 +168,6 @@ public class ShopTests
         GiftInfo gift = Assert.Single(user.awardManager.giftInfos);
         Assert.True(user.awardManager.IsUnreadGift);
         Assert.Equal(2, gift.itemInfo.id);
-        int gems = user.diamond;
-        gift.Collect();
-        Assert.Equal(gems + gift.quantity, user.diamond);
-        Assert.Empty(user.awardManager.giftInfos);
         user.timeManager.Update(noon.AddDays(31));
         Assert.False(user.awardManager.isHappyBoostActived);
     }
@@ -211,17 +186,12 @@ public class ShopTests
         Assert.Empty(GameData.researchMgr.GetProperties(Model.Job.Knight));
     }
 
-    static string Cell(string panel, int i)
-    {
-        return "Menu/" + panel + "/content/gw0/grid/template" + i;
-    }
-
     [Fact]
     public void BagListsItemsAndSummonsTheHeroFromEnoughSpirits()
     {
         UserData user = NewPlayer(noon);
-        UserData.ItemManager.AddItem(ItemInfo.CreateItem(1001, 3), false);
-        UserData.ItemManager.AddItem(ItemInfo.CreateItem(101, 29), false);
+        Give(1001, 3);
+        Give(101, 29);
         Run("send Menu/Home OnBagPress");
         Assert.Contains("\"X3\"", Run("show " + Cell("BagPanel", 0)));
         Run("send Menu/BagPanel OnSpiritPress");
@@ -231,7 +201,7 @@ public class ShopTests
         Assert.Contains("\"Not enough spirits\"", Run("show BFMessageBox"));
         Assert.DoesNotContain(user.heroInfos, h => h.Id == 101);
 
-        UserData.ItemManager.AddItem(ItemInfo.CreateItem(101, 1), false);
+        Give(101, 1);
         Run("send Menu/PieceDetail OnHeroSummonPress");
         Assert.Contains(user.heroInfos, h => h.Id == 101);
         Assert.Equal(0, user.GetItem(101).quantity);

@@ -1,22 +1,15 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Model;
 using Xunit;
+using static Helpers;
 
 // The small scripts that no screen holds, each put on a new object with `add` and driven by commands.
 [Collection("Engine")]
 public class SmallScriptTests
 {
-    static string Run(string line)
-    {
-        StringWriter output = new StringWriter();
-        Commands.Run(line, output);
-        return output.ToString();
-    }
-
     // `add` under a switched-off holder, so that the fields a scene would set are set before Awake.
     static T Add<T>(string name, Action<T> setup = null) where T : Component
     {
@@ -39,7 +32,7 @@ public class SmallScriptTests
     [Fact]
     public void SpinButtonsSetTheSpinThatUpdateApplies()
     {
-        Scene.Build();
+        NewPlayer();
         Transform t = Add<tk2dDemoButtonController>("Spinner").transform;
         Run("send Spinner SpinLeft");
         Run("wait 1");
@@ -56,7 +49,7 @@ public class SmallScriptTests
     [Fact]
     public void ReloadBuildsTheSceneAgainFromTheSave()
     {
-        Scene.Build();
+        NewPlayer();
         Add<tk2dDemoReloadController>("Reloader");
         GameObject home = Commands.Find("Menu/Home");
         UserData.Instance.ChangeName("Reloaded");
@@ -68,7 +61,7 @@ public class SmallScriptTests
     [Fact]
     public void ResourcesLoadTestLoadsTheSameSpriteEverySecond()
     {
-        Scene.Build();
+        NewPlayer();
         ResourcesLoadTest test = Add<ResourcesLoadTest>("Loader", c => c.target = "icons/sword");
         Run("wait 2.5");
         Assert.Equal(3, test.sprites.Count);
@@ -79,18 +72,7 @@ public class SmallScriptTests
     [Fact]
     public void SeTesterReplaysItsAttackEveryPeriod()
     {
-        Scene.Build();
-        Commands.Find("Dungeon").SetActive(true);
-        Hero[] heros = Board.Instance.heros;
-        for (int i = 0; i < 12; i++)
-        {
-            heros[i].seat = i;
-            heros[i].CreateHero(HeroInfo.CreateHero(101, 1, 0, 1));
-            heros[i].hpMax = new PropertyFloat(100);
-            heros[i].hp = 100;
-            heros[i].def = new PropertyFloat(0);
-            heros[i].crt = new PropertyFloat(0);
-        }
+        Hero[] heros = Board12();
         Add<SeTester>("Tester", c =>
         {
             c.source = heros[0];
@@ -109,7 +91,7 @@ public class SmallScriptTests
     [Fact]
     public void DropDownItemClickSelectsItsRow()
     {
-        Scene.Build();
+        NewPlayer();
         tk2dUIDropDownItem_modified selected = null;
         Add<tk2dUIDropDownItem_modified>("Row", c =>
         {
@@ -128,7 +110,7 @@ public class SmallScriptTests
     [Fact]
     public void NativeResolutionFollowsTheScreenAspect()
     {
-        Scene.Build();
+        NewPlayer();
         foreach (float aspect in new[] { 4f / 3f, 16f / 9f, 1.2f })
         {
             tk2dCamera cam = Add<AutoNativeResolutionLandscape>("Cam" + aspect, c =>
@@ -145,7 +127,7 @@ public class SmallScriptTests
     [Fact]
     public void TweenScriptsMoveAndScaleTheirObjects()
     {
-        Scene.Build();
+        NewPlayer();
         Transform shot = Add<ChargeShoot>("Shot", c =>
         {
             c.chargeTime = 0.5f;
@@ -164,7 +146,7 @@ public class SmallScriptTests
     [Fact]
     public void TextEffectTakesItsTextByMessage()
     {
-        Scene.Build();
+        NewPlayer();
         TextEffect effect = Add<TextEffect>("Effect");
         effect.SendMessage("UpdateText", "Critical!", SendMessageOptions.RequireReceiver);
         Assert.Contains("\"Critical!\"", Run("show Effect"));
@@ -173,7 +155,7 @@ public class SmallScriptTests
     [Fact]
     public void WarningToastCutsTheTextBeforeStar()
     {
-        Scene.Build();
+        NewPlayer();
         PopupWarning1 toast = PopupWarning1.Instance;
         toast.targetPos = new Vector3(0, 2, 0);
         toast.text = "Need 3 star";
@@ -194,7 +176,7 @@ public class SmallScriptTests
     [Fact]
     public void TooltipWrapsAtTheCanvasEdge()
     {
-        Scene.Build();
+        NewPlayer();
         PopupText popup = PopupText.instance;
         LayoutElement wrap = popup.tm.GetComponent<LayoutElement>();
         GameObject target = new GameObject("skill");
@@ -215,7 +197,7 @@ public class SmallScriptTests
     [Fact]
     public void XiaoMiServiceStartsTheSdkOnAwake()
     {
-        Scene.Build();
+        NewPlayer();
         AndroidJavaObject.calls.Clear();
         Add<XiaoMiService>("Xiaomi");
         string[] calls = AndroidJavaObject.calls.Select(c => c.ToString()).ToArray();

@@ -1,13 +1,8 @@
 // Stand-in for the Unity engine: the UnityEngine.EventSystems click handler interface and its event data.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
+    public interface IPointerClickHandler
     {
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
-    {
-        void OnPointerClick(PointerEventData eventData);
     }
 
     public class PointerEventData

@@ -4,7 +4,5 @@ namespace UnityEngine
     [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
-        public string sortingLayerName = "Default";
-        public int sortingOrder;
     }
 }

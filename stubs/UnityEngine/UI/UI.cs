@@ -6,8 +6,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Graphic : Behaviour
     {
-        public Color color = Color.white;
-
     }
 
     public class Text : Graphic
@@ -36,7 +34,6 @@ namespace UnityEngine.UI
     public class LayoutElement : Behaviour
     {
         public float preferredWidth = -1f;
-        public float preferredHeight = -1f;
 
         // The element only reports its preferred sizes; like the engine's own, it has nothing to calculate.
         public void CalculateLayoutInputHorizontal() { }
