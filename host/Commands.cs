@@ -178,7 +178,7 @@ public static class Commands
 
     /// <summary>
     /// Active objects under PATH (every root when none), indented by depth, with their texts and
-    /// sprite names; with no PATH, the playing music first.
+    /// sprite names; with no PATH, the playing music and the muted buses first.
     /// </summary>
     public static void Show(TextWriter output, string path)
     {
@@ -186,6 +186,7 @@ public static class Commands
         {
             PlaylistController music = MasterAudio.PlayingPlaylist;
             output.WriteLine("music: " + (music != null ? music.clipName : ""));
+            output.WriteLine("muted: " + string.Join(" ", MasterAudio.mutedBuses));
             foreach (GameObject root in EngineRuntime.Roots.ToArray())
                 Show(output, root.transform, 0);
         }

@@ -178,7 +178,7 @@ public static class Scene
         Language.ItemCsvSourceDropFresh();
         GameData.Instance._researchMgr = new ResearchManager();
         GameData.researchMgr.Update();
-        // The heroes' battle art: a sprite collection with a picture for each hero row, named as the cards name theirs.
+        // The heroes' battle art: one sprite for each hero row, named like the cards' pictures.
         tk2dSpriteCollectionData art = board.gameObject.AddComponent<tk2dSpriteCollectionData>();
         art.spriteDefinitions = GameData.data.heroCsvs.Keys.Select(id => new tk2dSpriteDefinition { name = "hero-" + id }).ToArray();
         foreach (Hero h in board.heros)

@@ -80,7 +80,7 @@ public partial class UserData
 	{
 		get
 		{
-			return Instance.ISDEBUG_MODE || Instance.level >= EVOLVE_UNLOCK_LEVEL;
+			return Instance.level >= EVOLVE_UNLOCK_LEVEL;
 		}
 	}
 
@@ -96,7 +96,7 @@ public partial class UserData
 	{
 		get
 		{
-			return Instance.ISDEBUG_MODE || Instance.level >= SECJOB_UNLOCK_LEVEL;
+			return Instance.level >= SECJOB_UNLOCK_LEVEL;
 		}
 	}
 

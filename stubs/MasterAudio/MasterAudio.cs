@@ -1,9 +1,12 @@
 // Stand-in for Master Audio: plays nothing. Playlists are the PlaylistController objects of the scene,
-// which keep the clip asked for, for a run to show.
+// which keep the clip asked for, and the muted buses are kept, for a run to show.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class MasterAudio
 {
+    public static readonly HashSet<string> mutedBuses = new HashSet<string>();
+
     /// <summary>The playlist playing now, if any.</summary>
     public static PlaylistController PlayingPlaylist
     {
@@ -25,10 +28,12 @@ public static class MasterAudio
 
     public static void MuteBus(string busName)
     {
+        mutedBuses.Add(busName);
     }
 
     public static void UnmuteBus(string busName)
     {
+        mutedBuses.Remove(busName);
     }
 
     public static void TriggerPlaylistClip(string playlistControllerName, string clipName)

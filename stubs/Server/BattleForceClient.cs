@@ -1,6 +1,6 @@
 // Stand-in for the game server's client: its time sync, answered on the next frame from this
-// machine's clock plus the game time run so far (so a host wait moves it), or failed when
-// GAME_SYNC_FAIL=1.
+// machine's clock plus the game time run so far (so a host wait moves it), or failed while fail is
+// set (GAME_SYNC_FAIL=1, or the host's `set sync-fail on`).
 using System;
 using System.Collections;
 using UnityEngine;

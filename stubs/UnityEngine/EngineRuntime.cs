@@ -175,7 +175,7 @@ namespace UnityEngine
             bool now = go.activeInHierarchy;
             if (was == now) return;
             List<GameObject> objects = new List<GameObject>();
-            CollectActiveSelf(go, objects);
+            Collect(go, objects, true);
             foreach (GameObject o in objects)
             {
                 foreach (Component c in o.components.ToArray())
@@ -195,11 +195,12 @@ namespace UnityEngine
             }
         }
 
-        static void CollectActiveSelf(GameObject go, List<GameObject> list)
+        /// <summary>The object and its descendants; with activeOnly, none below an inactive child.</summary>
+        static void Collect(GameObject go, List<GameObject> list, bool activeOnly)
         {
             list.Add(go);
             foreach (Transform t in go.transform.children.ToArray())
-                if (t.gameObject.activeSelf) CollectActiveSelf(t.gameObject, list);
+                if (!activeOnly || t.gameObject.activeSelf) Collect(t.gameObject, list, activeOnly);
         }
 
         static void StopCoroutines(Component owner)
@@ -219,7 +220,7 @@ namespace UnityEngine
             {
                 bool wasActive = go.activeInHierarchy;
                 List<GameObject> objects = new List<GameObject>();
-                CollectAll(go, objects);
+                Collect(go, objects, false);
                 foreach (GameObject o in objects)
                     foreach (Component c in o.components.ToArray())
                         if (c is Behaviour b && wasActive) SendDisable(b);
@@ -256,12 +257,6 @@ namespace UnityEngine
             {
                 obj.destroyed = true;
             }
-        }
-
-        static void CollectAll(GameObject go, List<GameObject> list)
-        {
-            list.Add(go);
-            foreach (Transform t in go.transform.children.ToArray()) CollectAll(t.gameObject, list);
         }
 
         /// <summary>An instance method by name, public or not, taking zero or one argument.</summary>

@@ -363,7 +363,7 @@ public class ShopTests
         Run("send Menu/SettingPanel SOff");
         Assert.False(user.isMusicOn);
         Assert.False(user.isSoundOn);
-        Assert.StartsWith("music: \n", Run("show").Replace("\r", ""));
+        Assert.StartsWith("music: \nmuted: " + GameData.gameConfig.audioSoundBusName + "\n", Run("show").Replace("\r", ""));
         Run("type Menu/SettingPanel/content/uiInput Merlin");
         Run("send Menu/SettingPanel ChangeName");
         Assert.Contains("\"Merlin\"", Run("show Menu/Home/content/tm_name"));
