@@ -164,7 +164,7 @@ public class BattleJobTests
         Run("send ClickToStart OnPointerClick");
         Assert.False(UserData.Instance.isVirgin);
         Run("send BFMessageBox OnBtn0Press");
-        Assert.True(EngineRuntime.quitRequested || Commands.quit);
+        Assert.True(EngineRuntime.quitRequested);
         Relaunch();
         Assert.True(UserData.Instance.isVirgin);
 

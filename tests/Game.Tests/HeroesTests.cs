@@ -35,7 +35,7 @@ public class HeroesTests
     static string OpenDetail(int place)
     {
         Run("send Menu/Home OnHeroPress");
-        Run("tap Menu/HeroPanel/content/gw0/grid/template" + place);
+        Run("tap " + Cell("HeroPanel", place));
         return Run("show Menu/HeroDetail");
     }
 
@@ -85,7 +85,7 @@ public class HeroesTests
         Run("send Menu/TeamManage OnSeatPress Menu/TeamManage/content/heroItems0");
         string list = Run("show Menu/ChoseHero/content/gw0");
         Assert.Contains("inUse", list.Substring(0, list.IndexOf("\"Bran\"")));
-        Run("tap Menu/ChoseHero/content/gw0/grid/template1");
+        Run("tap " + Cell("ChoseHero", 1));
         Run("send Menu/ChoseHero AddConfirm");
         Assert.Equal(103, user.teamSet.heroDatas[0].heroData.heroId);
         Assert.True(Hero(103).isEquiped);
@@ -163,7 +163,7 @@ public class HeroesTests
 
         user.AddHero(HeroInfo.CreateHero(202, 1, 0, 1), false);
         Run("send Menu/SecClass AddMaterial");
-        Run("tap Menu/ChoseHero/content/gw0/grid/template0");
+        Run("tap " + Cell("ChoseHero", 0));
         Run("send Menu/SecClass UpgradeClass");
         Run("send BFMessageBox OnBtn0Press");
         Assert.Equal(3, user.heroDatas.Count);

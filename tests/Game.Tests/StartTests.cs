@@ -21,7 +21,7 @@ public class StartTests
         int money = UserData.Instance.money;
         Relaunch();
         home = Run("show Home");
-        Assert.Equal(money, UserData.Instance.money);
+        Assert.Contains("\"" + money + "\"", home);
         Assert.Contains("\"Arthur\"", home);
     }
 
