@@ -106,7 +106,6 @@ public static class Scene
     {
         EngineRuntime.onLoadLevel = name => reload = true;
         roots.Clear();
-        RegisterPrefabs();
         // The scene's store object handed the game's store assets to Soomla.
         Soomla.Store.SoomlaStore.Initialize(new Soomla.Store.Example.LanroroStoreAssets());
 
@@ -138,6 +137,8 @@ public static class Scene
         }
         Board board = (Board)roots.Find(r => r is Board);
         BuildSeats(board);
+        // Prefabs take their scene references from the roots, as the scene's prefabs did.
+        RegisterPrefabs();
         foreach (Component c in roots.ToArray())
         {
             SetIfField(c, "menuRoot", menu);
@@ -166,6 +167,10 @@ public static class Scene
             button.sendMessageTarget = shop.gameObject;
             button.SendMessageOnClickMethodName = "BuySpecialItem";
         }
+        // The goods grid is the market tab's scrolling area, hidden on the other tabs.
+        UnityEngine.Object.Destroy(shop.marketRoot);
+        shop.marketRoot = shop.gws[0].gameObject;
+        shop.marketRoot.AddComponent<tk2dUIScrollableArea>();
         // Screens and overlays start closed; the game opens them.
         foreach (Component c in roots)
             (c.GetType().GetField("content")?.GetValue(c) as GameObject)?.SetActive(false);
@@ -315,6 +320,8 @@ public static class Scene
             {
                 f.SetValue(c, Activator.CreateInstance(ft));
             }
+            else if (v == null && ft == typeof(string))
+                f.SetValue(c, "");
         }
     }
 
@@ -371,6 +378,9 @@ public static class Scene
         Component c = go.AddComponent(type);
         if (type.Assembly == game)
             Fill(c, depth + 1);
+        // A text input shows what it holds on its own label.
+        if (c is tk2dUITextInput_modified input)
+            input.inputLabel = go.AddComponent<tk2dTextMesh>();
         return c;
     }
 

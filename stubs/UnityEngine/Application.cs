@@ -59,6 +59,6 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Chinese, English
+        Chinese = 6, English = 10
     }
 }

@@ -6,6 +6,7 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Graphic : Behaviour
     {
+        public Color color = Color.white;
     }
 
     public class Text : Graphic
