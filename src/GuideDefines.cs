@@ -10,7 +10,6 @@ public static class GuideDefines
     public const string NewGameGuide = "NewGameGuide";
     public const string SummonGuide = "SummonGuide";
     public const string TeamFormatGuide = "TeamFormatGuide";
-    public const string EvolveHeroGuide = "EvolveHeroGuide";
 
     public static GuideStep pClickStart = new GuideStep
     {

@@ -9,7 +9,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-public partial class HeroInfo
+public class HeroInfo
 {
 	public UserData.HeroData data;
 	public bool isElite;

@@ -19,11 +19,6 @@ public class LoadingPanel : MonoBehaviour
         content.SetActive(true);
         if (fade != null) fade.Kill();
         Color c = mask.color;
-        if (immediately)
-        {
-            mask.color = new Color(c.r, c.g, c.b, maskAlpha);
-            return;
-        }
         mask.color = new Color(c.r, c.g, c.b, 0);
         fade = HOTween.To(mask, fadeDuration, "color", new Color(c.r, c.g, c.b, maskAlpha), false, EaseType.Linear, 0);
     }

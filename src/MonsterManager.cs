@@ -85,10 +85,10 @@ public class MonsterManager : MonoBehaviour
     }
 
     /// <summary>
-    /// One list per right seat; a round that was not generated has six empty seats.
+    /// One list per right seat.
     /// </summary>
     public List<Loot>[] GetLoots(int round)
     {
-        return round < loots.Length ? loots[round] : new List<Loot>[6];
+        return loots[round];
     }
 }

@@ -102,8 +102,7 @@ public class SceneInfo
 	{
 		get
 		{
-			int day = UserData.Instance.timeManager.dayIndex;
-			return day < desc.farmTimes.Length ? desc.farmTimes[day] : 0;
+			return desc.farmTimes[UserData.Instance.timeManager.dayIndex];
 		}
 	}
 

@@ -1,9 +1,12 @@
+/*
+ * The kind of one step in a skill's animation row.
+ */
 namespace Model
 {
-    public enum AnimationType
-    {
-        newnode,
-        animation,
-        action,
-    }
+	public enum AnimationType
+	{
+		newnode,
+		animation,
+		action,
+	}
 }

@@ -1,7 +1,10 @@
+/*
+ * What a research row improves.
+ */
 namespace Model
 {
-    public enum ResearchType
-    {
-        prop,
-    }
+	public enum ResearchType
+	{
+		prop,
+	}
 }

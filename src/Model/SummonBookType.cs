@@ -1,8 +1,11 @@
+/*
+ * The two summon books.
+ */
 namespace Model
 {
-    public enum SummonBookType
-    {
-        silverBook,
-        goldenBook,
-    }
+	public enum SummonBookType
+	{
+		silverBook,
+		goldenBook,
+	}
 }

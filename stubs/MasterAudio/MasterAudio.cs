@@ -1,5 +1,6 @@
-// Stand-in for Master Audio: plays nothing. Playlists are the PlaylistController objects of the scene,
-// which keep the clip asked for, and the muted buses are kept, for a run to show.
+// Stand-in for Master Audio: plays nothing; a sound asked for is dropped. Playlists are the
+// PlaylistController objects of the scene, which keep the clip asked for, and the muted buses are
+// kept, for a run to show.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -116,13 +116,6 @@ namespace UnityEngine
             return guiLabels.Contains(label);
         }
 
-        /// <summary>Runs every active behaviour's OnGUI once and returns the labels drawn.</summary>
-        public static List<string> GuiLabels()
-        {
-            RunOnGui();
-            return new List<string>(guiLabels);
-        }
-
         internal static void AddGuiLabel(string label) { guiLabels.Add(label); }
 
         static void RunOnGui()

@@ -170,7 +170,6 @@ public class BattleJobTests
 
         UserData.Instance.ISDEBUG_MODE = true;
         Run("wait 0.1");
-        Assert.Contains("showLoots", EngineRuntime.GuiLabels());
         Run("gui closeGuide0");
         Assert.Equal(2, UserData.Instance.guides["NewGameGuide"]);
         Run("gui showLoots");

@@ -28,7 +28,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public Sprite sprite;
     }
 
     [RequireComponent(typeof(RectTransform))]
