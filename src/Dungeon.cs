@@ -184,6 +184,27 @@ public class Dungeon : Singleton<Dungeon>
 
     void StartReward()
     {
+        List<Loot> loots = TakeLoots(dungeonInfo, monsterManager);
+        UserData.Instance.GainAward(loots, monsterManager.totalMoney);
+        UserData.Instance.AddExp(dungeonInfo.exp, true, true);
+
+        UserData.Instance.RefreshSpeedupEffe(false);
+
+        int star = GetDungeonStar(battle.GetDeadHero());
+        dungeonInfo.DungeonWin(star);
+
+        settle.pickedLoots = loots;
+        settle.pickedCoins = monsterManager.totalMoney;
+        settle.stars = star;
+        settle.dungeonInfo = dungeonInfo;
+
+        settle.Show();
+    }
+
+    // The loot of the generated run that a win grants, shared with the sweep; an event run counts
+    // against today's runs.
+    public static List<Loot> TakeLoots(DungeonInfo dungeonInfo, MonsterManager monsterManager)
+    {
         List<Loot> loots = new List<Loot>();
         Array.ForEach(monsterManager.awards, loot =>
         {
@@ -216,21 +237,7 @@ public class Dungeon : Singleton<Dungeon>
                 loots = null;
             }
         }
-
-        UserData.Instance.GainAward(loots, monsterManager.totalMoney);
-        UserData.Instance.AddExp(dungeonInfo.exp, true, true);
-
-        UserData.Instance.RefreshSpeedupEffe(false);
-
-        int star = GetDungeonStar(battle.GetDeadHero());
-        dungeonInfo.DungeonWin(star);
-
-        settle.pickedLoots = loots;
-        settle.pickedCoins = monsterManager.totalMoney;
-        settle.stars = star;
-        settle.dungeonInfo = dungeonInfo;
-
-        settle.Show();
+        return loots;
     }
 
     int GetDungeonStar(int deadAmount)

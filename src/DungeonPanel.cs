@@ -84,7 +84,7 @@ public class DungeonPanel : UIGridWindowContainer
 
     // Quick battle of a cleared dungeon, sweepScroll runs at once: the loot and coins that each
     // generated run would grant, without a fight.
-    public void OnSweepPress(int index)
+    public virtual void OnSweepPress(int index)
     {
         DungeonInfo info = dungeonInfos[index];
         if (info.record == 0 || !CanEnter(info, info.sweepVigor * info.sweepScroll))
@@ -94,10 +94,8 @@ public class DungeonPanel : UIGridWindowContainer
         for (int i = 0; i < info.sweepScroll; i++)
         {
             monsterManager.Generate(info.desc, info.record);
-            loots.AddRange(System.Array.FindAll(monsterManager.awards, loot => loot != null && loot.type != LootType.None));
+            loots.AddRange(Dungeon.TakeLoots(info, monsterManager) ?? new List<Loot>());
             coin += monsterManager.totalMoney;
-            if (info.isSpecialDungeon)
-                sceneInfo.farmedTimes++;
         }
         UserData.Instance.GainAward(loots, coin);
         sweepPanel.loots = loots;
