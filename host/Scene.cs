@@ -343,6 +343,14 @@ public static class Scene
             item.sendMessageTarget = template;
             item.SendMessageOnClickMethodName = "OnPress";
         }
+        // A dungeon card's sweep button.
+        if (t.GetMethod("OnSweepPress") != null)
+        {
+            tk2dUIItem sweep = new GameObject("btnSweep").AddComponent<tk2dUIItem>();
+            sweep.transform.parent = template.transform;
+            sweep.sendMessageTarget = template;
+            sweep.SendMessageOnClickMethodName = "OnSweepPress";
+        }
         return gw;
     }
 

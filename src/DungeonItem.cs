@@ -1,7 +1,8 @@
 /*
  * Shows one dungeon card: its name coloured by difficulty, vigor cost, earned stars and lock
  * state. A grid beneath lists either drop loots or monsters, following the dungeon panel's toggle.
- * A tap passes an index taken from the object's name to the panel's battle handler.
+ * A tap passes an index taken from the object's name to the panel's battle handler, its sweep
+ * button to the panel's sweep handler.
  */
 using UnityEngine;
 
@@ -60,6 +61,12 @@ public class DungeonItem : UIGridWindowContainer
         // digit makes Parse throw.
         int index = int.Parse (gameObject.name[gameObject.name.Length-1].ToString ());
         dunPanel.OnBattlePress (index);
+    }
+
+    // The sweep button takes the index the same way.
+    public void OnSweepPress ()
+    {
+        dunPanel.OnSweepPress (int.Parse (gameObject.name[gameObject.name.Length-1].ToString ()));
     }
 
     private void ShowStars ()
