@@ -140,6 +140,13 @@ public class SpecialDunPanel : DungeonPanel
     RefreshGw(1, specialDunInfos.Count);
   }
 
+  // The tab's run count changes with the sweep.
+  public override void OnSweepPress(int index)
+  {
+    base.OnSweepPress(index);
+    tabItems[sceneIndex].Show();
+  }
+
   public void OnTabPress(int index)
   {
     ShowTabSelected(index);
