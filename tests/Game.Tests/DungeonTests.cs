@@ -96,22 +96,34 @@ public class DungeonTests
     }
 
     [Fact]
-    public void SweepOfAClearedDungeonSpendsVigorAndGrantsLoot()
+    public void SweepFromTheCardSpendsVigorAndGrantsWhatAWinGrants()
     {
         UserData user = NewPlayer();
         Run("send MapPanel SimulateClickScene 1");
         int vigor = user.vigor;
-        Run("send DungeonPanel OnSweepPress 0");
+        Run("tap " + Cell("DungeonPanel", 0) + "/btnSweep");
         Assert.Equal(vigor, user.vigor);
 
         DungeonInfo.GetDungeonInfo(1).DungeonWin(3);
         int money = user.money;
-        Run("send DungeonPanel OnSweepPress 0");
+        Run("tap " + Cell("DungeonPanel", 0) + "/btnSweep");
         Assert.Equal(vigor - 6, user.vigor);
         SweepPanel sweep = Commands.Find("SweepPanel").GetComponent<SweepPanel>();
         Assert.True(sweep.content.activeSelf);
         Assert.Equal(money + sweep.coin, user.money);
         Assert.Contains("\"" + sweep.coin + "\"", Run("show SweepPanel"));
+
+        // Gold Cave's gold bags become coins, as in a won run, and the tab counts the run.
+        user.level = 5;
+        DungeonInfo.GetDungeonInfo(1011).DungeonWin(3);
+        Run("send MapPanel SimulateClickScene 101");
+        Run("wait 1");
+        money = user.money;
+        Run("tap Menu/SpecialDunPanel/content/gw1/grid/template0/btnSweep");
+        Assert.Equal(0, Bag(3));
+        Assert.Empty(sweep.loots);
+        Assert.Equal(money + sweep.coin, user.money);
+        Assert.Contains("\"2/3\"", Run("show SpecialDunPanel/content/gw0"));
     }
 
     [Fact]
