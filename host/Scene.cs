@@ -251,9 +251,9 @@ public static class Scene
 
     static IEnumerable<FieldInfo> SerializedFields(Type t)
     {
-        for (; t != null && t.Assembly == game; t = t.BaseType)
+        for (Type b = t; t.Assembly == game && b != null && b != typeof(MonoBehaviour); b = b.BaseType)
         {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            foreach (FieldInfo f in b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
                     yield return f;
@@ -269,8 +269,8 @@ public static class Scene
     /// <summary>
     /// The one rule for serialized fields still null: a scene root of that type if there is one
     /// (or the object itself or an ancestor carrying it), else a new child named after the field
-    /// carrying that component. Arrays and lists come back empty, as the engine loads them; null
-    /// entries of a sized array are filled like single fields.
+    /// carrying that component. Arrays and lists come back empty and [Serializable] plain classes
+    /// made, as the engine loads them; null entries of a sized array are filled like single fields.
     /// </summary>
     public static void Fill(Component c, int depth)
     {
@@ -322,7 +322,30 @@ public static class Scene
             }
             else if (v == null && ft == typeof(string))
                 f.SetValue(c, "");
+            else if (v == null && IsPlain(ft))
+                f.SetValue(c, Plain(ft, 0));
         }
+    }
+
+    static bool IsPlain(Type t)
+    {
+        return t.Assembly == game && t.IsClass && t.IsSerializable && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
+            && !typeof(UnityEngine.Object).IsAssignableFrom(t);
+    }
+
+    // A [Serializable] plain class as the engine loads it: an instance, with its strings, lists, arrays
+    // and plain classes made too; its scene references stay null.
+    static object Plain(Type t, int depth)
+    {
+        object o = Activator.CreateInstance(t);
+        foreach (FieldInfo f in SerializedFields(t).Where(f => f.GetValue(o) == null))
+        {
+            Type ft = f.FieldType;
+            f.SetValue(o, ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0)
+                : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(ft)
+                : IsPlain(ft) && depth < 7 ? Plain(ft, depth + 1) : null);
+        }
+        return o;
     }
 
     // A grid whose cell template carries the cell's component and a tk2dUIItem for taps.
