@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the UnityEngine.UI components the scripts use, as plain data.
 using System;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine.UI
 {
@@ -14,13 +15,13 @@ namespace UnityEngine.UI
         public string text = "";
         public int fontSize = 14;
 
-        /// <summary>The width the text needs on one line: half the font size per character.</summary>
+        /// <summary>The width the text needs on one line: half the font size per character, rich-text tags not counted.</summary>
         public float preferredWidth
         {
             get
             {
                 int longest = 0;
-                foreach (string l in (text ?? "").Split('\n')) longest = Math.Max(longest, l.Length);
+                foreach (string l in (text ?? "").Split('\n')) longest = Math.Max(longest, Regex.Replace(l, "</?(b|i|size|color|material|quad)(=[^>]*)?>", "").Length);
                 return longest * fontSize * 0.5f;
             }
         }
