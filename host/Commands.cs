@@ -49,7 +49,7 @@ public static class Commands
                 EngineRuntime.SetPointer(new Vector3(Num(args[0]), Num(args[1]), 0), cmd != "release");
                 break;
             case "type":
-                SetText(Find(args[0]), rest.Substring(rest.IndexOf(' ') + 1));
+                SetText(Find(args[0]), string.Join(" ", args.Skip(1)));
                 break;
             case "key":
                 EngineRuntime.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
@@ -68,9 +68,13 @@ public static class Commands
                 Add(args[0], args[1]);
                 break;
             case "set":
-                if (args[0] != "sync-fail")
-                    throw new ArgumentException("unknown setting " + args[0]);
-                BattleForceClient.fail = args[1] == "on";
+                if (args[0] == "sync-fail")
+                    BattleForceClient.fail = args[1] == "on";
+                else
+                    Set(Find(args[0]), args[1].Split('.'), args.Length > 2 ? string.Join(" ", args.Skip(2)) : null);
+                break;
+            case "active":
+                Find(args[0]).SetActive(args[1] == "on");
                 break;
             case "quit":
                 quit = true;
@@ -142,6 +146,11 @@ public static class Commands
             return Find(arg);
         if (typeof(Component).IsAssignableFrom(type))
             return Find(arg).GetComponent(type);
+        if (type == typeof(Vector3))
+        {
+            float[] n = arg.Trim('(', ')').Split(',').Select(Num).ToArray();
+            return new Vector3(n[0], n[1], n[2]);
+        }
         if (type.IsEnum)
             return Enum.Parse(type, arg, true);
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
@@ -157,8 +166,40 @@ public static class Commands
                 p.SetValue(c, text);
                 return;
             }
+            FieldInfo f = c.GetType().GetField("text");
+            if (f != null && f.FieldType == typeof(string))
+            {
+                f.SetValue(c, text);
+                return;
+            }
         }
         throw new ArgumentException("no text input on " + go.name);
+    }
+
+    /// <summary>
+    /// What the editor's inspector does: sets a field or property of the object's COMPONENT, or one
+    /// inside a plain object that a field holds (SeTester.attackPacket.se), the value read as for send.
+    /// </summary>
+    static void Set(GameObject go, string[] names, string value)
+    {
+        object o = go.GetComponent(Scene.FindType(names[0]) ?? throw new ArgumentException("no component " + names[0]));
+        BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        for (int i = 1; ; i++)
+        {
+            FieldInfo f = o.GetType().GetField(names[i], all);
+            PropertyInfo p = f == null ? o.GetType().GetProperty(names[i], all) : null;
+            if (f == null && p == null)
+                throw new ArgumentException("no field " + names[i]);
+            if (i == names.Length - 1)
+            {
+                if (f != null)
+                    f.SetValue(o, Convert(value, f.FieldType));
+                else
+                    p.SetValue(o, Convert(value, p.PropertyType));
+                return;
+            }
+            o = f != null ? f.GetValue(o) : p.GetValue(o);
+        }
     }
 
     static void Add(string path, string component)
@@ -178,7 +219,7 @@ public static class Commands
 
     /// <summary>
     /// Active objects under PATH (every root when none), indented by depth, with their texts and
-    /// sprite names; with no PATH, the playing music and the muted buses first.
+    /// sprite names, position, scale and rotation where not the defaults; with no PATH, the playing music and the muted buses first.
     /// </summary>
     public static void Show(TextWriter output, string path)
     {
@@ -199,6 +240,12 @@ public static class Commands
         if (!t.gameObject.activeInHierarchy)
             return;
         string line = new string(' ', depth * 2) + t.name;
+        if (Vec(t.localPosition) != Vec(Vector3.zero))
+            line += " pos " + Vec(t.localPosition);
+        if (Vec(t.localScale) != Vec(Vector3.one))
+            line += " scale " + Vec(t.localScale);
+        if (Vec(t.localRotation.eulerAngles) != Vec(Vector3.zero))
+            line += " rot " + Vec(t.localRotation.eulerAngles);
         foreach (Component c in t.GetComponents<Component>())
         {
             if (c.GetType().Assembly != Scene.engine)
@@ -209,10 +256,17 @@ public static class Commands
             object sprite = (Get(c, "CurrentSprite") as tk2dSpriteDefinition)?.name ?? (Get(c, "sprite") as UnityEngine.Object)?.name;
             if (sprite is string n && n != "")
                 line += " [" + n + "]";
+            if (c is tk2dCamera cam)
+                line += " native " + cam.nativeResolutionWidth + "x" + cam.nativeResolutionHeight + " size " + cam.GetComponent<Camera>()?.orthographicSize;
         }
         output.WriteLine(line);
         foreach (Transform child in t)
             Show(output, child, depth + 1);
+    }
+
+    static string Vec(Vector3 v)
+    {
+        return "(" + string.Join(", ", new[] { v.x, v.y, v.z }.Select(n => (Math.Round(n, 2) + 0).ToString(CultureInfo.InvariantCulture))) + ")";
     }
 
     static object Get(Component c, string name)
