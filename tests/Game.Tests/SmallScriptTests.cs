@@ -10,17 +10,19 @@ using static Helpers;
 [Collection("Engine")]
 public class SmallScriptTests
 {
-    // `add` under a switched-off holder, so that the fields a scene would set are set before Awake.
-    static T Add<T>(string name, Action<T> setup = null) where T : Component
+    // `add` under a switched-off holder, so that the fields a scene would set (`set NAME COMPONENT.FIELD VALUE`
+    // for each of sets) are set before Awake.
+    static T Add<T>(string name, Action<T> setup = null, params string[] sets) where T : Component
     {
         GameObject holder = new GameObject("holder-" + name);
         holder.SetActive(false);
         Run("add holder-" + name + "/" + name + " " + typeof(T).Name);
         T c = Commands.Find(name).GetComponent<T>();
+        foreach (string set in sets)
+            Assert.Equal("", Run("set " + name + " " + set));
         if (setup != null)
             setup(c);
-        holder.SetActive(true);
-        Run("wait 0");
+        Run("active holder-" + name + " on");
         return c;
     }
 
@@ -62,7 +64,7 @@ public class SmallScriptTests
     public void ResourcesLoadTestLoadsTheSameSpriteEverySecond()
     {
         NewPlayer();
-        ResourcesLoadTest test = Add<ResourcesLoadTest>("Loader", c => c.target = "icons/sword");
+        ResourcesLoadTest test = Add<ResourcesLoadTest>("Loader", null, "ResourcesLoadTest.target icons/sword");
         Run("wait 2.5");
         Assert.Equal(3, test.sprites.Count);
         Assert.Single(test.sprites.Select(s => s.GetInstanceID()).Distinct());
@@ -73,14 +75,9 @@ public class SmallScriptTests
     public void SeTesterReplaysItsAttackEveryPeriod()
     {
         Hero[] heros = Board12();
-        Add<SeTester>("Tester", c =>
-        {
-            c.source = heros[0];
-            c.targetChoice = TargetChoice.standard;
-            c.lootTimeDuration = 3;
-            c.attackPacket = new AttackPacket { isSkill = false, se = "hit", attack = new Attack { noMissing = true } };
-            c.attackPacket.attack.targetHandlers.Add(new Attack.DamageHandler { damage = 10 });
-        });
+        Add<SeTester>("Tester", c => c.attackPacket.attack.targetHandlers.Add(new Attack.DamageHandler { damage = 10 }),
+            "SeTester.source Dungeon/Board/seat0/hero0", "SeTester.targetChoice standard", "SeTester.lootTimeDuration 3",
+            "SeTester.attackPacket.isSkill false", "SeTester.attackPacket.se hit", "SeTester.attackPacket.attack.noMissing true");
         Run("wait 2.5");
         Assert.Equal(90f, heros[6].hp);
         Run("wait 3");
@@ -93,17 +90,16 @@ public class SmallScriptTests
     {
         NewPlayer();
         tk2dUIDropDownItem_modified selected = null;
-        Add<tk2dUIDropDownItem_modified>("Row", c =>
-        {
-            c.uiItem = c.gameObject.AddComponent<tk2dUIItem>();
-            c.Index = 2;
-            c.OnItemSelected += row => selected = row;
-        });
-        Run("tap Row");
+        Add<tk2dUIDropDownItem_modified>("Row", c => c.OnItemSelected += row => selected = row, "tk2dUIDropDownItem_modified.Index 2");
+        Run("type Row/label Easy");
+        Run("tap Row/uiItem");
         Assert.Equal(2, selected.Index);
+        Assert.Equal("Easy", selected.LabelText);
+        Run("type Row/label");
+        Assert.Equal("", selected.LabelText);
         selected = null;
-        Commands.Find("Row").SetActive(false);
-        Commands.Find("Row").GetComponent<tk2dUIItem>().SimulateClick();
+        Run("active Row off");
+        Run("tap Row/uiItem");
         Assert.Null(selected);
     }
 
@@ -128,19 +124,13 @@ public class SmallScriptTests
     public void TweenScriptsMoveAndScaleTheirObjects()
     {
         NewPlayer();
-        Transform shot = Add<ChargeShoot>("Shot", c =>
-        {
-            c.chargeTime = 0.5f;
-            c.shootTime = 0.25f;
-            c.transform.localScale = new Vector3(-1, 1, 1);
-        }).transform;
-        Transform front = Add<FrontScale>("Front", c => c.transform.position = new Vector3(2, 1, 0)).transform;
+        Add<ChargeShoot>("Shot", null, "ChargeShoot.chargeTime 0.5", "ChargeShoot.shootTime 0.25", "Transform.localScale (-1,1,1)");
+        Add<FrontScale>("Front", null, "Transform.position (2,1,0)");
         Run("wait 0.4");
-        Near(Vector3.zero, shot.localPosition);
+        Assert.Equal("Shot scale (-1, 1, 1)", Run("show Shot").Trim());
         Run("wait 1");
-        Near(new Vector3(-12, 0, 0), shot.localPosition);
-        Near(new Vector3(-3, 3, 1), front.localScale);
-        Near(new Vector3(-1.5f, 1, 0), front.position);
+        Assert.Equal("Shot pos (-12, 0, 0) scale (-1, 1, 1)", Run("show Shot").Trim());
+        Assert.Equal("Front pos (-1.5, 1, 0) scale (-3, 3, 1)", Run("show Front").Trim());
     }
 
     [Fact]
@@ -157,17 +147,16 @@ public class SmallScriptTests
     {
         NewPlayer();
         PopupWarning1 toast = PopupWarning1.Instance;
-        toast.targetPos = new Vector3(0, 2, 0);
-        toast.text = "Need 3 star";
+        Run("set PopupWarning1 PopupWarning1.targetPos (0,2,0)");
+        Run("set PopupWarning1 PopupWarning1.text Need 3 star");
         Run("send PopupWarning1 Show");
         string shown = Run("show PopupWarning1");
         Assert.Contains("tm \"Need 3 \"", shown);
         Assert.Contains("star", shown.Replace("tm \"Need 3 \"", ""));
         Run("wait 2");
-        Near(toast.targetPos, toast.content.localPosition);
-        Near(Vector3.one, toast.content.localScale);
+        Assert.Contains("content pos (0, 2, 0)\n", Run("show PopupWarning1"));
 
-        toast.text = "Team full";
+        Run("set PopupWarning1 PopupWarning1.text Team full");
         Run("send PopupWarning1 Show");
         Assert.DoesNotContain("star", Run("show PopupWarning1"));
         Near(Vector3.zero, toast.content.localPosition);
@@ -180,12 +169,13 @@ public class SmallScriptTests
         PopupText popup = PopupText.instance;
         LayoutElement wrap = popup.tm.GetComponent<LayoutElement>();
         GameObject target = new GameObject("skill");
-        target.transform.position = new Vector3(100, 0, 0);
-        popup.Bind("Deals heavy damage", target.transform, true);
+        // Rich-text tags take no width: 300 + 18 characters * 7 + 25 stays inside the half-width 568.
+        target.transform.position = new Vector3(300, 0, 0);
+        popup.Bind("Deals <color=red>heavy</color> damage", target.transform, true);
         Run("send PopupText Show");
         Assert.False(wrap.enabled);
         Assert.Equal(new Vector2(0, 1), popup.bg.GetComponent<RectTransform>().pivot);
-        Assert.Contains("\"Deals heavy damage\"", Run("show PopupText"));
+        Assert.Contains("\"Deals <color=red>heavy</color> damage\"", Run("show PopupText"));
 
         target.transform.position = new Vector3(450, 0, 0);
         Run("send PopupText Show");
