@@ -219,7 +219,8 @@ public static class Commands
 
     /// <summary>
     /// Active objects under PATH (every root when none), indented by depth, with their texts and
-    /// sprite names, position, scale and rotation where not the defaults; with no PATH, the playing music and the muted buses first.
+    /// sprite names, local position, scale and rotation where not the defaults (a camera's native
+    /// resolution and size); with no PATH, the playing music and the muted buses first.
     /// </summary>
     public static void Show(TextWriter output, string path)
     {
