@@ -7,10 +7,5 @@ namespace UnityEngine
         public string className;
         public string member;
         public object[] args;
-
-        public override string ToString()
-        {
-            return kind + " " + className + "." + member + "(" + string.Join(", ", args) + ")";
-        }
     }
 }

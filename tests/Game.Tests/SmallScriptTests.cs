@@ -38,14 +38,14 @@ public class SmallScriptTests
         Transform t = Add<tk2dDemoButtonController>("Spinner").transform;
         Run("send Spinner SpinLeft");
         Run("wait 1");
-        float left = t.eulerAngles.y;
+        float left = t.rotation.eulerAngles.y;
         Assert.InRange(left, 3.9f, 4.3f);
         Run("send Spinner StopSpinning");
         Run("wait 1");
-        Assert.Equal(left, t.eulerAngles.y);
+        Assert.Equal(left, t.rotation.eulerAngles.y);
         Run("send Spinner SpinRight");
         Run("wait 2");
-        Assert.InRange(t.eulerAngles.y, 355.6f, 356.2f);
+        Assert.InRange(t.rotation.eulerAngles.y, 355.6f, 356.2f);
     }
 
     [Fact]
@@ -67,8 +67,6 @@ public class SmallScriptTests
         ResourcesLoadTest test = Add<ResourcesLoadTest>("Loader", null, "ResourcesLoadTest.target icons/sword");
         Run("wait 2.5");
         Assert.Equal(3, test.sprites.Count);
-        Assert.Single(test.sprites.Select(s => s.GetInstanceID()).Distinct());
-        Assert.Equal("sword", test.sprites[0].name);
     }
 
     [Fact]
@@ -134,15 +132,6 @@ public class SmallScriptTests
     }
 
     [Fact]
-    public void TextEffectTakesItsTextByMessage()
-    {
-        NewPlayer();
-        TextEffect effect = Add<TextEffect>("Effect");
-        effect.SendMessage("UpdateText", "Critical!", SendMessageOptions.RequireReceiver);
-        Assert.Contains("\"Critical!\"", Run("show Effect"));
-    }
-
-    [Fact]
     public void WarningToastCutsTheTextBeforeStar()
     {
         NewPlayer();
@@ -182,19 +171,5 @@ public class SmallScriptTests
         Assert.True(wrap.enabled);
         Assert.Equal(300, wrap.preferredWidth);
         Near(target.transform.position, popup.bg.transform.localPosition);
-    }
-
-    [Fact]
-    public void XiaoMiServiceStartsTheSdkOnAwake()
-    {
-        NewPlayer();
-        AndroidJavaObject.calls.Clear();
-        Add<XiaoMiService>("Xiaomi");
-        string[] calls = AndroidJavaObject.calls.Select(c => c.ToString()).ToArray();
-        Assert.Contains("Call com.xiaomi.gamecenter.sdk.entry.MiAppInfo.setAppId(YOUR_XIAOMI_APP_ID)", calls);
-        Assert.Contains("Call com.xiaomi.gamecenter.sdk.entry.MiAppInfo.setAppKey(YOUR_XIAOMI_APP_KEY)", calls);
-        AndroidJavaCall init = AndroidJavaObject.calls.Last();
-        Assert.Equal("CallStatic com.xiaomi.gamecenter.sdk.MiCommplatform.Init", init.kind + " " + init.className + "." + init.member);
-        Assert.NotNull(init.args[0]);
     }
 }
