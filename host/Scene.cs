@@ -106,8 +106,6 @@ public static class Scene
     {
         EngineRuntime.onLoadLevel = name => reload = true;
         roots.Clear();
-        // The scene's store object handed the game's store assets to Soomla.
-        Soomla.Store.SoomlaStore.Initialize(new Soomla.Store.Example.LanroroStoreAssets());
 
         // The main camera, ten units in front of the board: pointer positions are world positions.
         GameObject cam = new GameObject("Main Camera");
@@ -179,10 +177,6 @@ public static class Scene
 
         // GameData wakes first: every other object reads the tables.
         roots.Find(r => r is GameData).gameObject.SetActive(true);
-        GameData.AdjustData(GameData.data);
-        Language.ItemCsvSourceDropFresh();
-        GameData.Instance._researchMgr = new ResearchManager();
-        GameData.researchMgr.Update();
         // The heroes' battle art: one sprite for each hero row, named like the cards' pictures.
         tk2dSpriteCollectionData art = board.gameObject.AddComponent<tk2dSpriteCollectionData>();
         art.spriteDefinitions = GameData.data.heroCsvs.Keys.Select(id => new tk2dSpriteDefinition { name = "hero-" + id }).ToArray();

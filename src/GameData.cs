@@ -37,11 +37,13 @@ public class GameData : Singleton<GameData> {
         // Data must load before RefreshLanguege, which reads GameData.data to swap text.
         _data = FileManager.LoadEncryptResourceObject<Data>("data");
         _gameConfig = Resources.Load<GameConfig>("GameConfig");
+        AdjustData(_data);
         Language.RefreshLanguege();
     }
 
     void Start() {
         SingletonAuto<Linker>.Instance.Init();
+        Soomla.Store.SoomlaStore.Initialize(new Soomla.Store.Example.LanroroStoreAssets());
     }
 
     public static float GetHeroExp(HeroInfo heroinfo) {//經驗

@@ -87,6 +87,8 @@ public partial class UserData
 	{
 		_instance = data;
 		BattleForceClient.onServerTime = t => _instance.timeManager.Update(t);
+		GameData.Instance._researchMgr = new ResearchManager();
+		GameData.researchMgr.Update();
 	}
 
 	public static void Save(bool needSave = true)

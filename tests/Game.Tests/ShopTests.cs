@@ -178,8 +178,9 @@ public class ShopTests
         UserData user = NewPlayer(noon);
         user.AddHero(HeroInfo.CreateHero(101, 1, 0, 1), false);
         user.researcheDatas.Add(new UserData.ResearchData { id = 11, level = 3 });
-        // The research is read when the game starts.
-        Scene.Build();
+        // The research is read when the save loads.
+        UserData.Save();
+        Relaunch();
         Run("send Menu/Home OnHeroPress");
         Run("tap " + Cell("HeroPanel", 0));
         Assert.Contains("tm_hp \"320<color=green>+30</color>\"", Run("show Menu/HeroDetail"));
