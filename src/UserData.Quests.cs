@@ -89,7 +89,6 @@ public partial class UserData
 				}
 			}
 			Instance._dailyMissionInfos = null;
-			Instance.awardManager.unreadMission = true;
 		}
 	}
 }

@@ -89,6 +89,7 @@ public partial class UserData
 		BattleForceClient.onServerTime = t => _instance.timeManager.Update(t);
 		GameData.Instance._researchMgr = new ResearchManager();
 		GameData.researchMgr.Update();
+		_instance.RefreshSpeedupEffe(false);
 	}
 
 	public static void Save(bool needSave = true)
@@ -202,6 +203,7 @@ public partial class UserData
 
 	public bool ConsumeVigor(int value)
 	{
+		timeManager.UpdateVigor();
 		if(vigor < value)
 			return false;
 		// Regeneration counts from the moment stamina drops below the cap.
@@ -212,7 +214,7 @@ public partial class UserData
 		return true;
 	}
 
-	public void BuyVigor(int value, bool needSave = false)
+	public void BuyVigor(int value, bool needSave = true)
 	{
 		AddVigor(value, needSave);
 	}

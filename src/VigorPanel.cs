@@ -39,8 +39,14 @@ public class VigorPanel : Panel
         {
             return;
         }
-        // Full vigor shows no countdown. Example: 130 seconds left shows 02:10.
+        // A point that has come due is counted in, so the countdown runs on to the next one.
         TimeManager tm = UserData.Instance.timeManager;
+        if (tm.ShowNextVigorRecover().TotalSeconds <= 0)
+        {
+            tm.UpdateVigor();
+            ShowSynedVigorRemain();
+        }
+        // Full vigor shows no countdown. Example: 130 seconds left shows 02:10.
         if (tm.ShowVigor() >= UserData.Instance.vigorMax)
         {
             tm_vigorTime.text = string.Empty;
@@ -48,9 +54,5 @@ public class VigorPanel : Panel
         }
         TimeSpan span = tm.ShowNextVigorRecover();
         tm_vigorTime.text = string.Format("{0:00}:{1:00}", Math.Max(0, (int)span.TotalMinutes), Math.Max(0, span.Seconds));
-        if (span.TotalSeconds <= 0)
-        {
-            ShowSynedVigorRemain();
-        }
     }
 }

@@ -62,6 +62,45 @@ public class StartTests
     }
 
     [Fact]
+    public void HomeCountsDownToTheNextVigorPoint()
+    {
+        UserData user = NewPlayer();
+        user.vigor = 0;
+        user.timeManager.lastVigorSyncTime = user.timeManager.simSyncTimeNow.AddMinutes(-20);
+        Scene.Frame();
+        string home = Run("show Home/content");
+        Assert.Contains("tm_vigor \"3/" + user.vigorMax + "\"", home);
+        Assert.Matches("tm_vigorTime \"0(3:5|4:0)", home);
+    }
+
+    [Fact]
+    public void VigorSpendsWhatHasGrownBackAndKeepsWhatIsBought()
+    {
+        UserData user = NewPlayer();
+        user.vigor = 4;
+        user.timeManager.lastVigorSyncTime = user.timeManager.simSyncTimeNow.AddMinutes(-20);
+        Assert.True(user.ConsumeVigor(6));
+        Assert.Equal(1, user.vigor);
+        user.BuyVigor(60);
+        Relaunch();
+        Assert.Equal(61, UserData.Instance.vigor);
+    }
+
+    [Fact]
+    public void SpeedupLoadsOnlyWithALiveHappyBoost()
+    {
+        UserData user = NewPlayer();
+        user.isSpeedup = true;
+        user.awardManager.BuyHappyBoost();
+        Relaunch();
+        Assert.True(UserData.Instance.isSpeedup);
+        UserData.Instance.awardManager.happyBoostEndTime = DateTime.Now.AddDays(-1);
+        UserData.Save();
+        Relaunch();
+        Assert.False(UserData.Instance.isSpeedup);
+    }
+
+    [Fact]
     public void DailyResetAtFiveAndDayIndex()
     {
         TimeManager time = NewPlayer().timeManager;
