@@ -16,6 +16,7 @@ public class StartTests
         Assert.Contains("\"" + string.Format("{0:P1}", 0f) + "\"", home);
         Assert.StartsWith("music: bgm-main", Run("show"));
 
+        UserData.Instance.researcheDatas.Add(new UserData.ResearchData { id = 11, level = 3 });
         UserData.Instance.ChangeName("Arthur");
         Assert.True(UserData.Instance.PayMoney(1234, true));
         int money = UserData.Instance.money;
@@ -23,6 +24,10 @@ public class StartTests
         home = Run("show Home");
         Assert.Contains("\"" + money + "\"", home);
         Assert.Contains("\"Arthur\"", home);
+        // The game's own start: drop sources, the saved research and the store's products.
+        Assert.Equal(1, ItemInfo.CreateItem(301, 1).dropDungeonId);
+        Assert.NotEmpty(GameData.researchMgr.GetProperties(Model.Job.Warrior));
+        Assert.Equal(6, Soomla.Store.StoreInfo.PurchasableItems.Count);
     }
 
     [Fact]
@@ -54,6 +59,45 @@ public class StartTests
         time.lastVigorSyncTime = now.AddHours(-5);
         time.Update(now);
         Assert.Equal(user.vigorMax, user.vigor);
+    }
+
+    [Fact]
+    public void HomeCountsDownToTheNextVigorPoint()
+    {
+        UserData user = NewPlayer();
+        user.vigor = 0;
+        user.timeManager.lastVigorSyncTime = user.timeManager.simSyncTimeNow.AddMinutes(-20);
+        Scene.Frame();
+        string home = Run("show Home/content");
+        Assert.Contains("tm_vigor \"3/" + user.vigorMax + "\"", home);
+        Assert.Matches("tm_vigorTime \"0(3:5|4:0)", home);
+    }
+
+    [Fact]
+    public void VigorSpendsWhatHasGrownBackAndKeepsWhatIsBought()
+    {
+        UserData user = NewPlayer();
+        user.vigor = 4;
+        user.timeManager.lastVigorSyncTime = user.timeManager.simSyncTimeNow.AddMinutes(-20);
+        Assert.True(user.ConsumeVigor(6));
+        Assert.Equal(1, user.vigor);
+        user.BuyVigor(60);
+        Relaunch();
+        Assert.Equal(61, UserData.Instance.vigor);
+    }
+
+    [Fact]
+    public void SpeedupLoadsOnlyWithALiveHappyBoost()
+    {
+        UserData user = NewPlayer();
+        user.isSpeedup = true;
+        user.awardManager.BuyHappyBoost();
+        Relaunch();
+        Assert.True(UserData.Instance.isSpeedup);
+        UserData.Instance.awardManager.happyBoostEndTime = DateTime.Now.AddDays(-1);
+        UserData.Save();
+        Relaunch();
+        Assert.False(UserData.Instance.isSpeedup);
     }
 
     [Fact]
