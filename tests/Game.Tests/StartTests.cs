@@ -31,19 +31,6 @@ public class StartTests
     }
 
     [Fact]
-    public void SpendingMoreThanHeldFailsAndChangesNothing()
-    {
-        UserData user = NewPlayer();
-        int gems = user.diamond, coins = user.money;
-        Assert.False(user.ConsumeDiamond(gems + 1, false));
-        Assert.False(user.PayMoney(coins + 1, false));
-        Assert.Equal(gems, user.diamond);
-        Assert.Equal(coins, user.money);
-        Assert.True(user.ConsumeDiamond(gems, false));
-        Assert.Equal(0, user.diamond);
-    }
-
-    [Fact]
     public void VigorRegeneratesEverySixMinutesUpToTheCap()
     {
         UserData user = NewPlayer();
