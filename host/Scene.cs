@@ -62,6 +62,9 @@ public static class Scene
         { "SettleController.rewardBoxes", 6 }, { "SettleController.heroUpgradeItems", 6 }, { "MapPanel.sceneNames", 8 },
         { "MapPanel.sceneLocks", 8 }, { "TeamManage.heroItems", 6 },
         { "ItemsEnhance.equipItems", 3 }, { "ItemsEnhance.tm_progress", 3 }, { "ItemsEnhance.materialItems", 1 } };
+    // Object fields that hold a screen of the scene: owner.field and the screen's component.
+    static readonly Dictionary<string, string> screens = new Dictionary<string, string> {
+        { "HeroDetail.heroPanel", "HeroPanel" }, { "HeroDetail.chooseHero", "ChoseHero" } };
     static readonly string[] heroParts = { "Hero", "HeroAnimation", "HeroPrepare", "SkillManager", "StatusAnimation" };
 
     static List<Component> roots = new List<Component>();
@@ -348,6 +351,9 @@ public static class Scene
 
     static object Make(Component owner, string name, Type type, int depth, Transform parent = null)
     {
+        string screen;
+        if (screens.TryGetValue(owner.GetType().Name + "." + name, out screen))
+            return roots.Find(r => r.GetType().Name == screen).gameObject;
         if (type.Assembly == game)
         {
             Component found = roots.Find(r => r.GetType() == type) ?? roots.Find(r => type.IsInstanceOfType(r));
