@@ -148,6 +148,9 @@ public static class Scene
             SetIfField(c, "dungeonRoot", dungeon);
             Fill(c, 0);
         }
+        // The formation list's rows: the board's front and back rows and its columns.
+        ((TeamFormation)roots.Find(r => r is TeamFormation)).infos = new[] { "Front Row", "Back Row", "Column" }
+            .Select(n => new TeamFormationInfo { name = n, description = n + " desc" }).ToList();
         // The start button is pressed through its collider; the prepares are the seated heroes'.
         BattlePrepareController prepare = (BattlePrepareController)roots.Find(r => r is BattlePrepareController);
         prepare.btnStart.name = "btn-start";
