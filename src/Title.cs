@@ -74,6 +74,7 @@ public class Title : MonoBehaviour
             stack.RemoveAt(stack.Count - 1);
         }
         currPanel = stack.Count > 0 ? stack[stack.Count - 1] : Panel.home;
+        titleTxt.text = Language.GetString(currPanel.ToString());
     }
 
     public void Hide()
