@@ -54,6 +54,7 @@ public class EvolveInfo
 		heroInfo.Refresh();
 		UserData.Save();
 		heroInfo.onDetailChange();
+		heroInfo.onSkillLevelUp();
 		return true;
 	}
 }
