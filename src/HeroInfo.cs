@@ -327,7 +327,7 @@ public partial class HeroInfo
 
 	public PowerUpInfo GetPowerUpInfo()
 	{
-		return new PowerUpInfo{properties = baseProperties, powerProperties = bonusProperties};
+		return new PowerUpInfo{hero = this};
 	}
 
 	/// <summary>
