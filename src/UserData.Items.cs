@@ -76,7 +76,7 @@ public partial class UserData
 			{
 				if(data.quantity > 0)
 				{
-					ItemInfo info = ItemInfo.CreateItem(data.id, data.quantity);
+					ItemInfo info = data.GetInfo();
 					if(info.type == type)
 					{
 						infos.Add(info);
