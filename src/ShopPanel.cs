@@ -207,7 +207,7 @@ public class ShopPanel : UIGridWindowContainer
 
     int cost = UserData.Shop.SPECIALITEM_COST_GEM[index];
     messageBox.info = BFMessageBoxInfo.GetInfo(Model.MessageBoxType.btnX2 | Model.MessageBoxType.customAction,
-      "Purchase", string.Format("Spend {0} Gem?", cost), "Yes", "No");
+      "Purchase", string.Format(Language.GetString("Spend {0} Gem?"), cost), "Yes", "No");
 
     messageBox.action = () =>
     {
