@@ -57,6 +57,9 @@ public class HeroesTests
         Assert.Contains("tm_name \"Bran\"", detail);
         Assert.Contains("tm_job \"Warrior\"", detail);
         Assert.Contains("tm_hp \"464", detail);
+        Run("send Menu/HeroPanel AddToTeam");
+        Run("send Menu/TeamManage Back");
+        Assert.Contains("titleTxt \"Heroes\"", Run("show Title"));
 
         int stock = user.cardStock;
         user.diamond = 15;
@@ -71,7 +74,7 @@ public class HeroesTests
         Assert.Equal(stock + 6, user.cardStock);
         Assert.Contains("Not Enough Gem", Box());
 
-        Run("send Menu/HeroPanel Back");
+        Run("tap Menu/HeroDetail/content/close");
         Assert.False(Commands.Find("Menu/HeroDetail").GetComponent<HeroDetail>().IsOpen);
         Run("send Menu/HeroPanel Back");
         Assert.True(Commands.Find("Menu/Home").GetComponent<Home>().IsOpen);
@@ -85,11 +88,16 @@ public class HeroesTests
         Run("send Menu/TeamManage OnSeatPress Menu/TeamManage/content/heroItems0");
         string list = Run("show Menu/ChoseHero/content/gw0");
         Assert.Contains("inUse", list.Substring(0, list.IndexOf("\"Bran\"")));
+        Run("tap " + Cell("ChoseHero", 0));
+        Run("tap Menu/HeroDetail/content/close");
+        Assert.False(Commands.Find("Menu/HeroDetail").GetComponent<HeroDetail>().IsOpen);
         Run("tap " + Cell("ChoseHero", 1));
         Run("send Menu/ChoseHero AddConfirm");
         Assert.Equal(103, user.teamSet.heroDatas[0].heroData.heroId);
         Assert.True(Hero(103).isEquiped);
         Assert.False(Hero(101).isEquiped);
+        Run("send Menu/TeamFormation Show");
+        Assert.Contains("tm_name \"Front Row\"", Run("show Menu/TeamFormation"));
     }
 
     [Fact]
@@ -109,6 +117,7 @@ public class HeroesTests
         Assert.Equal(4, Hero(103).star);
         Assert.Equal(0, Bag(103));
         Assert.False(Hero(103).skillInfos[1].isLock);
+        Assert.Contains("template1", Run("show Menu/HeroDetail/content/gw0"));
         Assert.True(user.ownedHerosMap.Contains(103, 4));
     }
 
@@ -133,6 +142,7 @@ public class HeroesTests
         Assert.Equal(1, Hero(103).power);
         Assert.All(Hero(103).equipments, e => Assert.Equal(2, e.star));
         Assert.Equal(0, Hero(103).equipments[0].power);
+        Assert.Contains("value \"" + Hero(103).bonusProperties[0].value + "\"", Run("show Menu/PowerUp/content/gw1"));
     }
 
     [Fact]

@@ -205,6 +205,8 @@ public class ShopTests
         Run("send Menu/PieceDetail OnHeroSummonPress");
         Assert.Contains(user.heroInfos, h => h.Id == 101);
         Assert.Equal(0, user.GetItem(101).quantity);
+        Run("send Menu/PieceDetail Show");
+        Assert.Contains("\"0/30\"", Run("show Menu/PieceDetail"));
     }
 
     [Fact]
@@ -380,6 +382,9 @@ public class ShopTests
             NewPlayer(noon);
             Run("send Menu/Home OnShopPress");
             Assert.Contains("\"商店\"", Run("show Menu/ShopPanel/content/titleName"));
+            Run("send Menu/ShopPanel OnSpecialPress");
+            Run("tap Menu/ShopPanel/content/specialRoot/offer0");
+            Assert.Contains("\"花费20宝石？\"", Run("show BFMessageBox"));
         }
         finally
         {
