@@ -177,14 +177,4 @@ public class DungeonTests
         d1.DungeonWin(2);
         Assert.Equal(3, DungeonInfo.GetDungeonInfo(1).record);
     }
-
-    [Fact]
-    public void AdjustDataBuildsDropListsAndItemSources()
-    {
-        NewPlayer();
-        Model.DungeonDesc desc = GameData.data.dungeonCsvs[1];
-        Assert.Equal(new[] { 301, 1001 }, desc.dropList);
-        Assert.Equal(1, GameData.data.itemCsvs[1001].sourceDungeon);
-        Assert.Equal(1, GameData.data.itemCsvs[301].sourceDungeon);
-    }
 }

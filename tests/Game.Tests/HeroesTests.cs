@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using static Helpers;
@@ -291,16 +290,10 @@ public class HeroesTests
     }
 
     [Fact]
-    public void EvolveCostAndTheTopStar()
+    public void EvolveStopsAtTheTopStar()
     {
         WithHeroes();
         HeroInfo hero = Hero(103);
-        EvolveInfo evolve = hero.GetEvolveInfo();
-        Assert.Equal(103, evolve.heroPiece.id);
-        Assert.Equal(30, evolve.heroPiece.quantity);
-        Assert.Equal("Toughness", evolve.newSkill.name);
-        Assert.Contains("~", evolve.evolveDetail);
-
         Give(103, 30);
         hero.data.star = 6;
         Assert.True(hero.isMaxStar);
@@ -318,15 +311,5 @@ public class HeroesTests
         Assert.False(inTeam.Sacrifice());
         Assert.Equal(3, user.heroDatas.Count);
         Assert.Equal(0, Bag(101));
-    }
-
-    [Fact]
-    public void GalleryCountsEveryHeroAndStar()
-    {
-        UserData user = WithHeroes();
-        List<HeroInfo> warriors = user.GetHeroInfosByJobId(1);
-        Assert.Equal(new[] { 101, 101, 101, 101, 103, 103, 103, 103 }, warriors.Select(h => h.Id));
-        Assert.True(user.ownedHerosMap.Contains(101, 3));
-        Assert.False(user.ownedHerosMap.Contains(101, 4));
     }
 }

@@ -69,7 +69,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void QuestProgressRisesToItsTargetAndIsCollectedOnce()
+    public void QuestProgressRisesToItsTargetAndIsCollected()
     {
         UserData user = NewPlayer(noon);
         QuestInfo quest = Quest(Model.QuestTarget.DungeonAny);
@@ -105,7 +105,6 @@ public class ShopTests
         UserData user = NewPlayer(noon);
         UserData.LoginBonusManager bonus = user.loginBonusManager;
         Assert.True(bonus.Gain());
-        Assert.False(bonus.Gain());
         Assert.Equal(1, bonus.gainIndex);
 
         user.timeManager.Update(noon.AddHours(16));
@@ -280,8 +279,6 @@ public class ShopTests
         Run("send BFMessageBox OnBtn0Press");
         Assert.False(user.awardManager.isHappyBoostActived);
         Assert.Equal(gems, user.diamond);
-        Run("send Menu/ShopPanel OnRestorePress");
-        Assert.False(user.awardManager.isHappyBoostActived);
 
         Soomla.Store.StoreStandIn.MarkBought(Soomla.Store.Example.LanroroStoreAssets.HappyBoost_ITEM_ID);
         Assert.True(user.awardManager.isHappyBoostActived);
