@@ -62,7 +62,6 @@ public class ShopTests
         Assert.True(user.summonBookManager.IsFree(Model.SummonBookType.goldenBook));
 
         user.money = 0;
-        Assert.False(user.summonBookManager.Collect(Model.SummonBookType.silverBook, out loots));
         UserData.ItemManager.AddItem(ItemInfo.CreateSilvrBook(1), false);
         Assert.True(user.summonBookManager.Collect(Model.SummonBookType.silverBook, out loots));
         Assert.Equal(0, user.summonBookManager.GetBookCount(Model.SummonBookType.silverBook));

@@ -16,7 +16,6 @@ public class StartTests
         Assert.Contains("\"" + string.Format("{0:P1}", 0f) + "\"", home);
         Assert.StartsWith("music: bgm-main", Run("show"));
 
-        UserData.Instance.researcheDatas.Add(new UserData.ResearchData { id = 11, level = 3 });
         UserData.Instance.ChangeName("Arthur");
         Assert.True(UserData.Instance.PayMoney(1234, true));
         int money = UserData.Instance.money;
@@ -24,9 +23,8 @@ public class StartTests
         home = Run("show Home");
         Assert.Contains("\"" + money + "\"", home);
         Assert.Contains("\"Arthur\"", home);
-        // The game's own start: drop sources, the saved research and the store's products.
+        // The game's own start: drop sources and the store's products (research: ShopTests).
         Assert.Equal(1, ItemInfo.CreateItem(301, 1).dropDungeonId);
-        Assert.NotEmpty(GameData.researchMgr.GetProperties(Model.Job.Warrior));
         Assert.Equal(6, Soomla.Store.StoreInfo.PurchasableItems.Count);
     }
 
