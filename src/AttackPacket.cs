@@ -86,7 +86,7 @@ public class AttackPacket
         if (trueAttack.noMissing)
             return false;
         if (trueAttack.isBuff)
-            return BuffHit(trueAttack.buffLevel, target.level);
+            return !BuffHit(trueAttack.buffLevel, target.level);
 
         // acc 0.95 against eva 0.15 gives 0.8, so a roll misses when Random.value exceeds 0.8,
         // about one time in five; above 1 always hits and at 0 or below always misses.
