@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 using Model;
 using Xunit;
@@ -133,6 +134,50 @@ public class BattleRuleTests
         h.Tick();
         h.End();
         Assert.Equal(atk, (float)h.atk);
+    }
+
+    static bool turnDone;
+
+    static IEnumerator PlayTurn()
+    {
+        yield return Battle.Instance.StartCoroutine(Battle.Instance.PlayNextTurn());
+        turnDone = true;
+    }
+
+    static void Turn()
+    {
+        turnDone = false;
+        Battle.Instance.StartCoroutine(PlayTurn());
+        WaitUntil(() => turnDone, 30);
+    }
+
+    [Fact]
+    public void BattleTurnsTickStatusesEndThemAndSkipStunnedHeroes()
+    {
+        heros = Board12();
+        for (int i = 1; i < 12; i++)
+        {
+            heros[i].isNull = i != 6;
+        }
+        Hero hero = heros[0], foe = heros[6];
+        Set(foe, 1000, 0, 0, 0);
+        hero.acc = new PropertyFloat(2);
+        Assert.False(AttackPacket.IsMiss(new Attack { isBuff = true, buffLevel = 1 }, foe));
+        hero.status.Stun(1);
+        foe.status.Stun(2);
+        foe.status.BePoison(12, 2);
+
+        Turn();
+        Assert.Equal(988, foe.hp);
+        Assert.Equal(100, hero.hp);
+        Assert.True(hero.status.canAction);
+        Assert.False(foe.status.canAction);
+
+        Turn();
+        Assert.True(foe.hp < 976);
+        Assert.Equal(100, hero.hp);
+        Assert.Empty(foe.status.list);
+        Assert.True(foe.status.canAction);
     }
 
     [Fact]
