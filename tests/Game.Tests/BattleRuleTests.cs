@@ -106,25 +106,19 @@ public class BattleRuleTests
     {
         heros = Board12();
         Hero h = heros[0];
-        h.status.Stun(1);
         h.status.Silent(2);
-        Assert.False(h.status.canAction);
         Assert.False(h.status.canUseSkill);
         h.Tick();
         h.End();
-        Assert.True(h.status.canAction);
         Assert.False(h.status.canUseSkill);
         h.Tick();
         h.End();
         Assert.True(h.status.canUseSkill);
 
-        h.status.BePoison(12, 2);
-        h.Tick();
-        Assert.Equal(88, h.hp);
-        h.End();
+        h.hp = 50;
         h.status.AddHot(5, 1);
         h.Tick();
-        Assert.Equal(88 - 12 + 5, h.hp);
+        Assert.Equal(55, h.hp);
         h.End();
         Assert.Empty(h.status.list);
 

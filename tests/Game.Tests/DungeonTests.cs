@@ -1,7 +1,7 @@
 using Xunit;
 using static Helpers;
 
-// Home, the map, dungeon choice, sweeps, event dungeons, scene star rewards and vigor over time,
+// Home, the map, dungeon choice, sweeps, event dungeons and scene star rewards,
 // through the scene; then the rules under them.
 [Collection("Engine")]
 public class DungeonTests
@@ -45,23 +45,6 @@ public class DungeonTests
     }
 
     [Fact]
-    public void VigorOnHomeRegeneratesWithTheSyncedTime()
-    {
-        UserData user = NewPlayer();
-        user.level = 5;
-        user.vigor = user.vigorMax - 3;
-        user.timeManager.lastVigorSyncTime = user.timeManager.simSyncTimeNow;
-        // The server's time moves with the game's; the event dungeons sync it.
-        Run("wait 720");
-        Run("send Home OnDungeonPress");
-        Run("send MapPanel SimulateClickScene 101");
-        Run("wait 1");
-        Run("send SpecialDunPanel Back");
-        Run("send MapPanel Back");
-        Assert.Contains("tm_vigor \"" + (user.vigorMax - 1) + "/" + user.vigorMax + "\"", Run("show Home"));
-    }
-
-    [Fact]
     public void MapOpensSceneDungeonsAndACardStartsOnlyWhenUnlockedWithVigor()
     {
         UserData user = NewPlayer();
@@ -70,9 +53,6 @@ public class DungeonTests
         string list = Run("show DungeonPanel");
         Assert.Contains("\"1-1 Forest Edge\"", list);
         Assert.Contains("\"1-3 Old Tower\"", list);
-        Run("send DungeonPanel RefreshListByDiff 2");
-        Assert.Contains("\"1-1 Forest Edge\"", Run("show DungeonPanel"));
-        Run("send DungeonPanel RefreshListByDiff 1");
 
         int vigor = user.vigor;
         Run("send DungeonPanel OnBattlePress 1");

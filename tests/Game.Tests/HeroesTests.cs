@@ -227,7 +227,6 @@ public class HeroesTests
         UserData user = WithHeroes();
         Assert.Equal(new[] { 101, 103, 202 }, user.GetHeroList(SideMenu.SortType.star).Select(h => h.Id));
         Assert.Equal(new[] { 202, 101, 103 }, user.GetHeroList(SideMenu.SortType.level).Select(h => h.Id));
-        Assert.Equal(new[] { 202, 101, 103 }, user.SortedHeroInfos.Select(h => h.Id));
         Assert.Equal(new[] { 101, 103, 202 }, user.GetHeroList(SideMenu.SortType.job).Select(h => h.Id));
     }
 

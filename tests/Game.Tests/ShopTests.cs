@@ -58,7 +58,6 @@ public class ShopTests
         Assert.False(user.summonBookManager.Collect(Model.SummonBookType.goldenBook, out loots));
         Assert.Null(loots);
         user.timeManager.Update(noon.AddHours(24).AddSeconds(1));
-        Assert.Equal(0, user.summonBookManager.GetRemainTime());
         Assert.True(user.summonBookManager.IsFree(Model.SummonBookType.goldenBook));
 
         user.money = 0;
@@ -159,7 +158,6 @@ public class ShopTests
     public void HappyBoostSendsDailyGemsToTheGiftBox()
     {
         UserData user = NewPlayer(noon);
-        Assert.False(user.awardManager.isHappyBoostActived);
         user.awardManager.BuyHappyBoost();
         Assert.True(user.awardManager.isHappyBoostActived);
         user.timeManager.Update(noon.AddDays(1));

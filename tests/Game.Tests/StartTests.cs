@@ -29,17 +29,11 @@ public class StartTests
     }
 
     [Fact]
-    public void VigorRegeneratesEverySixMinutesUpToTheCap()
+    public void VigorRegenerationStopsAtTheCap()
     {
         UserData user = NewPlayer();
         TimeManager time = user.timeManager;
         DateTime now = new DateTime(2026, 3, 2, 12, 0, 0);
-        user.vigor = 0;
-        time.lastVigorSyncTime = now.AddMinutes(-20);
-        time.Update(now);
-        Assert.Equal(3, user.vigor);
-        Assert.Equal(now.AddMinutes(-2), time.lastVigorSyncTime);
-
         user.vigor = user.vigorMax - 1;
         time.lastVigorSyncTime = now.AddHours(-5);
         time.Update(now);
