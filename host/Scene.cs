@@ -316,15 +316,18 @@ public static class Scene
                 }
                 f.SetValue(c, a);
             }
-            else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                f.SetValue(c, Activator.CreateInstance(ft));
-            }
-            else if (v == null && ft == typeof(string))
-                f.SetValue(c, "");
-            else if (v == null && IsPlain(ft))
-                f.SetValue(c, Plain(ft, 0));
+            else if (v == null)
+                f.SetValue(c, Blank(ft, 0));
         }
+    }
+
+    // What the engine loads for a serialized value that the scene leaves unset: an empty string,
+    // array or list, or a [Serializable] plain class made (nested at most eight deep); else null.
+    static object Blank(Type ft, int depth)
+    {
+        return ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0)
+            : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(ft)
+            : IsPlain(ft) && depth < 8 ? Plain(ft, depth) : null;
     }
 
     static bool IsPlain(Type t)
@@ -333,18 +336,13 @@ public static class Scene
             && !typeof(UnityEngine.Object).IsAssignableFrom(t);
     }
 
-    // A [Serializable] plain class as the engine loads it: an instance, with its strings, lists, arrays
-    // and plain classes made too; its scene references stay null.
+    // A [Serializable] plain class as the engine loads it: an instance, its unset values made as for
+    // a component; its scene references stay null.
     static object Plain(Type t, int depth)
     {
         object o = Activator.CreateInstance(t);
         foreach (FieldInfo f in SerializedFields(t).Where(f => f.GetValue(o) == null))
-        {
-            Type ft = f.FieldType;
-            f.SetValue(o, ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0)
-                : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(ft)
-                : IsPlain(ft) && depth < 7 ? Plain(ft, depth + 1) : null);
-        }
+            f.SetValue(o, Blank(f.FieldType, depth + 1));
         return o;
     }
 
