@@ -160,7 +160,7 @@ public class AttackPacket
     {
         // Moves back by −0.5 × fame, undoing Preface's net shift, before the idles resume.
         yield return Singleton<Battle>.Instance.StartCoroutine(
-            HOTween.To(this.source.anim.tk2d_hero.transform, 0.1f, "position", new Vector3(-0.5f * this.source.fame, 0, 0), true, EaseType.EaseInSine, 0).
+            HOTween.To(this.source.anim.tk2d_hero.transform, 0.1f, "localPosition", new Vector3(-0.5f * this.source.fame, 0, 0), true, EaseType.EaseInSine, 0).
             WaitForCompletion());
 
         this.source.prepare.idles.ForEach(idleSeq =>

@@ -83,10 +83,10 @@ public class AwardContainer : UIGridWindowContainer
         slotItem.Show(slotInfo, scale);
         slotItem.SetSortingLayer(GameData.gameConfig.sortinglayerNameStr[SortingLayerEnum.Guide]);
         t.localScale = Vector3.zero;
-        // A rare item waits 0.5 s plus 4 s for each index before it. Every other item waits 0.5 s
-        // per index plus 4 s for each rare loot in the list. Example: [rare, normal, rare] gives
-        // delays 0, 8.5 and 9.
-        var delay = ShouldShowRare(index) ? 0.5f * index + index * 4 : 0.5f * index + rareAmount * 4; // 逐个显示
+        // A rare item waits 0.5 s per index plus 4 s for each rare loot before it. Every other item
+        // waits 0.5 s per index plus 4 s for each rare loot in the list. Example: [rare, normal,
+        // rare] gives delays 0, 8.5 and 5.
+        var delay = ShouldShowRare(index) ? 0.5f * index + loots.GetRange(0, index).FindAll(loot => loot.type == LootType.hero && loot.heroinfo.star >= 3).Count * 4 : 0.5f * index + rareAmount * 4; // 逐个显示
         Holoville.HOTween.HOTween.To(t, 0.2f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.Linear).
             Delay(delay).OnStart(()=>
             {

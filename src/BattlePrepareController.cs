@@ -419,6 +419,8 @@ public class BattlePrepareController : Panel
                 if (GameTool.CheckPressValid(out index))
                 {
                     //在Seat上
+                    // Moving straight from one seat to another re-shows the grid of the one left.
+                    if (index != validIndex) ClearDropValid(validIndex);
                     validIndex = index;
                     ShowDropValid(validIndex);
                 }

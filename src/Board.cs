@@ -38,7 +38,7 @@ public class Board : Singleton<Board>
         { 7, 9, 8, 10, 11 },
         { 6, 8, 10, 9, 11 },
         { 7, 11, 6, 10, 9 },
-        { 6, 10, 7, 11, 8 },
+        { 6, 10, 7, 8, 11 },
         { 7, 9, 11, 6, 8 },
         { 8, 10, 7, 9, 6 },
     };
@@ -350,8 +350,9 @@ public class Board : Singleton<Board>
 
     private Hero[] GetCleaveTargets(Hero hero)
     {
-        var targets = new List<Hero>();
-        targets.AddRange(GetStandardTargets(hero));
+        var standard = GetStandardTargets(hero);
+        if (standard == null) return null;
+        var targets = new List<Hero>(standard);
 
         // The first entry is the standard target. The extra hero is the first living one in NEARBY
         // order around that target's seat, so both come from the enemy side.

@@ -233,9 +233,9 @@ public static class CustomExtension {
             if (a == 2) { //怪物階級
                 int xq = 0;
                 do {
-                    // Letter 'a' maps to field 1 and 'b' to field 2. Reading stops at mCount
-                    // letters, at the string end, or at the next row's count digit.
-                    x[xq] = s2[l] - 'a' + 1;
+                    // Letter 'a' (or elite 'A') maps to field 1 and 'b' to field 2. Reading stops
+                    // at mCount letters, at the string end, or at the next row's count digit.
+                    x[xq] = s2[l] - (s2[l] >= 'a' ? 'a' : 'A') + 1;
                     xq++;
                     l++;
                 } while (xq < mCount && l < s2.Length && !char.IsNumber(s2[l]));

@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GameDefine;
 using UnityEngine;
 [Serializable]
@@ -136,11 +137,11 @@ public class Effect
         {
             if (strings != null)
             {
-                style += @"#" + (string.IsNullOrEmpty(strings[i]) ? values[i].ToString() : strings[i]);
+                style += @"#" + (string.IsNullOrEmpty(strings[i]) ? values[i].ToString(CultureInfo.InvariantCulture) : strings[i]);
             }
             else
             {
-                style += @"#" + values[i].ToString();
+                style += @"#" + values[i].ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -164,7 +165,7 @@ public class Effect
                 // A part that fails to parse leaves its value at 0. An empty part is skipped; any
                 // other part is kept in strings at the same index, and strings is created on the
                 // first such part.
-                values[i] = float.Parse(strs[1 + i]);
+                values[i] = float.Parse(strs[1 + i], CultureInfo.InvariantCulture);
             }
             catch
             {

@@ -233,9 +233,9 @@ public class Evolve : SlideAnimatePanel
         yield return new WaitForSeconds(0.5f);
 
         HOTween.Kill(seq);
-        // The rotation is relative (true) and loops without end, one full turn every 10 s.
-        HOTween.To(cardLight, 10f, new TweenParms().Prop("rotation", new Vector3(0, 0, 360), true).Loops(-1)
-            .Ease(EaseType.Linear));
+        // The rotation is relative (true) and loops until the panel hides, one full turn every 10 s.
+        ManageTweenComponent(HOTween.To(cardLight, 10f, new TweenParms().Prop("rotation", new Vector3(0, 0, 360), true).Loops(-1)
+            .Ease(EaseType.Linear)));
         yield return new WaitForSeconds(0.5f);
 
         HOTween.To(heroName, 0.3f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.EaseOutSine));
@@ -260,7 +260,7 @@ public class Evolve : SlideAnimatePanel
     }
 
     /// <summary>
-    /// Each star loops forever. From time 0 it shrinks to 0.5 and fades out over 0.3 s. At 0.7 s it
+    /// Each star loops until the panel hides. From time 0 it shrinks to 0.5 and fades out over 0.3 s. At 0.7 s it
     /// grows to 1.2 over 0.4 s. Its fade back in to alpha 0.85 starts at 0.7 + delayTime, and
     /// playback itself waits delayTime. With delayTime 0.4, the star starts 0.4 s after the call
     /// and fades in 1.1 s into each loop.
@@ -281,6 +281,7 @@ public class Evolve : SlideAnimatePanel
         animaSequence.Insert(0, HOTween.To(elem_star.renderer, 0.3f, starAnima1A));
         animaSequence.Insert(0.7f, HOTween.To(elem_star.transform, 0.4f, starAnima2));
         animaSequence.Insert(0.7f + delayTime, HOTween.To(elem_star.renderer, 0.4f, starAnima2A));
+        ManageTweenComponent(animaSequence);
         yield return new WaitForSeconds(delayTime);
         animaSequence.Play();
     }

@@ -138,18 +138,16 @@ public class HeroDetail : UIGridWindowContainer
     }
 
     /// <summary>
-    /// Counts skills that are non-null, not isNull and not locked, capped at 3. Slots are filled by
-    /// array position, not by counted skill. For example, with skills [usable, locked, usable] the
-    /// count is 2, and slot 1 (the locked one) is cleared.
+    /// Shows slots up to the last skill that is non-null, not isNull and not locked, capped at 3.
+    /// Slots are filled by array position. For example, with skills [usable, locked, usable] there
+    /// are 3 slots, and slot 1 (the locked one) is cleared.
     /// </summary>
     void RefreshSkills()
     {
         int amount = 0;
         if(heroInfo.skillInfos != null){
-            Array.ForEach(heroInfo.skillInfos, (skill) => {
-                if (skill != null && !skill.isNull && !skill.isLock)
-                    amount++;
-            });
+            amount = Array.FindLastIndex(heroInfo.skillInfos, (skill) =>
+                skill != null && !skill.isNull && !skill.isLock) + 1;
             if(amount>3)amount = 3;
         }
         RefreshGw(0, amount);
@@ -187,8 +185,9 @@ public class HeroDetail : UIGridWindowContainer
     {
         if (gw == gws[0])
         {
-            // An empty skill or equipment entry opens no popup.
-            if (heroInfo.skillInfos[index] == null)
+            // An empty or locked skill, or an empty equipment entry, opens no popup.
+            var skill = heroInfo.skillInfos[index];
+            if (skill == null || skill.isNull || skill.isLock)
                 return;
         }
         else if (gw == gws[1])

@@ -96,6 +96,10 @@ public class HeroUpgradeItem : SlotItemContainer {
 				onUpdate -= GrowingExpBar;
 				tmpExp = heroInfo.exp;
 			}
+			else {
+				// A level-up the bar fell just short of is shown now.
+				tmpExp = tmpMaxExp;
+			}
 		}
 		else {
 			tmpExp += vel * deltaTime;
@@ -103,11 +107,12 @@ public class HeroUpgradeItem : SlotItemContainer {
 		progress.ClipRect = new Rect(0, 0, tmpExp / tmpMaxExp, 1);
 
 		// On overflow the bar restarts from empty and discards the surplus. Max exp is recomputed
-		// from tmpLevel and tmpStar.
+		// from the next tmpLevel and tmpStar.
 		if (tmpExp >= tmpMaxExp) {
 			// Levelup.
 			hasShownLevelup = true;
 			tmpExp = 0;
+			tmpLevel++;
 			tmpMaxExp = UserData.HeroData.GetMaxExp(tmpLevel, tmpStar);
 			ShowLevelUp();
 		}

@@ -55,9 +55,9 @@ public class ItemInfo
 	public bool canConsume{
 		get
 		{
-			// Compares the required quantity against the capped bag count; needing 5 with 1200 in
-			// the bag is true.
-			return this.quantity <= this.bagQuantity;
+			// Compares the required quantity against the real bag count, not the capped display;
+			// needing 1000 with 1200 in the bag is true.
+			return this.quantity <= bagData.quantity;
 		}
 	}
 	

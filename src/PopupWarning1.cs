@@ -27,9 +27,10 @@ public class PopupWarning1 : Singleton<PopupWarning1> {
             tm.text = text;
             star.gameObject.SetActive(false);
         }
-        // Cancels a slide pending from an earlier call, so each call restarts from defaultPos at
-        // zero scale.
+        // Cancels a slide pending from an earlier call and its running tweens, so each call restarts
+        // from defaultPos at zero scale.
         StopAllCoroutines();
+        HOTween.Kill(content);
         content.localPosition = defaultPos;
         content.localScale = Vector3.zero;
         HOTween.To(content, 0.5f, new TweenParms().Prop("localScale", Vector3.one));

@@ -24,8 +24,6 @@ public class PowerUp : UIGridWindowContainer {
     public HeroItem effeHeroItem;
     public BFMessageBox messageBox;
     PowerUpInfo pui;
-    int gw0Count;
-    int gw1Count;
 
     public override void Show () {
         base.Show();
@@ -99,21 +97,19 @@ public class PowerUp : UIGridWindowContainer {
     }
 
     /// <summary>
-    /// Background striping follows a per-grid counter of calls, not the row index: even counts get
-    /// a background. Only rows in the second grid are drawn green.
+    /// Background striping follows the row index: even rows get a background. Only rows in the
+    /// second grid are drawn green.
     /// </summary>
     protected override void OnItemUpdate(Transform t, int index, UIGridWindow gw){
         var dsb = t.GetComponent<DetailStatusBar>();
 
         if(gw == gws[0]){
             dsb.data = pui.properties[index];
-            dsb.showBg = gw0Count %2 == 0;
-            gw0Count ++;
+            dsb.showBg = index %2 == 0;
         }
         else{
             dsb.data = pui.powerProperties[index];
-            dsb.showBg = gw1Count %2 == 0;
-            gw1Count ++;
+            dsb.showBg = index %2 == 0;
         }
 
         dsb.showGreen = gw == gws[1];

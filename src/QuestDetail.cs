@@ -26,11 +26,11 @@ public class QuestDetail : Panel {
         detail.text = questInfo.detail;
         progress.text = questInfo.progressStr;
 
+        // Hides every icon and label first; an uncollected quest then enables one pair per award
+        // entry by index. The award map must not have more entries than there are icons and labels.
+        icos.ApplyAllItem((o)=>o.gameObject.SetActive(false));
+        awards.ApplyAllItem((o)=>o.gameObject.SetActive(false));
         if(!questInfo.isCollected){
-            // Hides every icon and label first, then enables one pair per award entry by index.
-            // The award map must not have more entries than there are icons and labels.
-            icos.ApplyAllItem((o)=>o.gameObject.SetActive(false));
-            awards.ApplyAllItem((o)=>o.gameObject.SetActive(false));
             questInfo.awardMap.ApplyAllItem((kvp, index)=>{
                 icos[index].gameObject.SetActive(true);
                 awards[index].gameObject.SetActive(true);

@@ -142,7 +142,7 @@ public class SacrificePanel : Panel
         yield return new WaitForSeconds(1.0f);
         
         HOTween.To(effeText,0.2f,
-                   new TweenParms().Prop("localScale",new Vector2(1.2f,1.1f))
+                   new TweenParms().Prop("localScale",new Vector3(1.2f,1.1f,1f))
                                    .Ease(EaseType.Linear));
         yield return new WaitForSeconds(0.3f);
         HOTween.To(effeText,0.2f,

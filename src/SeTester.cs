@@ -127,7 +127,8 @@ public class SeTester : MonoBehaviour {
 				// Subtracting keeps the overshoot. With a duration of 2 and an elapsed time of
 				// 2.1, the next count starts at 0.1.
 				elapsed -= lootTimeDuration;
-				StartCoroutine (Play ());
+				// A replay waits for the previous play to finish, since both share attackPacket.
+				if (!isPlaying) StartCoroutine (Play ());
 			}
 
 		}

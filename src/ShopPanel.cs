@@ -115,6 +115,7 @@ public class ShopPanel : UIGridWindowContainer
   void ShowSpecialTab()
   {
     titleName.text = Language.GetString("Special");
+    titleIco.sprite = SpriteFactory.GetSpriteByName("ico-special");
     specialRoot.SetActive(true);
     marketRoot.SetActive(false);
     shopIAP.Hide();
@@ -156,14 +157,17 @@ public class ShopPanel : UIGridWindowContainer
     home.SynTime((bool success) =>
     {
       // After a successful sync the goods are regenerated only if the shop agrees the refresh is
-      // due; ShowGoodsTab then restarts the countdown.
+      // due; ShowGoodsTab then restarts the countdown, and is left to the market tab's next
+      // showing when another tab is open. If the refresh is not due yet, the countdown runs on.
       if (success)
       {
         if (UserData.Instance.shop.CanRefresh())
         {
           UserData.Instance.shop.RefreshAction(goodsInfos);
-          ShowGoodsTab();
+          if (currTab == Tab.market) ShowGoodsTab();
         }
+        else
+          startRemain = true;
       }
       else
       {
@@ -255,9 +259,15 @@ public class ShopPanel : UIGridWindowContainer
     messageBox.action = () =>
     {
 						// Runs on confirmation: it spends refreshCost gems, regenerates goodsInfos
-						// in place and redraws the tab, which also restarts the countdown.
+						// in place and redraws the tab, which also restarts the countdown. Without
+						// enough gems it warns, as the special offers do.
+						if (!UserData.Instance.ConsumeDiamond(UserData.Instance.shop.refreshCost, true))
+						{
+							messageBox.info = BFMessageBoxInfo.GetWarningInfo("Not Enough Gem");
+							messageBox.Show();
+							return;
+						}
 						MasterAudio.PlaySound("se-buy");
-						if (!UserData.Instance.ConsumeDiamond(UserData.Instance.shop.refreshCost, true)) return;
 						UserData.Instance.shop.RefreshAction(goodsInfos);
 						ShowGoodsTab();
     };

@@ -62,6 +62,7 @@ public class SkillsEnhance : SlideAnimatePanel
     HOTween.To(transform, GameData.gameConfig.funcPanelAnimDura,
         new TweenParms().Prop("localPosition", pos).OnComplete(() =>
         {
+          closeBtn.SetActive(true);
           if (onDone != null) onDone();
         }));
   }

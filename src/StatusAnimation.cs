@@ -205,6 +205,9 @@ public class StatusAnimation : MonoBehaviour {
 		animaBloodTarget.Rewind();
 		animaPoisonTarget.Rewind();
 		animaSilence.Rewind();
+		animaInjure.Rewind();
+		animaAura.Rewind();
+		animaBloodthirsty.Rewind();
 		StatusShoot.SetActive(false);
 		StatusPatalysis.SetActive(false);
 		StatusAtkUp.SetActive(false);
@@ -217,5 +220,8 @@ public class StatusAnimation : MonoBehaviour {
 		StatusHeal.SetActive(false);
 		StatusFire.SetActive(false);
 		StatusStun.SetActive(false);
+		StatusInjure.SetActive(false);
+		StatusAura.SetActive(false);
+		StatusBloodThirsty.SetActive(false);
 	}
 }

@@ -120,9 +120,12 @@ public class StatusManager
 
 	public void AddAtkIncrease(float value, int turn)
 	{
-		// The enhancement is applied on every tick rather than when the status is added.
+		// The enhancement is applied on every tick rather than when the status is added; removal
+		// cancels what the ticks added.
+		int ticks = 0;
 		AddStatus(new Status{ value = value, turn = turn, onTick = delegate() {
-		host.GetProperty("atk").Enhance(0, value);}});
+		host.GetProperty("atk").Enhance(0, value); ticks++;}, onRemove = delegate() {
+		host.GetProperty("atk").CancelEnhance(0, value * ticks);}});
 	}
 
 	public void AddAtkBuff(float value, float turn)
