@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using Model;
 using Xunit;
@@ -55,6 +56,7 @@ public class BattleRuleTests
             heros[i].dead = true;
         }
         Assert.Null(Targets(0, TargetChoice.standard));
+        Assert.Null(Targets(0, TargetChoice.cleave));
         Assert.Empty(Targets(0, TargetChoice.all));
         Assert.Equal(new[] { -1 }, Targets(0, TargetChoice.weakest));
     }
@@ -128,6 +130,14 @@ public class BattleRuleTests
         h.Tick();
         h.End();
         Assert.Equal(atk, (float)h.atk);
+
+        h.status.AddAtkIncrease(10, 2);
+        h.Tick();
+        h.End();
+        h.Tick();
+        Assert.Equal(atk + 20, (float)h.atk);
+        h.End();
+        Assert.Equal(atk, (float)h.atk);
     }
 
     static bool turnDone;
@@ -177,12 +187,15 @@ public class BattleRuleTests
     [Fact]
     public void EffectsParseFromTheirText()
     {
+        // A device whose locale writes 1,5 reads the data's 1.5 all the same.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Effect e = new Effect();
         e.StringToEffect("Damage#1.5#10#atk");
         Assert.Equal(EffectName.Damage, e.name);
         Assert.Equal(new float[] { 1.5f, 10, 0 }, e.values);
         Assert.Equal("atk", e.strings[2]);
         Assert.Equal("Damage#1.5#10#atk", e.EffectToString());
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     [Fact]
@@ -197,6 +210,7 @@ public class BattleRuleTests
         Assert.Null(units[0]);
         Assert.Equal(7, units[1].id);
         Assert.Equal(new[] { 8, 8 }, new[] { units[3].id, units[5].id });
+        Assert.Equal(new[] { 101, 202, 101, 0, 0, 0 }, CustomExtension.TeamInts("3abA#101#202"));
     }
 
     [Fact]
