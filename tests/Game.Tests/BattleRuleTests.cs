@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Linq;
 using Model;
+using UnityEngine;
 using Xunit;
 using static Helpers;
 
@@ -172,6 +173,25 @@ public class BattleRuleTests
         Assert.Equal(100, hero.hp);
         Assert.Empty(foe.status.list);
         Assert.True(foe.status.canAction);
+    }
+
+    [Fact]
+    public void NormalAttacksReturnTheSpriteToItsSpotUnderAScaledOrMirroredSeat()
+    {
+        heros = Board12();
+        for (int i = 1; i < 12; i++)
+        {
+            heros[i].isNull = i != 6;
+        }
+        Hero hero = heros[0], foe = heros[6];
+        hero.acc = foe.acc = new PropertyFloat(2);
+        hero.status.Silent(1);
+        foe.status.Silent(1);
+        Run("set Dungeon/Board/seat0 Transform.localScale (2,2,1)");
+        Run("set Dungeon/Board/seat6 Transform.localScale (-1,1,1)");
+        Turn();
+        Assert.True(hero.hp < 100 && foe.hp < 100);
+        Assert.All(new[] { hero, foe }, h => Assert.True(h.anim.tk2d_hero.transform.localPosition == Vector3.zero));
     }
 
     [Fact]
