@@ -118,6 +118,15 @@ public class HeroesTests
         Assert.False(Hero(103).skillInfos[1].isLock);
         Assert.Contains("template1", Run("show Menu/HeroDetail/content/gw0"));
         Assert.True(user.ownedHerosMap.Contains(103, 4));
+        // Once the effect is tapped away, the card light's endless turn stops with the panel.
+        Run("wait 8");
+        Run("press 0 0");
+        Run("release 0 0");
+        Run("wait 1");
+        UnityEngine.Transform light = Commands.Find("Menu/Evolve").GetComponent<Evolve>().cardLight;
+        float turn = light.rotation.eulerAngles.z;
+        Run("wait 1");
+        Assert.Equal(turn, light.rotation.eulerAngles.z);
     }
 
     [Fact]
@@ -154,6 +163,10 @@ public class HeroesTests
         Run("send BFMessageBox OnBtn0Press");
         Assert.DoesNotContain(user.heroDatas, d => d.heroId == 103);
         Assert.Equal(30, Bag(103));
+        // The caption's pop keeps its depth scale.
+        UnityEngine.Transform caption = Commands.Find("Menu/SacrificePanel").GetComponent<SacrificePanel>().effeText;
+        WaitUntil(() => caption.localScale.x > 1.1f, 6);
+        Assert.Equal(1, caption.localScale.z);
     }
 
     [Fact]
@@ -177,6 +190,15 @@ public class HeroesTests
         Run("send BFMessageBox OnBtn0Press");
         Assert.Equal(3, user.heroDatas.Count);
         Assert.Equal(1, Hero(103).data.secJobLevels[2]);
+        // Skills [Power Strike, Toughness locked below 4 stars, Class Art]: three slots, the
+        // locked one cleared and opening no popup.
+        Run("wait 6");
+        Run("press 0 0");
+        Run("release 0 0");
+        Run("wait 1");
+        Assert.Matches(@"template2 .*\n +icon \[skill-13\]", Run("show Menu/HeroDetail/content/gw0"));
+        Run("tap Menu/HeroDetail/content/gw0/grid/template1");
+        Assert.DoesNotContain("content", Run("show PopupText"));
     }
 
     [Fact]
@@ -186,6 +208,8 @@ public class HeroesTests
         user.level = 12;
         OpenDetail(1);
         Run("send Menu/HeroPanel/content/subPanelController SkillOpen");
+        Run("wait 1");
+        Assert.Contains("closeBtn", Run("show Menu/SkillsEnhance/content"));
         Assert.Contains("\"100\"", Run("show Menu/SkillsEnhance/content/skillItems0"));
         int money = user.money;
         Run("send Menu/SkillsEnhance/content/skillItems0 LevelUp");
