@@ -228,14 +228,23 @@ public class ShopTests
         Assert.Equal(0, user.money + user.diamond);
 
         List<int> before = user.shop.goodsDatas.Select(g => g.id).ToList();
+        user.diamond = user.shop.refreshCost - 1;
         Run("send Menu/ShopPanel OnGoodsRefreshPress");
         Run("send BFMessageBox OnBtn0Press");
+        Assert.Contains("\"Not Enough Gem\"", Run("show BFMessageBox"));
+        Assert.Equal(user.shop.refreshCost - 1, user.diamond);
         Assert.Equal(before, user.shop.goodsDatas.Select(g => g.id).ToList());
         user.diamond = 100;
         Run("send Menu/ShopPanel OnGoodsRefreshPress");
         Run("send BFMessageBox OnBtn0Press");
         Assert.Equal(100 - user.shop.refreshCost, user.diamond);
         Assert.DoesNotContain("soldOut", Run("show Menu/ShopPanel"));
+
+        // The local clock is past the restock, the server's is not: the countdown runs on.
+        user.shop.nextRefreshTime = DateTime.Now.AddMinutes(90);
+        user.timeManager.Update(DateTime.Now.AddHours(2));
+        Run("wait 1");
+        Assert.Contains("timeRemain \"01:", Run("show Menu/ShopPanel/content/timeRemain"));
     }
 
     [Fact]
@@ -271,6 +280,7 @@ public class ShopTests
         Run("send Menu/ShopPanel OnGemShopPress");
         Assert.Contains("\"100 Gems\"", Run("show " + Cell("ShopIAP", 0)));
         Assert.Contains("[iap-30days-boost]", Run("show " + Cell("ShopIAP", 5)));
+        user.shop.nextRefreshTime = DateTime.MinValue;
         int gems = user.diamond;
         Run("tap " + Cell("ShopIAP", 5));
         Run("send BFMessageBox OnBtn0Press");
@@ -280,6 +290,7 @@ public class ShopTests
         Soomla.Store.StoreStandIn.MarkBought(Soomla.Store.Example.LanroroStoreAssets.HappyBoost_ITEM_ID);
         Assert.True(user.awardManager.isHappyBoostActived);
         Assert.Contains("\"30 Days Happy Boost Active\"", Run("show BFMessageBox"));
+        Assert.DoesNotContain("gw0", Run("show Menu/ShopPanel"));
     }
 
     [Fact]
@@ -290,11 +301,17 @@ public class ShopTests
         Assert.Contains("\"Free\"", Run("show Menu/SummonPanel/content/goldenBook"));
         Run("send Menu/SummonPanel/content/goldenBook OnPress");
         Run("wait 1");
+        // The rare hero third of four: it scales in before the confirm button.
+        List<Loot> loots = Commands.Find("Menu/SummonPanel").GetComponent<SummonPanel>().summonLoots;
+        loots.InsertRange(0, new[] { Loot.GenerateLootByItemId(1001), Loot.GenerateLootByItemId(1001) });
+        loots.Add(Loot.GenerateLootByItemId(1001));
         Run("send Menu/SummonPanel TapScreen");
         Assert.Contains("\"Golden Book\"", Run("show BFMessageBox"));
         Assert.Single(user.heroInfos);
         Assert.True(Quest(Model.QuestTarget.Summon).canCollect);
         Assert.Contains("remainTxt \"2", Run("show Menu/SummonPanel/content/goldenBook"));
+        WaitUntil(() => Commands.Find("BFMessageBox").GetComponent<BFMessageBox>().btnCenter.transform.localScale.x == 1, 10);
+        Assert.Equal(1, Commands.Find("BFMessageBox/content/fixedRoot/AwardContainer(Clone)/content/gw0/grid/template2").transform.localScale.x);
         Run("send BFMessageBox OnBtnCenterPress");
 
         user.money = 0;
