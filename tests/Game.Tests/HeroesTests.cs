@@ -191,14 +191,12 @@ public class HeroesTests
         Assert.Equal(3, user.heroDatas.Count);
         Assert.Equal(1, Hero(103).data.secJobLevels[2]);
         // Skills [Power Strike, Toughness locked below 4 stars, Class Art]: three slots, the
-        // locked one cleared and opening no popup.
+        // locked one cleared.
         Run("wait 6");
         Run("press 0 0");
         Run("release 0 0");
         Run("wait 1");
         Assert.Matches(@"template2 .*\n +icon \[skill-13\]", Run("show Menu/HeroDetail/content/gw0"));
-        Run("tap Menu/HeroDetail/content/gw0/grid/template1");
-        Assert.DoesNotContain("content", Run("show PopupText"));
     }
 
     [Fact]

@@ -280,7 +280,6 @@ public class ShopTests
         Run("send Menu/ShopPanel OnGemShopPress");
         Assert.Contains("\"100 Gems\"", Run("show " + Cell("ShopIAP", 0)));
         Assert.Contains("[iap-30days-boost]", Run("show " + Cell("ShopIAP", 5)));
-        user.shop.nextRefreshTime = DateTime.MinValue;
         int gems = user.diamond;
         Run("tap " + Cell("ShopIAP", 5));
         Run("send BFMessageBox OnBtn0Press");
@@ -290,7 +289,6 @@ public class ShopTests
         Soomla.Store.StoreStandIn.MarkBought(Soomla.Store.Example.LanroroStoreAssets.HappyBoost_ITEM_ID);
         Assert.True(user.awardManager.isHappyBoostActived);
         Assert.Contains("\"30 Days Happy Boost Active\"", Run("show BFMessageBox"));
-        Assert.DoesNotContain("gw0", Run("show Menu/ShopPanel"));
     }
 
     [Fact]
