@@ -6,6 +6,7 @@
  * item restores the main music and scales in the confirm button.
  */
 using System.Collections.Generic;
+using System.Linq;
 using Holoville.HOTween;
 using UnityEngine;
 using System.Collections;
@@ -86,7 +87,7 @@ public class AwardContainer : UIGridWindowContainer
         // A rare item waits 0.5 s per index plus 4 s for each rare loot before it. Every other item
         // waits 0.5 s per index plus 4 s for each rare loot in the list. Example: [rare, normal,
         // rare] gives delays 0, 8.5 and 5.
-        var delay = ShouldShowRare(index) ? 0.5f * index + loots.GetRange(0, index).FindAll(loot => loot.type == LootType.hero && loot.heroinfo.star >= 3).Count * 4 : 0.5f * index + rareAmount * 4; // 逐个显示
+        var delay = ShouldShowRare(index) ? 0.5f * index + Enumerable.Range(0, index).Count(ShouldShowRare) * 4 : 0.5f * index + rareAmount * 4; // 逐个显示
         Holoville.HOTween.HOTween.To(t, 0.2f, new TweenParms().Prop("localScale", Vector3.one).Ease(EaseType.Linear).
             Delay(delay).OnStart(()=>
             {

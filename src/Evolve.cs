@@ -260,10 +260,10 @@ public class Evolve : SlideAnimatePanel
     }
 
     /// <summary>
-    /// Each star loops until the panel hides. From time 0 it shrinks to 0.5 and fades out over 0.3 s. At 0.7 s it
-    /// grows to 1.2 over 0.4 s. Its fade back in to alpha 0.85 starts at 0.7 + delayTime, and
-    /// playback itself waits delayTime. With delayTime 0.4, the star starts 0.4 s after the call
-    /// and fades in 1.1 s into each loop.
+    /// Each star loops until the panel hides. From time 0 it shrinks to 0.5 and fades out over
+    /// 0.3 s. At 0.7 s it grows to 1.2 over 0.4 s. Its fade back in to alpha 0.85 starts at
+    /// 0.7 + delayTime, and playback itself waits delayTime. With delayTime 0.4, the star starts
+    /// 0.4 s after the call and fades in 1.1 s into each loop.
     /// </summary>
     IEnumerator AnimaStar(GameObject elem_star, float delayTime)
     {

@@ -146,11 +146,18 @@ public class HeroDetail : UIGridWindowContainer
     {
         int amount = 0;
         if(heroInfo.skillInfos != null){
-            amount = Array.FindLastIndex(heroInfo.skillInfos, (skill) =>
-                skill != null && !skill.isNull && !skill.isLock) + 1;
+            amount = Array.FindLastIndex(heroInfo.skillInfos, IsShown) + 1;
             if(amount>3)amount = 3;
         }
         RefreshGw(0, amount);
+    }
+
+    /// <summary>
+    /// A skill slot shows a skill that is non-null, not isNull and not locked; others are cleared.
+    /// </summary>
+    static bool IsShown(SkillInfo skill)
+    {
+        return skill != null && !skill.isNull && !skill.isLock;
     }
 
     protected override void OnItemUpdate(Transform t, int index, UIGridWindow gw)
@@ -161,7 +168,7 @@ public class HeroDetail : UIGridWindowContainer
         if (gw == gws[0])
         {
             var skill = heroInfo.skillInfos[index];
-            if (skill != null && !skill.isNull && !skill.isLock)
+            if (IsShown(skill))
             {
                 slotItem.slotInfo = SlotInfo.GenFromSkillInfo(skill, true, skill.hasLevel);
             }
@@ -186,8 +193,7 @@ public class HeroDetail : UIGridWindowContainer
         if (gw == gws[0])
         {
             // An empty or locked skill, or an empty equipment entry, opens no popup.
-            var skill = heroInfo.skillInfos[index];
-            if (skill == null || skill.isNull || skill.isLock)
+            if (!IsShown(heroInfo.skillInfos[index]))
                 return;
         }
         else if (gw == gws[1])

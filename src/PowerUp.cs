@@ -105,13 +105,12 @@ public class PowerUp : UIGridWindowContainer {
 
         if(gw == gws[0]){
             dsb.data = pui.properties[index];
-            dsb.showBg = index %2 == 0;
         }
         else{
             dsb.data = pui.powerProperties[index];
-            dsb.showBg = index %2 == 0;
         }
 
+        dsb.showBg = index %2 == 0;
         dsb.showGreen = gw == gws[1];
         dsb.Show();
     }

@@ -156,14 +156,20 @@ public class BattleRuleTests
         WaitUntil(() => turnDone, 30);
     }
 
-    [Fact]
-    public void BattleTurnsTickStatusesEndThemAndSkipStunnedHeroes()
+    // A board with only seat 0's hero and its foe in seat 6.
+    static void Duel()
     {
         heros = Board12();
         for (int i = 1; i < 12; i++)
         {
             heros[i].isNull = i != 6;
         }
+    }
+
+    [Fact]
+    public void BattleTurnsTickStatusesEndThemAndSkipStunnedHeroes()
+    {
+        Duel();
         Hero hero = heros[0], foe = heros[6];
         Set(foe, 1000, 0, 0, 0);
         hero.acc = new PropertyFloat(2);
@@ -188,11 +194,7 @@ public class BattleRuleTests
     [Fact]
     public void NormalAttacksReturnTheSpriteToItsSpotUnderAScaledOrMirroredSeat()
     {
-        heros = Board12();
-        for (int i = 1; i < 12; i++)
-        {
-            heros[i].isNull = i != 6;
-        }
+        Duel();
         Hero hero = heros[0], foe = heros[6];
         hero.acc = foe.acc = new PropertyFloat(2);
         hero.status.Silent(1);
