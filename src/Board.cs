@@ -163,17 +163,17 @@ public class Board : Singleton<Board>
 
         // Picks the living enemy with the lowest current hp; the strict > keeps the earlier one in
         // seat order on ties.
-        foreach (var i in enemies)
+        foreach (var enemy in enemies)
         {
-            if (i.IsDeadOrNull()) continue;
+            if (enemy.IsDeadOrNull()) continue;
 
             if (target[0] == null)
             {
-                target[0] = i;
+                target[0] = enemy;
             }
-            else if (target[0].hp > i.hp)
+            else if (target[0].hp > enemy.hp)
             {
-                target[0] = i;
+                target[0] = enemy;
             }
         }
 
@@ -198,18 +198,18 @@ public class Board : Singleton<Board>
         return NotEmptyTargets(targets);
     }
 
-    private Hero[] GetRandomTargets(Hero hero, int i)
+    private Hero[] GetRandomTargets(Hero hero, int count)
     {
         List<Hero> enemies = GetEnemiesTargets(hero);
 
         // With no more enemies than requested, every living enemy is returned in seat order
         // without shuffling.
-        if (enemies.Count <= i) return enemies.ToArray();
+        if (enemies.Count <= count) return enemies.ToArray();
         
         Utils.Shuffle(enemies);
-        // After shuffling, only the first i entries are kept; for example, five enemies with i = 2
-        // removes three.
-        enemies.RemoveRange(i, enemies.Count - i);
+        // After shuffling, only the first count entries are kept; for example, five enemies with
+        // count = 2 removes three.
+        enemies.RemoveRange(count, enemies.Count - count);
         return enemies.ToArray();
     }
 
@@ -263,21 +263,21 @@ public class Board : Singleton<Board>
     {
         // This is the hero's own side: GetSideHeroes(true) is the right half, which is the hero's
         // side when IsLeftSide is false.
-        List<Hero> enemies = GetSideHeroes(!IsLeftSide(hero.seat));
+        List<Hero> allies = GetSideHeroes(!IsLeftSide(hero.seat));
 
         // Sorting by seat puts the front row first, so the first three living allies in seat order
         // are kept, the hero itself included.
-        enemies.Sort((a,b)=>
+        allies.Sort((a,b)=>
         {
             return a.seat.CompareTo(b.seat);
         });
 
-        if (enemies.Count > 3)
+        if (allies.Count > 3)
         {
-            enemies.RemoveRange(3, enemies.Count - 3);
+            allies.RemoveRange(3, allies.Count - 3);
         }
 
-        return enemies.ToArray();
+        return allies.ToArray();
     }
 
     private Hero[] GetAllyHpTargets(Hero hero)
@@ -450,30 +450,30 @@ public class Board : Singleton<Board>
     {
         // Offset into heros: 0 for the left team, 6 for the right. his must hold at least six
         // entries, with null meaning an empty seat.
-        int center = isRightSide ? MAX_SEATS / 2 : 0;
+        int offset = isRightSide ? MAX_SEATS / 2 : 0;
         for (int i = 0; i < MAX_SEATS / 2; i++)
         {
             if (his[i] == null)
             {
-                heros[i + center].isNull = true;
-                heros[i + center].SendMessage("Refresh");
+                heros[i + offset].isNull = true;
+                heros[i + offset].SendMessage("Refresh");
             }
             else
             {
-                heros[i + center].CreateHero(his[i]);
+                heros[i + offset].CreateHero(his[i]);
             }
         }
     }
 
     public void SetLoots(Loot[] loots, bool isRightSide)
     {
-        int center = isRightSide ? MAX_SEATS / 2 : 0;
+        int offset = isRightSide ? MAX_SEATS / 2 : 0;
         for (int i = 0; i < MAX_SEATS / 2; i++)
         {
             // Empty seats get no loot; loots is indexed by side-relative seat.
-            if (!heros[i + center].isNull)
+            if (!heros[i + offset].isNull)
             {
-                heros[i + center].loot = loots[i];
+                heros[i + offset].loot = loots[i];
             }
         }
     }
