@@ -230,8 +230,8 @@ public class Hero : MonoBehaviour
             case "res": return res;
             case "drains": return drains;
             case "crt": return crt;
-            case "hpLossR": return (Model.PropertyFloat)((float)1 - (Model.PropertyFloat)hp / (float)hpMax);
-            case "hpLoss": return (Model.PropertyFloat)(hpMax - hp);
+            case "hpLossR": return 1 - (Model.PropertyFloat)hp / (float)hpMax;
+            case "hpLoss": return hpMax - hp;
             case "basicAtk": return basicAtk;
             case "tough": return tough;
             case "beHealRate": return beHealRate;
@@ -258,8 +258,8 @@ public class Hero : MonoBehaviour
     {
         // Order: crit multiplier, then defence unless piercing, then a floor of 1, then shields.
         // For example, 50 with a crit and tough 1 becomes 100, and def 30 leaves 70.
-        bool crt = IsCrt(sourceCrt);
-        if (crt)
+        bool isCrt = IsCrt(sourceCrt);
+        if (isCrt)
         {
             dmg *= (float)tough * physicsCrtRate;
         }
@@ -284,7 +284,7 @@ public class Hero : MonoBehaviour
         // hp stays within 0..hpMax, and reaching 0 marks the hero dead.
         hp = Mathf.Clamp(hp - dmg, 0, hpMax);
 
-        anim.Play(anim.ShowDamage(dmg, crt, false));
+        anim.Play(anim.ShowDamage(dmg, isCrt, false));
         anim.Play(anim.TweenHp(hp, hpMax));
 
         if (hp <= 0)
@@ -301,8 +301,8 @@ public class Hero : MonoBehaviour
     /// </summary>
     public float PoisonDamage(float dmg, bool isPierce, float sourceCrt)
     {
-        bool crt = IsCrt(sourceCrt);
-        if (crt)
+        bool isCrt = IsCrt(sourceCrt);
+        if (isCrt)
         {
             dmg *= physicsCrtRate;
         }
@@ -325,7 +325,7 @@ public class Hero : MonoBehaviour
 
         hp = Mathf.Clamp(hp - dmg, 0, hpMax);
 
-        StartCoroutine(anim.ShowDamage(dmg, crt, true));
+        StartCoroutine(anim.ShowDamage(dmg, isCrt, true));
         StartCoroutine(anim.TweenHp(hp, hpMax));
 
         if (hp <= 0)
@@ -338,9 +338,9 @@ public class Hero : MonoBehaviour
 
     public float MagicDamage(float dmg, bool isPierce, float sourceCrt)
     {
-        bool crt = IsCrt(sourceCrt);
+        bool isCrt = IsCrt(sourceCrt);
         // Crits double damage without tough, and res replaces def.
-        if (crt)
+        if (isCrt)
         {
             dmg *= magicCrtRate;
         }
@@ -363,7 +363,7 @@ public class Hero : MonoBehaviour
 
         hp = Mathf.Clamp(hp - dmg, 0, hpMax);
 
-        anim.Play(anim.ShowDamage(dmg, crt, true));
+        anim.Play(anim.ShowDamage(dmg, isCrt, true));
         anim.Play(anim.TweenHp(hp, hpMax));
 
         if (hp <= 0)
@@ -387,20 +387,20 @@ public class Hero : MonoBehaviour
 
     public void Heal(float h, float theoryH, float sourceCrt)
     {
-        bool crt = IsCrt(sourceCrt);
+        bool isCrt = IsCrt(sourceCrt);
 
         // Scaled by beHealRate before the crit; for example, 40 with rate 0.5 and a crit gives 40.
         // The result is clamped to hpMax, with no minimum heal.
         h *= (float)beHealRate;
 
-        if (crt)
+        if (isCrt)
         {
             h *= healCrtRate;
         }
 
         hp = Mathf.Clamp(hp + h, 0, hpMax);
 
-        anim.Play(anim.ShowHeal(h, crt));
+        anim.Play(anim.ShowHeal(h, isCrt));
         anim.Play(anim.TweenHp(hp, hpMax));
     }
 
