@@ -166,7 +166,7 @@ public class Battle : Singleton<Battle>
     /// </summary>
     public int GetDeadHero()
     {
-        int i = 0;
+        int deadCount = 0;
         for (int j = 0; j < Board.MAX_SEATS / 2; j++)
         {
             if (board.heros[j].isNull)
@@ -175,10 +175,10 @@ public class Battle : Singleton<Battle>
             }
             if (board.heros[j].dead)
             {
-                i++;
+                deadCount++;
             }
         }
-        return i;
+        return deadCount;
     }
 
     /// <summary>

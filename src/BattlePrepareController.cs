@@ -79,7 +79,7 @@ public class BattlePrepareController : Panel
 
         // Seat fields are rewritten to match array indices 0 to 11, so they stay consistent after
         // swaps from earlier rounds.
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < Board.MAX_SEATS; i++)
         {
             board.heros[i].seat = i;
         }
@@ -280,9 +280,9 @@ public class BattlePrepareController : Panel
             RefreshTitleAnima();
             RefreshStartBtnAnima();
 
-            foreach (HeroPrepare hp in heroPrepares)
+            foreach (HeroPrepare heroPrepare in heroPrepares)
             {
-                hp.StartPrepare();
+                heroPrepare.StartPrepare();
             }
         }
         else
