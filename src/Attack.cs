@@ -438,7 +438,7 @@ public class Attack{
         /// <summary>
         /// Maps the effect's numeric type to the property name passed to the target's GetProperty.
         /// </summary>
-        private static Dictionary<int, string> dic = new Dictionary<int, string>()
+        private static Dictionary<int, string> propertyNames = new Dictionary<int, string>()
         {
             {1, "atk"},
             {2, "mag"},
@@ -455,16 +455,16 @@ public class Attack{
 
         public override AttackResult Apply(Hero source, Hero target, Attack attack)
         {
-            if (!dic.ContainsKey(type))
+            if (!propertyNames.ContainsKey(type))
             {
                 Debug.LogError(string.Format("{0} {1} {2}", type, source.transform.parent.name, target.transform.parent.name));
             }
             // Both rate and value are passed; each builder sets only one of them, so the other is
             // 0.
             if (isEnhance)
-                target.GetProperty(dic[type]).Enhance(rate, value);
+                target.GetProperty(propertyNames[type]).Enhance(rate, value);
             else
-                target.GetProperty(dic[type]).Reduce(rate, value);
+                target.GetProperty(propertyNames[type]).Reduce(rate, value);
             return null;
         }
     }

@@ -67,7 +67,7 @@ public class AttackPacket
                 foreach (var handler in this.attack.targetHandlers)
                 {
                     // Handlers run in list order; their results are not used here.
-                    AttackResult result = handler.Apply(this.source, target, this.attack);
+                    handler.Apply(this.source, target, this.attack);
                 }
             }
         }

@@ -71,15 +71,15 @@ public class StatusManager
 		}
 		else
 		{
-			var s = list.FindAll( b => b.type == Status.StatusType.shield);
+			var shields = list.FindAll( b => b.type == Status.StatusType.shield);
 			int i = 0;
 			while(true)
 			{
-				damage -= s[i].value;
-				s[i].value = -damage;
-				if(s[i].value <= 0)
+				damage -= shields[i].value;
+				shields[i].value = -damage;
+				if(shields[i].value <= 0)
 				{
-					list.Remove(s[i]);
+					list.Remove(shields[i]);
 				}
 				if(damage <= 0) break;
 				i++;
