@@ -92,8 +92,8 @@ public class Evolve : SlideAnimatePanel
         // The piece count is drawn red when there are not enough pieces (canSummon is false), and
         // in the default color otherwise.
         var amountColor = evolveInfo.heroPiece.canSummon ? string.Empty : "red";
-        var piceAmoutConfig = AmountConfig.GetInfo(amountColor : amountColor);
-        currPieceSlotItem.Show(SlotInfo.GenFromItemInfo(evolveInfo.heroPiece, true, piceAmoutConfig, evolveInfo.heroPiece.evolveCond), "FuncPanel", true);
+        var pieceAmountConfig = AmountConfig.GetInfo(amountColor : amountColor);
+        currPieceSlotItem.Show(SlotInfo.GenFromItemInfo(evolveInfo.heroPiece, true, pieceAmountConfig, evolveInfo.heroPiece.evolveCond), "FuncPanel", true);
         currPieceSlotItem.transform.localPosition = centerPos;
     }
 

@@ -159,8 +159,8 @@ public class HeroPanel : ListContainer
             );
         // A BuySlotBtn prefab instance becomes the box's fixed content, and its OnEnable fills in
         // the slot and cost labels.
-        var parent = (Instantiate(Resources.Load("Menu/BuySlotBtn")) as GameObject).transform;
-        messageBox.SetFixedContent(parent, new Vector3(-1, -1.15f));
+        var buySlotBtn = (Instantiate(Resources.Load("Menu/BuySlotBtn")) as GameObject).transform;
+        messageBox.SetFixedContent(buySlotBtn, new Vector3(-1, -1.15f));
         messageBox.action = () =>
         {
             // On failure the box is replaced by a warning and the list is left as it was. On

@@ -357,10 +357,10 @@ public class ItemInfo
 	
 	public static ItemInfo CreateItem(int itemId)
 	{
-		var t= UserData.ItemData.CreateItem(itemId,1).GetInfo();
+		var info= UserData.ItemData.CreateItem(itemId,1).GetInfo();
 		// Money items are created with quantity 1 and then set to the table price.
-		if(t.desc.type == Model.ItemType.money)
-			t.data.quantity = t.desc.price;
-		return t;
+		if(info.desc.type == Model.ItemType.money)
+			info.data.quantity = info.desc.price;
+		return info;
 	}
 }

@@ -134,9 +134,9 @@ public class PieceDetail : Panel {
                 SpriteFactory.GetSpriteByName(goodsInfo.image);
             costIco.transform.localPosition = Vector3.zero;
             float space = 0.1f;
-            float width1 = costIco.bounds.size.x;                              
-            price.transform.localPosition = new Vector3(width1 + space, 0,0);
-            float width = width1 + space + price.renderer.bounds.size.x;
+            float iconWidth = costIco.bounds.size.x;                              
+            price.transform.localPosition = new Vector3(iconWidth + space, 0,0);
+            float width = iconWidth + space + price.renderer.bounds.size.x;
             dynamicRoot.localPosition = new Vector3(margin - 0.5f * width, 0.63f, 0);
 
         }

@@ -77,10 +77,10 @@ public class PowerUp : UIGridWindowContainer {
 
 		
             //bonus info
-            var ei2 = ei.PowerUpEquipmentInfo();
-            slotItems[i+3].slotInfo = SlotInfo.GenFromEquipInfo(ei2,false,false);
+            var powerUpEi = ei.PowerUpEquipmentInfo();
+            slotItems[i+3].slotInfo = SlotInfo.GenFromEquipInfo(powerUpEi,false,false);
             slotItems[i+3].Show();
-            tms[i+3].text = string.Format("{0}/{1}",0, ei2.maxPower);
+            tms[i+3].text = string.Format("{0}/{1}",0, powerUpEi.maxPower);
 	
         }
 		

@@ -291,10 +291,10 @@ public class SecClass : SlideAnimatePanel
 
         // Open position; AnimateClose instead uses x = 0.2 for the centre or -2.5 to slide off to
         // the left.
-        Vector3 pos3 = new Vector3(1.95f,0,-2f);
+        Vector3 endPos = new Vector3(1.95f,0,-2f);
 
         HOTween.To(transform,GameData.gameConfig.funcPanelAnimDura,
-                   new TweenParms().Prop("localPosition",pos3)
+                   new TweenParms().Prop("localPosition",endPos)
                                    .OnComplete(delegate(){
 
             if(secJobInfo.selectedJob.level > 0)confirmBtn.SetActive(true);
@@ -311,11 +311,11 @@ public class SecClass : SlideAnimatePanel
         confirmBtn.SetActive(false);
 
 
-        Vector3 pos3 = moveToCenter ? new Vector3(0.2f,0,-2f) :
+        Vector3 endPos = moveToCenter ? new Vector3(0.2f,0,-2f) :
                                             new Vector3(-2.5f,0,-2f);
 
         HOTween.To(base.transform,GameData.gameConfig.funcPanelAnimDura,
-                   new TweenParms().Prop("localPosition",pos3)
+                   new TweenParms().Prop("localPosition",endPos)
                                    .OnComplete(delegate(){
             Hide();
 

@@ -111,15 +111,15 @@ public class SkillInfo {
 		// lvlValue 2.5, level 3 and fixValue 10, <lVal> becomes "17.5". The percent format
 		// multiplies by 100, so 0.125 becomes "12.5%". A literal backslash-n from the table
 		// becomes a real line break.
-		string s2 = s.Replace ("<lvl>", level.ToString ());
+		string result = s.Replace ("<lvl>", level.ToString ());
 		
-		s2 = s2.Replace ("<lVal>", string.Format ("{0:.##}", desc.lvlValue * level + desc.fixValue));
-		s2 = s2.Replace ("<l4>", string.Format ("{0:.##}", desc.baseRate));
-		s2 = s2.Replace ("<rate>", TextFormat.SetColor (string.Format ("{0:0.#%}", desc.baseValue), TextFormat.GREEN));
-		s2 = s2.Replace ("<lValRate>", string.Format ("{0:0.#%}", desc.lvlValue * level + desc.fixValue));
-		s2 = s2.Replace ("\\n", "\n");
+		result = result.Replace ("<lVal>", string.Format ("{0:.##}", desc.lvlValue * level + desc.fixValue));
+		result = result.Replace ("<l4>", string.Format ("{0:.##}", desc.baseRate));
+		result = result.Replace ("<rate>", TextFormat.SetColor (string.Format ("{0:0.#%}", desc.baseValue), TextFormat.GREEN));
+		result = result.Replace ("<lValRate>", string.Format ("{0:0.#%}", desc.lvlValue * level + desc.fixValue));
+		result = result.Replace ("\\n", "\n");
 		
-		return s2;
+		return result;
 	}
 	
 	public Model.SkillDesc desc
