@@ -113,7 +113,7 @@ public class EquipmentInfo
 	{
 		get
 		{
-			return (float)power/(float)maxPower;
+			return (float)power/maxPower;
 		}
 	}
 	
@@ -264,8 +264,7 @@ public class EquipmentInfo
 	{
 		if(eqData.id>0)
 		{
-			EquipmentInfo info = new EquipmentInfo{eqData=eqData};
-			return info;
+			return new EquipmentInfo{eqData=eqData};
 		}
 		else
 		{

@@ -253,9 +253,9 @@ public class Evolve : SlideAnimatePanel
     {
         for (int i = 0; i < mainStars.Length; i++)
         {
-            // i * 1 is an int divided by 5f, so the delays are 0, 0.2, 0.4, … seconds, staggering
-            // the stars.
-            StartCoroutine(AnimaStar(mainStars[i], i * 1 / 5f));
+            // i is an int divided by 5f, so the delays are 0, 0.2, 0.4, … seconds, staggering the
+            // stars.
+            StartCoroutine(AnimaStar(mainStars[i], i / 5f));
         }
     }
 

@@ -164,8 +164,7 @@ public class SkillInfo {
 	
 	public static SkillInfo GetSkillInfo (int skillId, int skLevel , int index = 0, bool isLock = false)
 	{
-		SkillInfo info = new SkillInfo{id = skillId, level = skLevel, index = index, isLock = isLock};
-		return info;
+		return new SkillInfo{id = skillId, level = skLevel, index = index, isLock = isLock};
 	}
 	
 	public string GetPopupText ()
