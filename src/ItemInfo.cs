@@ -337,12 +337,12 @@ public class ItemInfo
 	
 	public static ItemInfo CreateSilvrBook(int value)
 	{
-		return CreateItem(4,value);
+		return CreateItem(UserData.SummonBookManager.SILVERBOOK_ID,value);
 	}
 	
 	public static ItemInfo CreateGoldenBook(int value)
 	{
-		return CreateItem(5,value);	
+		return CreateItem(UserData.SummonBookManager.GOLDENBOOK_ID,value);	
 	}
 	
 	public static ItemInfo CreateDiamond(int value)
