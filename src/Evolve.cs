@@ -92,8 +92,8 @@ public class Evolve : SlideAnimatePanel
         // The piece count is drawn red when there are not enough pieces (canSummon is false), and
         // in the default color otherwise.
         var amountColor = evolveInfo.heroPiece.canSummon ? string.Empty : "red";
-        var piceAmoutConfig = AmountConfig.GetInfo(amountColor : amountColor);
-        currPieceSlotItem.Show(SlotInfo.GenFromItemInfo(evolveInfo.heroPiece, true, piceAmoutConfig, evolveInfo.heroPiece.evolveCond), "FuncPanel", true);
+        var pieceAmountConfig = AmountConfig.GetInfo(amountColor : amountColor);
+        currPieceSlotItem.Show(SlotInfo.GenFromItemInfo(evolveInfo.heroPiece, true, pieceAmountConfig, evolveInfo.heroPiece.evolveCond), "FuncPanel", true);
         currPieceSlotItem.transform.localPosition = centerPos;
     }
 
@@ -253,9 +253,9 @@ public class Evolve : SlideAnimatePanel
     {
         for (int i = 0; i < mainStars.Length; i++)
         {
-            // i * 1 is an int divided by 5f, so the delays are 0, 0.2, 0.4, … seconds, staggering
-            // the stars.
-            StartCoroutine(AnimaStar(mainStars[i], i * 1 / 5f));
+            // i is an int divided by 5f, so the delays are 0, 0.2, 0.4, … seconds, staggering the
+            // stars.
+            StartCoroutine(AnimaStar(mainStars[i], i / 5f));
         }
     }
 

@@ -337,12 +337,12 @@ public class ItemInfo
 	
 	public static ItemInfo CreateSilvrBook(int value)
 	{
-		return CreateItem(4,value);
+		return CreateItem(UserData.SummonBookManager.SILVERBOOK_ID,value);
 	}
 	
 	public static ItemInfo CreateGoldenBook(int value)
 	{
-		return CreateItem(5,value);	
+		return CreateItem(UserData.SummonBookManager.GOLDENBOOK_ID,value);	
 	}
 	
 	public static ItemInfo CreateDiamond(int value)
@@ -357,10 +357,10 @@ public class ItemInfo
 	
 	public static ItemInfo CreateItem(int itemId)
 	{
-		var t= UserData.ItemData.CreateItem(itemId,1).GetInfo();
+		var info= UserData.ItemData.CreateItem(itemId,1).GetInfo();
 		// Money items are created with quantity 1 and then set to the table price.
-		if(t.desc.type == Model.ItemType.money)
-			t.data.quantity = t.desc.price;
-		return t;
+		if(info.desc.type == Model.ItemType.money)
+			info.data.quantity = info.desc.price;
+		return info;
 	}
 }
