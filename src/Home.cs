@@ -80,9 +80,9 @@ public class Home : VigorPanel
         cloud.renderer.sharedMaterial.mainTextureOffset = Vector2.zero;
         // Each loop moves the offset by (10, -2) relative to its start over 200 seconds, and
         // Loops(-1) repeats it without end.
-        Holoville.HOTween.Tweener anim3 = Holoville.HOTween.HOTween.To(cloud.renderer.sharedMaterial, 200f,
+        Holoville.HOTween.Tweener cloudTween = Holoville.HOTween.HOTween.To(cloud.renderer.sharedMaterial, 200f,
             new Holoville.HOTween.TweenParms().Prop("mainTextureOffset", new UnityEngine.Vector2(10, -2), true).Ease(Holoville.HOTween.EaseType.Linear).Loops(-1));
-        ManageTweenComponent (anim3);
+        ManageTweenComponent (cloudTween);
 
         settings.PlayMusic(GameData.gameConfig.musicName_main);
 	    
@@ -128,9 +128,8 @@ public class Home : VigorPanel
 
     public void SynTime (Action<bool> action)
     {
-        // The callback is kept so the message box retry calls SynTime again with it. This repeats
-        // until a sync succeeds, and the callback is never called with false.
-        var successCache = action;
+        // The message box retry calls SynTime again with the same callback. This repeats until a
+        // sync succeeds, and the callback is never called with false.
         // 联网取时间
         Singleton<BattleForceClient>.Instance.SyncTime (
             success => {
@@ -143,7 +142,7 @@ public class Home : VigorPanel
             }
             else{
                 messageBox.info = BFMessageBoxInfo.GetInfo(MessageBoxType.btnX1 | MessageBoxType.customAction, "Warning", "Please run the game in good network", "Yes", "No");
-                messageBox.action = ()=> SynTime(successCache);
+                messageBox.action = ()=> SynTime(action);
                 messageBox.Show();
             }
         }, false);
@@ -179,31 +178,29 @@ public class Home : VigorPanel
     // -------------------未读信息显示----------------------
     private void ShowUnreadGift ()
     {
-        bool b = UserData.Instance.awardManager.IsUnreadGift ;
-        giftUnread.SetActive (b);
+        giftUnread.SetActive (UserData.Instance.awardManager.IsUnreadGift);
     }
 
     private void ShowUnreadLoginBonus()
     {
-        bool b = UserData.Instance.loginBonusManager.canGain;
-        lbUnread.SetActive(b);
+        lbUnread.SetActive(UserData.Instance.loginBonusManager.canGain);
     }
 
     private void ShowUnreadQuest ()
     {
         // A collectable mission takes priority: while one exists, only the uncollected marker is
         // set, and questUnread1 is updated only when nothing can be collected.
-        bool b2 = UserData.Instance.awardManager.IsMissionCanCollect;
-        bool b1 = UserData.Instance.awardManager.IsUnreadMission;
-        questInformRoot.SetActive(b1 || b2);
-        questUnCollected.SetActive(b2);
-        if (b2)
+        bool canCollect = UserData.Instance.awardManager.IsMissionCanCollect;
+        bool isUnread = UserData.Instance.awardManager.IsUnreadMission;
+        questInformRoot.SetActive(isUnread || canCollect);
+        questUnCollected.SetActive(canCollect);
+        if (canCollect)
         {
             return;
         }
         else
         {
-            questUnread1.SetActive (b1);
+            questUnread1.SetActive (isUnread);
         }
     }
 
