@@ -38,7 +38,7 @@ public class QuestPanel : UIGridWindowContainer {
         UserData.Instance.awardManager.ClearUnreadMission();
         if(UserData.Instance.awardManager.ShouldCheckDailyMissionRefresh){
             // The rebuild waits for the time sync callback; its result argument is ignored.
-            home.SynTime(b=>{
+            home.SynTime(success=>{
                 Refresh(); 
             });
         }else{
