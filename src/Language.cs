@@ -42,28 +42,28 @@ public static class Language {
                     skill.name = skill.nameEN;
                     skill.description = skill.descriptionEN;
                 }
-                foreach (var skill in GameData.data.heroCsvs.Values) {
-                    skill.name = skill.nameEN;
+                foreach (var hero in GameData.data.heroCsvs.Values) {
+                    hero.name = hero.nameEN;
                 }
-                foreach (var skill in GameData.data.jobCsvs.Values) {
-                    skill.name = skill.nameEN;
+                foreach (var job in GameData.data.jobCsvs.Values) {
+                    job.name = job.nameEN;
                 }
-                foreach (var skill in GameData.data.itemCsvs.Values) {
-                    skill.name = skill.nameEN;
-                    skill.description = skill.descriptionEN;
+                foreach (var item in GameData.data.itemCsvs.Values) {
+                    item.name = item.nameEN;
+                    item.description = item.descriptionEN;
                 }
-                foreach (var skill in GameData.data.equipmentCsvs.Values) {
-                    skill.name = skill.nameEN;
+                foreach (var equipment in GameData.data.equipmentCsvs.Values) {
+                    equipment.name = equipment.nameEN;
                 }
-                foreach (var skill in GameData.data.dungeonCsvs.Values) {
-                    skill.name = skill.nameEN;
+                foreach (var dungeon in GameData.data.dungeonCsvs.Values) {
+                    dungeon.name = dungeon.nameEN;
                 }
-                foreach (var skill in GameData.data.sceneCsvs.Values) {
-                    skill.name = skill.nameEN;
+                foreach (var scene in GameData.data.sceneCsvs.Values) {
+                    scene.name = scene.nameEN;
                 }
-                foreach (var skill in GameData.data.questCsvs.Values) {
-                    skill.name = skill.nameEN;
-                    skill.description = skill.descriptionEN;
+                foreach (var quest in GameData.data.questCsvs.Values) {
+                    quest.name = quest.nameEN;
+                    quest.description = quest.descriptionEN;
                 }
                 break;
 
@@ -77,28 +77,28 @@ public static class Language {
                     skill.name = skill.nameCN;
                     skill.description = skill.descriptionCN;
                 }
-                foreach (var skill in GameData.data.heroCsvs.Values) {
-                    skill.name = skill.nameCN;
+                foreach (var hero in GameData.data.heroCsvs.Values) {
+                    hero.name = hero.nameCN;
                 }
-                foreach (var skill in GameData.data.jobCsvs.Values) {
-                    skill.name = skill.nameCN;
+                foreach (var job in GameData.data.jobCsvs.Values) {
+                    job.name = job.nameCN;
                 }
-                foreach (var skill in GameData.data.itemCsvs.Values) {
-                    skill.name = skill.nameCN;
-                    skill.description = skill.descriptionCN;
+                foreach (var item in GameData.data.itemCsvs.Values) {
+                    item.name = item.nameCN;
+                    item.description = item.descriptionCN;
                 }
-                foreach (var skill in GameData.data.equipmentCsvs.Values) {
-                    skill.name = skill.nameCN;
+                foreach (var equipment in GameData.data.equipmentCsvs.Values) {
+                    equipment.name = equipment.nameCN;
                 }
-                foreach (var skill in GameData.data.dungeonCsvs.Values) {
-                    skill.name = skill.nameCN;
+                foreach (var dungeon in GameData.data.dungeonCsvs.Values) {
+                    dungeon.name = dungeon.nameCN;
                 }
-                foreach (var skill in GameData.data.sceneCsvs.Values) {
-                    skill.name = skill.nameCN;
+                foreach (var scene in GameData.data.sceneCsvs.Values) {
+                    scene.name = scene.nameCN;
                 }
-                foreach (var skill in GameData.data.questCsvs.Values) {
-                    skill.name = skill.nameCN;
-                    skill.description = skill.descriptionCN;
+                foreach (var quest in GameData.data.questCsvs.Values) {
+                    quest.name = quest.nameCN;
+                    quest.description = quest.descriptionCN;
                 }
                 break;
         }
