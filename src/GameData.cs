@@ -53,11 +53,11 @@ public class GameData : Singleton<GameData> {
 
     public static void AdjustData(Data data) {
 
-        DungeonDesc(data);
+        AdjustDungeonDesc(data);
     }
 
 
-    static void DungeonDesc(Data data) {
+    static void AdjustDungeonDesc(Data data) {
         // dropList with boss then material in scene desc 
         foreach (var desc in data.dungeonCsvs.Values) {
             List<int> drop = new List<int>();
@@ -69,9 +69,9 @@ public class GameData : Singleton<GameData> {
                 if (desc.materialValues[i] > 0) {
 
                     // material no wont start before 1
-                    int nTmp = Mathf.Max(1, (desc.materialStar + i - 1));
+                    int materialNo = Mathf.Max(1, (desc.materialStar + i - 1));
                     foreach (int nId in desc.materialSerie) {
-                        drop.Add(nId + nTmp);
+                        drop.Add(nId + materialNo);
                     }
                 }
             }
