@@ -20,24 +20,24 @@ public class SetNamePanel : Panel
 
     /// <summary>
     /// Loaded once from streaming files, the Chinese list for Chinese and the English one
-    /// otherwise, then split into one entry per line and cached in _strs.
+    /// otherwise, then split into one entry per line and cached in _playerNames.
     /// </summary>
-    string[] strs
+    string[] playerNames
     {
         get {
-            if(_strs==null)
+            if(_playerNames==null)
             {
                 fileName = (Language.sl == SystemLanguage.Chinese) ?
                             "PlayerNames_cn.txt" : "PlayerNames_en.txt";
                 string content = FileUtils.getInstance().readStreamingFile(fileName);
-                _strs = content.Split(new char[]{'\n'});
+                _playerNames = content.Split(new char[]{'\n'});
 
             }
-            return _strs;
+            return _playerNames;
         }
     }
 
-    string[] _strs;
+    string[] _playerNames;
 
     public override void Show ()
     {
@@ -49,9 +49,9 @@ public class SetNamePanel : Panel
     void RandName()
     {
         // The upper bound is exclusive, so the index runs from 0 to Length - 1.
-        int index = UnityEngine.Random.Range(0,strs.Length);
-        print(string.Format("RandName index:{0} total:{1} name:{2}",index,strs.Length,strs[index]));
-        txtInput.Text = strs[index];
+        int index = UnityEngine.Random.Range(0,playerNames.Length);
+        print(string.Format("RandName index:{0} total:{1} name:{2}",index,playerNames.Length,playerNames[index]));
+        txtInput.Text = playerNames[index];
     }
 
     public void SaveName()
