@@ -91,7 +91,7 @@ public class AlwaysOnline : SingletonAuto<AlwaysOnline>
 			
 			if(GUI.Button(new Rect(130,210,110,30), "closeGuide0"))
 			{
-				UserData.Instance.guides["NewGameGuide"] = 2;
+				UserData.Instance.guides["NewGameGuide"] = GuideManager.COMPLETED;
 				UserData.Save();
 			}
 			
@@ -102,7 +102,7 @@ public class AlwaysOnline : SingletonAuto<AlwaysOnline>
 			}
 			if(GUI.Button(new Rect(130,250,110,30), "closeGuide1"))
 			{
-				UserData.Instance.guides["SummonGuide"] = 2;
+				UserData.Instance.guides["SummonGuide"] = GuideManager.COMPLETED;
 				UserData.Save();
 			}
 			
@@ -113,7 +113,7 @@ public class AlwaysOnline : SingletonAuto<AlwaysOnline>
 			}
 			if(GUI.Button(new Rect(130,290,110,30), "closeGuide2"))
 			{
-				UserData.Instance.guides["TeamFormatGuide"] = 2;
+				UserData.Instance.guides["TeamFormatGuide"] = GuideManager.COMPLETED;
 				UserData.Save();
 			}					
 			
@@ -124,7 +124,7 @@ public class AlwaysOnline : SingletonAuto<AlwaysOnline>
 			}
 			if(GUI.Button(new Rect(130,330,110,30), "closeGuide3"))
 			{
-				UserData.Instance.guides["EvolveHeroGuide"] = 2;
+				UserData.Instance.guides["EvolveHeroGuide"] = GuideManager.COMPLETED;
 				UserData.Save();
 			}					
 			
@@ -156,10 +156,10 @@ public class AlwaysOnline : SingletonAuto<AlwaysOnline>
 
 			if(GUI.Button(new Rect(130,370,110,30), "ClearGuide"))
 			{
-				UserData.Instance.guides["NewGameGuide"] = 2;
-				UserData.Instance.guides["SummonGuide"] = 2;
-				UserData.Instance.guides["TeamFormatGuide"] = 2;
-				UserData.Instance.guides["EvolveHeroGuide"] = 2;
+				UserData.Instance.guides["NewGameGuide"] = GuideManager.COMPLETED;
+				UserData.Instance.guides["SummonGuide"] = GuideManager.COMPLETED;
+				UserData.Instance.guides["TeamFormatGuide"] = GuideManager.COMPLETED;
+				UserData.Instance.guides["EvolveHeroGuide"] = GuideManager.COMPLETED;
 				UserData.Save();
 				Application.Quit();
 			}
