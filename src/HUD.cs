@@ -203,9 +203,9 @@ public class HUD : Singleton<HUD> {
 			// Because && binds tighter than ||, a sprite is dimmed to alpha 0.3 only if it is
 			// named "speedup" with speed-up off, or named "auto" with auto off. Every other sprite
 			// fades to white.
-			bool flag = sp.name == "speedup" && !UserData.Instance.isSpeedup
+			bool dimmed = sp.name == "speedup" && !UserData.Instance.isSpeedup
 				|| sp.name == "auto" && !UserData.Instance.isAuto;
-			Color c = flag ? new Color(1, 1, 1, 0.3f) : Color.white;
+			Color c = dimmed ? new Color(1, 1, 1, 0.3f) : Color.white;
 			HOTween.To(sp, 0.3f, new TweenParms().Prop("color", c).Ease(EaseType.EaseOutSine));
 		});
 		StartCoroutine(OnTweenColorComplete());
