@@ -28,12 +28,12 @@ namespace Model
 			}else{
 				// Fewer are wanted than given, so picks come from a copy and each is removed,
 				// making all n ids differ.
-				List<int> tmp = new List<int>();
-				tmp.AddRange(ids);
+				List<int> remaining = new List<int>();
+				remaining.AddRange(ids);
 				for(int i=0; i<n; i++){
-					int j = UnityEngine.Random.Range(0, tmp.Count);
-					rtn.Add(new MonsterCsvUnit{id = tmp[j]});
-					tmp.RemoveAt(j);
+					int j = UnityEngine.Random.Range(0, remaining.Count);
+					rtn.Add(new MonsterCsvUnit{id = remaining[j]});
+					remaining.RemoveAt(j);
 				}		
 			}
 			return rtn;
