@@ -395,25 +395,25 @@ public class DungeonInfo
 
 		Debug.Log(string.Format("old record:{0} newRecord:{1}",record,newRecord));
 		
-		bool needUnlockNext=false;
+		bool needSave=false;
 		
 		// The first-clear check must read record before the star is updated below, otherwise a
 		// first win would no longer see 0 and UnlockNext would be skipped.
 		if(record == 0)
 		{		
-			needUnlockNext=true;
+			needSave=true;
 			UnlockNext(false);
 		}
 		
 		if(newRecord > record)
 		{
-			needUnlockNext=true;
+			needSave=true;
 			dungeonData.star=newRecord;
 		}
 		
-		// needUnlockNext doubles as the save flag. For example, old record 0 and new 3 unlocks,
+		// needSave is set by either change. For example, old record 0 and new 3 unlocks,
 		// stores 3 and saves with true, while old 3 and new 2 changes nothing and passes false.
-		UserData.Save(needUnlockNext);
+		UserData.Save(needSave);
 	}
 
 
