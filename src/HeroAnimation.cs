@@ -23,7 +23,7 @@ public class HeroAnimation : BaseAnimation
     public float hpDuration = 0.3f;
     public float dieDuration = 0.4f;
     public float prefaceDuration = 0.6f;
-    public Color damageColor = new Color(1f, 1f, 1f, 1f);
+    public Color damageColor = Color.white;
     public Color magicColor = new Color(0.6f, 0.6f, 1f, 1f);
     public Color healColor = new Color(0.3f, 1f, 0.3f, 1f);
 
@@ -45,7 +45,7 @@ public class HeroAnimation : BaseAnimation
     {
         bool show = !hero.IsDeadOrNull();
         tk2d_hero.gameObject.SetActive(show);
-        tk2d_hero.color = new Color(1f, 1f, 1f, 1f);
+        tk2d_hero.color = Color.white;
         hpBar.gameObject.SetActive(show);
         if (show)
         {
@@ -80,9 +80,9 @@ public class HeroAnimation : BaseAnimation
         return Popup(string.Format(isCrt ? "-{0}!" : "-{0}", Mathf.RoundToInt(dmg)), isMagic ? magicColor : damageColor);
     }
 
-    public IEnumerator ShowHeal(float h, bool isCrt)
+    public IEnumerator ShowHeal(float heal, bool isCrt)
     {
-        return Popup(string.Format(isCrt ? "+{0}!" : "+{0}", Mathf.RoundToInt(h)), healColor);
+        return Popup(string.Format(isCrt ? "+{0}!" : "+{0}", Mathf.RoundToInt(heal)), healColor);
     }
 
     IEnumerator Miss()
