@@ -43,7 +43,7 @@ public class DungeonPanel : UIGridWindowContainer
     {
         sceneInfo.SelectDifficulty(difficulty);
         txt_star.text = string.Format("{0}/{1}", sceneInfo.star, sceneInfo.maxStar);
-        scrollable.ContentLength = itemHeight * dungeonInfos.Count + (0.1f);
+        scrollable.ContentLength = itemHeight * dungeonInfos.Count + 0.1f;
         scrollable.Value = 0;
         RefreshGw(0, dungeonInfos.Count);
     }
