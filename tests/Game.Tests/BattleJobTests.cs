@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Helpers;
 
-// Issue 4's jobs, run from a fresh save through the scene as the host builds it.
+// The title, the tutorial and the battle, run from a fresh save through the scene as the host builds it.
 [Collection("Engine")]
 public class BattleJobTests
 {
