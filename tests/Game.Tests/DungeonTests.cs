@@ -126,7 +126,7 @@ public class DungeonTests
     [Fact]
     public void SceneRewardEveryTenStarsCollectsOnce()
     {
-        UserData user = NewPlayer();
+        NewPlayer();
         SceneInfo scene = SceneInfo.GetInfo(1);
         SceneAwardInfo first = scene.sceneAwardInfos[0];
         Assert.False(first.Collect());

@@ -132,7 +132,7 @@ public class HeroesTests
     [Fact]
     public void PowerUpNeedsFullEquipment()
     {
-        UserData user = WithHeroes();
+        WithHeroes();
         OpenDetail(1);
         Run("send Menu/HeroPanel/content/subPanelController PowerUpOpen");
         Assert.Contains("\"0/2\"", Run("show Menu/PowerUp"));
