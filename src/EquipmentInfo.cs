@@ -121,7 +121,7 @@ public class EquipmentInfo
 	{
 		get
 		{
-			return canPowerUp?string.Format("{0}/{1}(MAX)",power,maxPower):string.Format("{0}/{1}",power,maxPower);
+			return isMaxPower?string.Format("{0}/{1}(MAX)",power,maxPower):string.Format("{0}/{1}",power,maxPower);
 		}
 	}
 
@@ -171,7 +171,7 @@ public class EquipmentInfo
 		}
 	}
 
-	public bool canPowerUp
+	public bool isMaxPower
 	{
 		get
 		{
@@ -184,7 +184,7 @@ public class EquipmentInfo
 	{
 		get
 		{
-			if(this.canPowerUp)
+			if(this.isMaxPower)
 			{
 				return false;	
 			}

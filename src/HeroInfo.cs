@@ -351,7 +351,7 @@ public class HeroInfo
 		get
 		{
 			return nextPowerDesc != null && star >= nextPowerDesc.powerUpStar
-				&& Array.TrueForAll(equipments, e => e == null || e.canPowerUp);
+				&& Array.TrueForAll(equipments, e => e == null || e.isMaxPower);
 		}
 	}
 

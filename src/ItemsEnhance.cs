@@ -56,7 +56,7 @@ public class ItemsEnhance : SlideAnimatePanel
 		var materials = eqs[selectIndex].upgradeMaterialItems;
 		for(int i = 0; i < materialItems.Length; i++)
 		{
-			bool has = i < materials.Count && !eqs[selectIndex].canPowerUp;
+			bool has = i < materials.Count && !eqs[selectIndex].isMaxPower;
 			materialItems[i].gameObject.SetActive(has);
 			if(!has)
 				continue;
@@ -81,7 +81,7 @@ public class ItemsEnhance : SlideAnimatePanel
 	void AddPower()
 	{
 		var ei = heroInfo.equipments[selectIndex];
-		if(ei.canPowerUp)
+		if(ei.isMaxPower)
 		{
 			messageBox.info = BFMessageBoxInfo.GetWarningInfo("Equipment is at full power");
 			messageBox.Show();

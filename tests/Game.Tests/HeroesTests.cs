@@ -143,7 +143,7 @@ public class HeroesTests
         foreach (EquipmentInfo e in Hero(103).equipments)
         {
             e.Refresh();
-            while (!e.canPowerUp)
+            while (!e.isMaxPower)
                 e.AddPower(Hero(103));
         }
         Run("send Menu/PowerUp confirm");
