@@ -207,7 +207,6 @@ public class Battle : Singleton<Battle>
                 ap.targets = targets;
                 Debug.LogWarning(string.Format("{2}({3}) Passive Skill Active:{0}(Lv.{1})", skl.info.name, skl.level, hero.name, hero.GetHashCode()));
                 yield return StartCoroutine(ap.DoApply());
-                continue;
             }
         }
 

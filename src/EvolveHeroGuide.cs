@@ -1,5 +1,5 @@
 /*
- * The evolve guide's holder on the home screen; no screen reaches an evolve step yet.
+ * The evolve guide's holder on the home screen; no screen reaches an evolve step.
  */
 using UnityEngine;
 

@@ -13,7 +13,7 @@ using UnityEngine;
 
 namespace Model {
 	/// <summary>
-	/// Serializable so the engine can store its key and value lists. It holds twenty tables with no
+	/// Serializable so the engine can store its key and value lists. It holds twenty-one tables with no
 	/// link between them, so the same id may appear in several tables.
 	/// </summary>
 	[System.Serializable]
